@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CoinCounter : MonoBehaviour {
+	
+		public GameObject MovieAdButtonObj;
+	
+		public SpriteText 	coinCounterText;
+		
+		public SpriteText	movieADText;
+		
+		private void Awake ()
+		{
+			MovieAdButtonObj.SetActive (false);
+		}
+}

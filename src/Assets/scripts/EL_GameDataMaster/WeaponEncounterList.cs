@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WeaponEncounterList : EL_Singleton<WeaponEncounterList>
+{
+	public WeaponEncounter[]	dataArray;
+	protected List<WeaponEncounter> dataList;
+	public int length = 1;
+
+	protected override void Initialize()
+	{
+		dataList		= new List<WeaponEncounter>();
+	}
+	
+	public WeaponEncounter selectWeaponEncounter(string encounterId)
+	{
+		for(int i=0; i<dataArray.Length; i++){
+			if(dataArray[i].id.IndexOf(encounterId) > -1){
+				return dataArray[i];
+			}
+		}
+		
+		return null;
+	}
+}

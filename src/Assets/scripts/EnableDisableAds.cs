@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class EnableDisableAds : MonoBehaviour {
+	
+	void Start() {
+		
+	}
+	
+	void Update() {
+	
+	}
+	
+	public void callNativeEnableDisableAds(bool enableDisable) {
+		Native.enableDisableAdsTemporary(enableDisable);
+	}
+	
+}

@@ -1,0 +1,15 @@
+using System;
+
+[Serializable]
+public class ArmPartsData : AbstractPartsData
+{
+	public string shouldermodel_id;
+	public string armmodel_id;
+	public string handmodel_id;
+	
+	public ArmPartsData()
+	{
+		prefix		= "ArmParts";
+		partsType	= (int)PartsMenuManager.PartsType.ARM;
+	}
+}

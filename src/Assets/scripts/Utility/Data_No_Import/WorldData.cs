@@ -1,0 +1,6 @@
+public class WorldData{
+
+	public WorldData()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public abstract class DataIdentity
+{
+	public string id;
+	public string name;
+	public string nameEn;
+}

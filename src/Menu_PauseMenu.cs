@@ -1,0 +1,242 @@
+using UnityEngine;
+using System;
+
+public class Menu_PauseMenu : Menu
+{
+	public const string BACK_BUTTON		= "BackButton";
+	public const string TITLE_BUTTON = "GiveUpButton";
+	public const string DROPLIST_BUTTON = "PartsListButton";
+
+	public const string BOOSTBUY_BUTTON = "BoostBuy";
+	public const string BOOSTUSE_BUTTON = "BoostUse";
+	public const string DROPBUY_BUTTON = "ItemDropBuy";
+	public const string DROPUSE_BUTTON = "ItemDropUse";
+
+	const float BLACKBG_WINDOW_ZPOS = -150f;
+
+	public SpriteText titleText;
+	public SpriteText giveupText;
+	public SpriteText partsListText;
+	public SpriteText boosterText;
+	public SpriteText dropText;
+	public SpriteText boosterNumText;
+	public SpriteText dropNumText;
+	public SpriteText boosterExplainText;
+	public SpriteText dropExplainText;
+	public SpriteText boostUseText;
+	public SpriteText boostBuyText;
+	public SpriteText dropUseText;
+	public SpriteText dropBuyText;
+
+	float				mGcTimer = 0.0f;             // ガベージコレクションタイマー
+	Menu mSubMenu = null;
+	
+	public override void Open(GameObject iResumeObject, bool iIsAnimation)
+	{
+		base.Open(iResumeObject, iIsAnimation);
+		mSubMenu = null;
+
+		AssignLocalizedStrings();
+		SetBoosterText (boosterNumText);
+		SetDropText (dropNumText);
+
+		displayBlackBg(BLACKBG_WINDOW_ZPOS);
+	}
+	public override void Close(bool iIsAnimation)
+	{
+		if(mSubMenu != null){
+			mSubMenu.Close (true);
+			mSubMenu = null;
+		}
+		
+		base.Close(iIsAnimation);
+
+		destroyBlackBg ();
+	}
+	
+	private void AssignLocalizedStrings()
+	{
+		titleText.Text = GameString.GetString("PauseTitle");
+		giveupText.Text = GameString.GetString("GiveUp");
+		partsListText.Text = GameString.GetString("PartsList");
+		boosterText.Text = GameString.GetString("Booster");
+		dropText.Text = GameString.GetString("Drop");
+
+		boosterNumText.Text = GameString.GetString("BoosterAndDropNum");
+		dropNumText.Text = GameString.GetString("BoosterAndDropNum");
+		boosterExplainText.Text = GameString.GetString("BoosterExplain");
+		dropExplainText.Text = GameString.GetString("DropExplain");
+
+		boostUseText.Text = GameString.GetString("BoosterAndDropUse");
+		boostBuyText.Text = GameString.GetString("BoosterAndDropBuy");
+		dropUseText.Text = GameString.GetString("BoosterAndDropUse");
+		dropBuyText.Text = GameString.GetString("BoosterAndDropBuy");
+	}
+
+	///////////////////////////////////////////////////////////////
+	
+	/// <summary>
+	/// メニューボタン押下
+	/// </summary>
+	/// <param name="iButton"></param>
+	/// <returns></returns>
+	protected override bool OnMenuButtonPressed(EZGUI_Button iButton)
+	{
+		bool result = false;
+		
+		if( iButton.name == BACK_BUTTON ) {
+			result = OnMenuButtonPressedBackbutton();
+		}else if(iButton.name == TITLE_BUTTON){
+			Menu_AlertMenu.OpenBack2MAIN ();
+			SoundPool.PlaySE("SELECT");
+		}else if(iButton.name == BOOSTBUY_BUTTON){
+			SoundPool.PlaySE("SELECT");
+			GUIManager.OpenSecondaryPopUpMenu("ItemBuyWindow", null, true);	
+
+			GUIManager.GetMenu ("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu> ().setShopType (1);
+			GUIManager.GetMenu ("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu> ().setChangingTexts (null, boosterNumText, null, false);
+		}else if(iButton.name == BOOSTUSE_BUTTON){
+			SoundPool.PlaySE("SELECT");
+
+			if(GameData.GetBoost() > 0){
+				if(!GameData.getIsBoostUsed()){
+					Menu_AlertMenu.OpenUseBooster(boosterNumText);
+				}else{
+					Menu_ItemUsedMenu.OpenBoosterAlreadyUsed();
+				}
+			}else{
+				Menu_AlertMenu.OpenNoBoosterAlert(boosterNumText);
+			}
+
+		}else if(iButton.name == DROPBUY_BUTTON){
+			SoundPool.PlaySE("SELECT");
+			GUIManager.OpenSecondaryPopUpMenu("ItemBuyWindow", null, true);
+			
+			GUIManager.GetMenu ("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu> ().setShopType (2);
+			GUIManager.GetMenu ("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu> ().setChangingTexts (null, null, dropNumText, false);
+
+		}else if(iButton.name == DROPUSE_BUTTON){
+			SoundPool.PlaySE("SELECT");
+
+			if(GameData.GetDrop() > 0){
+				if(!GameData.getIsDropUsed()){
+					Menu_AlertMenu.OpenUseDrop(dropNumText);
+				}else{
+					Menu_ItemUsedMenu.OpenDropAlreadyUsed ();
+				}
+			}else{
+				Menu_AlertMenu.OpenNoDropAlert(dropNumText);
+			}
+		}else if(iButton.name == DROPLIST_BUTTON){
+			SoundPool.PlaySE("SELECT");
+			GUIManager.OpenSecondaryPopUpMenu ("DroppedItemListWindow", null, true);
+		}
+		
+		
+		return result;
+	}
+	
+	bool OnMenuButtonPressedBackbutton()
+	{
+		bool result = false;
+
+		GUIManager.CloseMenu("PauseMenu", null, false, false);
+		EL_Singleton<GameSystem>.GetInstance ().OnPressedPause ();
+
+		SoundPool.PlaySE("CANCEL");
+		
+		return result;
+	}
+
+	public override void OnBackButton(){
+		base.OnBackButton ();
+		OnMenuButtonPressedBackbutton ();
+	}
+
+	/// <summary>
+	/// ブースター使用時（AlertMenuから渡ってくる）
+	/// </summary>
+	public static void useBooster(SpriteText boosterNumText){
+		GameData.SetBoost (GameData.GetBoost () - 1);
+		GameData.Save (false);
+		
+		boosterNumText.Text = string.Format(GameString.GetString("BoosterAndDropNum"), GameData.GetBoost());
+		SetBoosterText(boosterNumText);
+
+		GameData.setIsBoostUsed (true);
+		
+		Menu_ItemUsedMenu.OpenBoosterUsed ();
+		EL_Singleton<AnalyticsManager>.GetInstance ().TrackEvent (AnalyticsDefine.EVENT_CATEGORY_ITEM_USE, AnalyticsDefine.EVENT_ITEM_USE_BOOST);
+	}
+	
+	private static void SetBoosterText(SpriteText boosterNumText)
+	{
+		string dest = String.Format(boosterNumText.Text, GameData.GetBoost());
+		boosterNumText.Text = dest;
+	}
+
+	/// <summary>
+	/// ドロップ使用時（AlertMenuから渡ってくる）
+	/// </summary>
+	public static void useDrop(SpriteText dropNumText){
+		GameData.SetDrop (GameData.GetDrop () - 1);
+		GameData.Save (false);
+		
+		dropNumText.Text = string.Format(GameString.GetString("BoosterAndDropNum"), GameData.GetDrop());
+		SetDropText(dropNumText);
+
+		GameData.setIsDropUsed (true);
+		
+		Menu_ItemUsedMenu.OpenDropUsed ();
+		EL_Singleton<AnalyticsManager>.GetInstance ().TrackEvent (AnalyticsDefine.EVENT_CATEGORY_ITEM_USE, AnalyticsDefine.EVENT_ITEM_USE_DROP);
+	}
+	
+	private static void SetDropText(SpriteText dropNumText)
+	{
+		string dest = String.Format(dropNumText.Text, GameData.GetDrop());
+		dropNumText.Text = dest;
+	}
+
+	/// <summary>
+	/// アップグレード画面を閉じた際
+	/// </summary>
+	/// <param name="iMenu"></param>
+	void OnUpgrade(Menu iMenu)
+	{
+	}
+	///////////////////////////////////////////////////////////////
+	
+	
+	protected override void Update()
+	{
+		base.Update();
+		
+		// ガベージコレクション監視タイマー
+		if( Time.time - mGcTimer > 2.0f ) {
+			System.GC.Collect(0); // GC
+			mGcTimer = Time.time;
+		}
+		
+		if( !IsControl() ) {
+			return;
+		}
+		
+	}
+	
+	public bool IsHavingSubMenu(){
+		return false;
+	}
+	
+	/// <summary>
+	/// サブメニュークローズ通知
+	/// </summary>
+	/// <param name="iMenu"></param>
+	protected override void OnClose(Menu iMenu)
+	{
+		if(mSubMenu == iMenu) {
+			mSubMenu = null;
+		}
+		
+		base.OnClose(iMenu);
+	}
+}

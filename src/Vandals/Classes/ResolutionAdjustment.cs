@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ResolutionAdjustment : MonoBehaviour {
+	Vector3 mDefaultScale;
+
+	public ResolutionAdjustment() {
+	}
+	
+	void OnResolutionAdjustment( float iScaleWidth ) {
+		Vector3 t_target = mDefaultScale;
+		if( iScaleWidth < 1f ) {
+			t_target.y *= iScaleWidth;	
+		}
+		else {
+			t_target.x *= ( 1f / iScaleWidth )	;
+		}
+		transform.localScale = t_target;		
+	}
+
+	void Awake() {
+		mDefaultScale = transform.localScale;
+	}
+}
