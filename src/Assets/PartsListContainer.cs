@@ -264,10 +264,10 @@ public class PartsListContainer : MonoBehaviour, PagingInterface {
 			return;
 		}
 		SoundPool.PlaySE("SELECT");
-		if(GameData.GetTutorialStatus() != GameData.TUTO_FINISH && EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.WEAPON_LIST_TUTORIAL){
+		if(GameData.GetTutorialStatus() != GameData.TUTO_FINISH && EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_SELECTWEAPONMENU){
 			return;
 		}
-		if(GameData.GetTutorialStatus() != GameData.TUTO_FINISH && EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.WEAPON_EQUIPT_TUTORIAL){
+		if(GameData.GetTutorialStatus() != GameData.TUTO_FINISH && EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_WEAPONEQUIPTED){
 			return;
 		}
 		

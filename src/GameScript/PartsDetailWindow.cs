@@ -143,7 +143,7 @@ public class PartsDetailWindow : MonoBehaviour
 
 			isClosing = true;
 			this.animateDetailWindowContainer(menuBackground, PartsDetailWindow.DETAILWINDOW_CLOSE);
-			ObdeNex<UITutorial>.GetInstance ().goTutorialEnd1 ();
+			EL_Singleton<UITutorial>.GetInstance ().goTutorialEnd1 ();
 			//装備音
 			SoundPool.PlaySE("EQUIP");
 			
@@ -161,7 +161,7 @@ public class PartsDetailWindow : MonoBehaviour
 				this.partsData.getPartsType() == data.getPartsType()) {
 				buttonParent.activateOpenButton();
 				this.partsData.setCollectStatus(AbstractPartsData.IS_OPENED);
-				ObdeNex<GameData>.GetInstance().savePartsStatus(this.partsData);
+				EL_Singleton<GameData>.GetInstance().savePartsStatus(this.partsData);
 			}
 		}
 	}
@@ -188,10 +188,10 @@ public class PartsDetailWindow : MonoBehaviour
 		}
 		if(partsData != null) {
 			partsData.setCollectStatus(AbstractPartsData.IS_OPENED);
-			ObdeNex<GameData>.GetInstance().savePartsStatus(partsData);
+			EL_Singleton<GameData>.GetInstance().savePartsStatus(partsData);
 			Debug.Log("set " + partsData.id + " to IS_OPENED");
 			this.partsData.setCollectStatus(AbstractPartsData.IS_EQUIPPED);
-			ObdeNex<GameData>.GetInstance().savePartsStatus(this.partsData);
+			EL_Singleton<GameData>.GetInstance().savePartsStatus(this.partsData);
 			Debug.Log("set " + this.partsData.id + " to IS_EQUIPPED");
 		} else {
 			Debug.Log("ERROR! equipting parts is null!!");

@@ -37,6 +37,8 @@ public class GameData : EL_Singleton<GameData>
     public const int TUTORIALSTATUS_BATTLETUTORIAL = 2;
     public const int TUTORIALSTATUS_UITUTORIAL2 = 3;
     public const int TUTORIALSTATUS_FINISHED = 4;
+    public const int TUTORIAL_DISABLED = TUTORIALSTATUS_FINISHED;
+    public const int TUTO_FINISH = TUTORIALSTATUS_FINISHED;
     public const int BOOTTYPE_NOCONNECT = 0; // NTPでサーバーから日時を取得できない時
     public const int BOOTTYPE_FIRST = 1;     // 最初の起動した時
     public const int BOOTTYPE_CONTINUOUS = 2;// 日付変わらない連続に起動した時
@@ -386,9 +388,9 @@ public class GameData : EL_Singleton<GameData>
             string keyClear = STAGE_CLEAR_FORMAT + stageData.stage_id;
             if (PlayerPrefs.GetInt (key, -1) < 0) {
                 if (i == 0) {
-                    PlayerPrefs.SetInt (key, (int)StageData.PLAY_STATUS.CAN);
+                    PlayerPrefs.SetInt (key, StageData.IS_OPEN);
                 } else {
-                    PlayerPrefs.SetInt (key, (int)StageData.PLAY_STATUS.CANNOT);
+                    PlayerPrefs.SetInt (key, StageData.IS_CLOSE);
                 }
                 PlayerPrefs.SetInt (keyStar, 0);   // star num
                 PlayerPrefs.SetInt (keyClear, 0);
@@ -716,7 +718,7 @@ public class GameData : EL_Singleton<GameData>
     /**
      * 機能未実装だったので調整できません
      */  
-    public static void Save (bool iKeepSlot)
+    public static void Save (bool iKeepSlot = false)
     {
         Debug.Log ("Saving: " + sCoin + ", " + sBoost + ", " + sDrop);
         PlayerPrefs.SetInt (SLOT_COIN, sCoin);

@@ -94,7 +94,7 @@ public class Menu_AlertMenu : Menu
         coinImageObject.SetActiveRecursively(false);
     }
 
-    public static void OpenNoCoinAlert(SpriteText changingCoinText, bool changeOnlyNumber)
+    public static void OpenNoCoinAlert(SpriteText changingCoinText, bool changeOnlyNumber = false)
     {
         Menu_AlertMenu.changeOnlyNumber = changeOnlyNumber;
         coinNumText = changingCoinText;

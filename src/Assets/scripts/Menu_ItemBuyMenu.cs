@@ -60,7 +60,7 @@ public class Menu_ItemBuyMenu : Menu {
 		}
 	}
 
-	public void setChangingTexts(SpriteText coinText,SpriteText boostText,SpriteText dropText,bool changeOnlyNumber){
+	public void setChangingTexts(SpriteText coinText,SpriteText boostText,SpriteText dropText,bool changeOnlyNumber = false){
 		Menu_ItemBuyMenu.coinText = coinText;
 		Menu_ItemBuyMenu.boostText = boostText;
 		Menu_ItemBuyMenu.dropText = dropText;

@@ -18,6 +18,7 @@ public class UITutorial : EL_Singleton<UITutorial> {
 	public const int TUTORIALSTATUS_BACK2MAIN1 = 15;
 	public const int TUTORIALSTATUS_BACK2MAIN2 = 16;
 	public const int TUTORIALSTATUS_FINISHED = 17;
+	public const int LAST_TUTORIAL = TUTORIALSTATUS_BACK2MAIN1;
 	public const int DIALOG_OPEN = 0;
 	public const int DIALOG_CLOSE = 1;
 

@@ -31,6 +31,7 @@ public class Menu_MainMenu : Menu {
 
 	public const int MENUBUTTONCONTAINER_OPEN = 0;
 	public const int MENUBUTTONCONTAINER_CLOSE = 1;
+	public const int CATEGORYBUTTON_CLOSE = MENUBUTTONCONTAINER_CLOSE;
 
 	private const int DISPLAYSTATUS_MAIN = 0;
 	private const int DISPLAYSTATUS_PARTSLIST = 2;

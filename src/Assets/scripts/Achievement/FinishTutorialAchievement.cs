@@ -8,7 +8,7 @@ public class FinishTutorialAchievement :AchievementChecker
 	
 	protected override bool CheckCompleted ()
 	{
-		if(GameData.GetTutorialStatus()==GameData.TutorialId.finish)
+		if(GameData.GetTutorialStatus()==GameData.TUTORIALSTATUS_FINISHED)
 		{
 			return true;
 		}

@@ -14,7 +14,7 @@ public class BattleEnemyParts : MonoBehaviour {
 	private AbstractPartsData partsData;
 
 
-	public void setPartsData(AbstractPartsData partsData, bool isSpecial){
+	public void setPartsData(AbstractPartsData partsData, bool isSpecial = false){
 		this.partsData = partsData;
 		
 		if(playerHasTheParts()){

@@ -193,7 +193,7 @@ public class GUIManager : EL_Singleton<GUIManager>{
 	/// <param name="iResumeObject">Resumed Objectname. Send Message.</param>
 	/// <param name="iIsAnimation">If set to <c>true</c> animation.</param>
 	/// <param name="iIsReverse">If set to <c>true</c> reverse.</param>
-	public static bool OpenMenu(string iMenuName, GameObject iResumeObject, bool iIsAnimation, bool iIsReverse){
+	public static bool OpenMenu(string iMenuName, GameObject iResumeObject = null, bool iIsAnimation = true, bool iIsReverse = false){
 		if(!sMenuMap.ContainsKey(iMenuName)){
 			return false;
 		}
@@ -247,7 +247,7 @@ public class GUIManager : EL_Singleton<GUIManager>{
 	/// <param name="iMenuName">I menu name.</param>
 	/// <param name="iResumeObject">I resume object.</param>
 	/// <param name="iIsAnimation">If set to <c>true</c> i is animation.</param>
-	public static bool OpenSecondaryPopUpMenu(string iMenuName, GameObject iResumeObject, bool iIsAnimation){
+	public static bool OpenSecondaryPopUpMenu(string iMenuName, GameObject iResumeObject = null, bool iIsAnimation = true){
 		if(!sMenuMap.ContainsKey(iMenuName)){
 			return false;
 		}
@@ -271,7 +271,7 @@ public class GUIManager : EL_Singleton<GUIManager>{
 	/// <param name="iMenuName">I menu name.</param>
 	/// <param name="iResumeObject">I resume object.</param>
 	/// <param name="iIsAnimation">If set to <c>true</c> i is animation.</param>
-	public static bool CloseSecondaryPopUpMenu(string iMenuName, GameObject iResumeObject, bool iIsAnimation){
+	public static bool CloseSecondaryPopUpMenu(string iMenuName, GameObject iResumeObject = null, bool iIsAnimation = true){
 		if(!sMenuMap.ContainsKey(iMenuName)){
 			return false;
 		}
@@ -296,7 +296,7 @@ public class GUIManager : EL_Singleton<GUIManager>{
 	/// <param name="iResumeObject">I resume object.</param>
 	/// <param name="iIsAnimation">If set to <c>true</c> i is animation.</param>
 	/// <param name="iIsReverse">If set to <c>true</c> i is reverse.</param>
-	public static bool CloseMenu(string iMenuName, GameObject iResumeObject, bool iIsAnimation, bool iIsReverse){
+	public static bool CloseMenu(string iMenuName, GameObject iResumeObject = null, bool iIsAnimation = true, bool iIsReverse = false){
 		if(!sMenuMap.ContainsKey(iMenuName)){
 			return false;
 		}

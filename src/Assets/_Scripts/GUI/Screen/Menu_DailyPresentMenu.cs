@@ -1,5 +1,4 @@
 using System;
-using EZGUI_Extensions;
 using UnityEngine;
 
 public class Menu_DailyPresentMenu : Menu

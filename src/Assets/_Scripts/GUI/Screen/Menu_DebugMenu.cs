@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using EZGUI_Extensions;
-using EZGUI;
 using UnityEngine;
 
 public class Menu_DebugMenu : Menu

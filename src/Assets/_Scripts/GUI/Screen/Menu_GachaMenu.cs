@@ -1,4 +1,3 @@
-using EZGUI_Extensions;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine;
 
 public class ArmPartsDataList : EL_Singleton<ArmPartsDataList>, InterfacePartsList
 {

@@ -1,0 +1,234 @@
+// The start's scene: the top level of the absent Unity scene, built in code.
+// One object per manager the game looks up, the GUIManager object "GUI" with one child per menu,
+// the fighters under GameSystem, the data lists filled from Resources/data, and the few wirings
+// the scene held. The rest of the scene and its art are blank placeholders made by the stand-in.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scene
+{
+	// Root objects in the order they wake and start.
+	private static readonly List<GameObject> sRoots = new List<GameObject>();
+
+	// The menus under "GUI", as the code opens them.
+	public static readonly string[] MenuNames = {
+		"StartMenu", "PolicyDialog", "MainMenu", "HelpMenu", "OptionMenu", "RecommendAppMenu",
+		"MissionSelectMenu", "GachaMenu", "ShopMenu", "DebugMenu", "SlotWindow", "BattleStartWindow2",
+		"BattleResultWindow", "StageClearWindow", "ContinueWindow", "PauseMenu", "UseCoinFortBattleWindow",
+		"AlertWindow", "ItemBuyWindow", "ItemUsedWindow", "DroppedItemListWindow", "ContinueConfirmWindow",
+		"DailyPresentWindow", "WeaponCategoryWindow", "Tips", "WorldMenu", "CommonDialog", "WebViewDialog",
+	};
+
+	// SoundPool ids the code plays.
+	private static readonly string[] sSEs = { "ROUND", "READY", "ACTION", "TIMEUP", "WIN", "EXCELLENT", "KO", "SELECT", "CANCEL", "GET", "GETITEM" };
+	private static readonly string[] sBGMs = { "BATTLE", "BOSS1", "BOSS2", "CLEAR", "MENU" };
+
+	/// <summary>
+	/// Builds the scene and wakes it; its scripts start with the first frame.
+	/// </summary>
+	public static void Build(int iNtpPort)
+	{
+		sRoots.Clear();
+
+		Root<GameManager>("GameManager");
+		Root<ConfigManager>("ConfigManager");
+		Root<GameString>("GameString");
+		BuildSoundPool();
+
+		StageDataList lStages = List<StageDataList>();
+		HeadPartsDataList lHeads = List<HeadPartsDataList>();
+		BodyPartsDataList lBodies = List<BodyPartsDataList>();
+		ArmPartsDataList lArms = List<ArmPartsDataList>();
+		LegPartsDataList lLegs = List<LegPartsDataList>();
+		WeaponDataList lWeapons = List<WeaponDataList>();
+		List<EnemyDataList>();
+		List<EnemyEncounterList>();
+		List<WeaponEncounterList>();
+
+		GameData lGameData = Root<GameData>("GameData");
+		lGameData.stageDataList = lStages;
+		lGameData.headPartsDataList = lHeads;
+		lGameData.bodyPartsDataList = lBodies;
+		lGameData.armPartsDataList = lArms;
+		lGameData.legPartsDataList = lLegs;
+		lGameData.weaponDataList = lWeapons;
+
+		NTPManager lNtp = Root<NTPManager>("NTPManager");
+		lNtp.NtpHost = "127.0.0.1";
+		lNtp.NtpPort = iNtpPort;
+
+		Root<NetworkManager>("NetworkManager");
+		Root<MovieAdLimitManager>("MovieAdLimitManager");
+		Root<AchievementManager>("AchievementManager");
+		Root<GameCenterManager>("GameCenterManager");
+		Root<FacebookSDKManager>("FacebookSDKManager");
+		Root<AnalyticsManager>("AnalyticsManager");
+		Root<AdstirAdManager>("AdstirAdManager");
+		Root<AdstirVideoRewardManager>("AdstirVideoRewardManager");
+		Root<Prime31Manager>("Prime31Manager");
+		Root<ItemShop>("ItemShop");
+
+		BuildGui();
+		MenuManager lMenuManager = Root<MenuManager>("MenuManager");
+		GameObject lHud = new GameObject("GameInfo");
+		lHud.transform.parent = lMenuManager.transform;
+		BuildBattle(Child<GameInfo>(lHud, "GameInfo"));
+		Root<UITutorial>("UITutorial");
+		Root<ED>("ED");
+
+		// MenuManager opens the title: it starts after GUIManager and GameData
+		sRoots.Remove(lMenuManager.gameObject);
+		sRoots.Add(lMenuManager.gameObject);
+
+		foreach (GameObject lRoot in sRoots) {
+			lRoot.SetActive(true);
+		}
+	}
+
+	private static void BuildSoundPool()
+	{
+		SoundPool lPool = Root<SoundPool>("SoundPool");
+		lPool.Sounds = Sounds(sSEs, true);
+		lPool.BGMs = Sounds(sBGMs, false);
+	}
+
+	// Blank sound prefabs: an AudioSource, and for a sound effect the OneShotSE that ends it.
+	private static SoundPool.SoundKeyValuePair[] Sounds(string[] iIDs, bool iIsSE)
+	{
+		SoundPool.SoundKeyValuePair[] lPairs = new SoundPool.SoundKeyValuePair[iIDs.Length];
+		for (int i = 0; i < iIDs.Length; i++) {
+			GameObject lPrefab = (GameObject)Resources.Load("sound/" + iIDs[i]);
+			lPrefab.AddComponent<AudioSource>();
+			if (iIsSE) {
+				lPrefab.AddComponent<OneShotSE>();
+			}
+			lPairs[i] = new SoundPool.SoundKeyValuePair();
+			lPairs[i].ID = iIDs[i];
+			lPairs[i].Object = lPrefab;
+		}
+		return lPairs;
+	}
+
+	private static void BuildGui()
+	{
+		GUIManager lGui = Root<GUIManager>("GUI");
+		Dictionary<string, Menu> lMenus = new Dictionary<string, Menu>();
+		foreach (string lName in MenuNames) {
+			lMenus.Add(lName, AddMenu(lGui.gameObject, lName));
+		}
+
+		Menu_DailyPresentMenu lPresent = (Menu_DailyPresentMenu)lMenus["DailyPresentWindow"];
+		lPresent.ShopMenu = (Menu_ShopMenu)lMenus["ShopMenu"];
+		lPresent.GachaMenu = (Menu_GachaMenu)lMenus["GachaMenu"];
+	}
+
+	private static Menu AddMenu(GameObject iGui, string iName)
+	{
+		GameObject lObject = new GameObject(iName);
+		lObject.transform.parent = iGui.transform;
+		Menu lMenu = (Menu)lObject.AddComponent(MenuType(iName));
+		lMenu.DisableOnClose = true;
+		return lMenu;
+	}
+
+	private static System.Type MenuType(string iName)
+	{
+		switch (iName) {
+		case "StartMenu": return typeof(Menu_StartMenu);
+		case "PolicyDialog": return typeof(Menu_PolicyDialog);
+		case "MainMenu": return typeof(Menu_MainMenu);
+		case "HelpMenu": return typeof(Menu_HelpMenu);
+		case "OptionMenu": return typeof(Menu_OptionMenu);
+		case "RecommendAppMenu": return typeof(Menu_RecommendApp);
+		case "MissionSelectMenu": return typeof(Menu_SelectMissionMenu);
+		case "GachaMenu": return typeof(Menu_GachaMenu);
+		case "ShopMenu": return typeof(Menu_ShopMenu);
+		case "DebugMenu": return typeof(Menu_DebugMenu);
+		case "SlotWindow": return typeof(Menu_SlotWindow);
+		case "BattleStartWindow2": return typeof(Menu_BattleStartMenu2);
+		case "BattleResultWindow": return typeof(Menu_BattleResultMenu);
+		case "StageClearWindow": return typeof(Menu_StageClearMenu);
+		case "ContinueWindow": return typeof(Menu_ContinueMenu);
+		case "PauseMenu": return typeof(Menu_PauseMenu);
+		case "UseCoinFortBattleWindow": return typeof(Menu_UseCoinForBattleWindow);
+		case "AlertWindow": return typeof(Menu_AlertMenu);
+		case "ItemBuyWindow": return typeof(Menu_ItemBuyMenu);
+		case "ItemUsedWindow": return typeof(Menu_ItemUsedMenu);
+		case "DroppedItemListWindow": return typeof(Menu_DroppedItemListMenu);
+		case "ContinueConfirmWindow": return typeof(Menu_ContinueConfirmMenu);
+		case "DailyPresentWindow": return typeof(Menu_DailyPresentMenu);
+		case "WeaponCategoryWindow": return typeof(WeaponCategoryWindow);
+		case "Tips": return typeof(Tips);
+		case "WorldMenu": return typeof(Menu_WorldMenu);
+		case "CommonDialog": return typeof(Menu_CommonDialog);
+		default: return typeof(Menu_WebViewDialog);
+		}
+	}
+
+	private static void BuildBattle(GameInfo iHud)
+	{
+		GameSystem lSystem = Root<GameSystem>("GameSystem");
+		lSystem.mPlayer1 = Fighter(lSystem.gameObject, "Player1");
+		lSystem.mPlayer2 = Fighter(lSystem.gameObject, "Player2");
+		lSystem.mPlayer1.mRival = lSystem.mPlayer2;
+		lSystem.mPlayer2.mRival = lSystem.mPlayer1;
+		lSystem.mGameInfo = iHud;
+		lSystem.mTuto = Child<BattleTutorial>(lSystem.gameObject, "BattleTutorial");
+		Child<Controller>(lSystem.gameObject, "Controller");
+		lSystem.mAudioSource = new AudioSource[10];
+		for (int i = 0; i < lSystem.mAudioSource.Length; i++) {
+			lSystem.mAudioSource[i] = Child<AudioSource>(lSystem.gameObject, "SE" + i);
+		}
+		lSystem.BattleTime = 60;
+		lSystem.TIME_UP_FRAME = 60;
+		lSystem.RESULT_FRAME = 60;
+		lSystem.CNT_MOVE = 30;
+	}
+
+	private static PlayerManager Fighter(GameObject iParent, string iName)
+	{
+		PlayerManager lPlayer = Child<PlayerManager>(iParent, iName);
+		lPlayer.mModel = new GameObject("Model");
+		lPlayer.mModel.transform.parent = lPlayer.transform;
+		lPlayer.mParts = new Transform[] { Point(lPlayer, "High", 1.6f), Point(lPlayer, "Middle", 1.0f) };
+		lPlayer.HitEffectPoint = new Transform[] { Point(lPlayer, "HitHigh", 1.6f), Point(lPlayer, "HitMiddle", 1.0f) };
+		lPlayer.mHitEffect = new GameObject[9];
+		for (int i = 0; i < lPlayer.mHitEffect.Length; i++) {
+			lPlayer.mHitEffect[i] = new GameObject("HitEffect" + i);
+			lPlayer.mHitEffect[i].transform.parent = lPlayer.transform;
+		}
+		return lPlayer;
+	}
+
+	private static Transform Point(PlayerManager iPlayer, string iName, float iHeight)
+	{
+		Transform lPoint = new GameObject(iName).transform;
+		lPoint.parent = iPlayer.transform;
+		lPoint.localPosition = new Vector3(0, iHeight, 0);
+		return lPoint;
+	}
+
+	// A data list filled from Resources/data/<list>.json before it wakes.
+	private static T List<T>() where T : Component
+	{
+		T lList = Root<T>(typeof(T).Name);
+		TextAsset lJson = (TextAsset)Resources.Load("data/" + typeof(T).Name);
+		JsonUtility.FromJsonOverwrite(lJson.text, lList);
+		return lList;
+	}
+
+	private static T Root<T>(string iName) where T : Component
+	{
+		GameObject lObject = new GameObject(iName);
+		lObject.SetActive(false);
+		sRoots.Add(lObject);
+		return lObject.AddComponent<T>();
+	}
+
+	private static T Child<T>(GameObject iParent, string iName) where T : Component
+	{
+		GameObject lObject = new GameObject(iName);
+		lObject.transform.parent = iParent.transform;
+		return lObject.AddComponent<T>();
+	}
+}

@@ -1,0 +1,5 @@
+public interface PagingInterface
+{
+	void UpdateItems(int itemIndex, int itemNumberPerPage);
+	void setPageObjects();
+}

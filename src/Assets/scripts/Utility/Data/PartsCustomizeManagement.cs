@@ -1,0 +1,4 @@
+public class PartsCustomizeManagement
+{
+	public const int OBTAINED_NEW = AbstractPartsData.COLLECT_STATUS_NEW;
+}

@@ -1,0 +1,11 @@
+public class PartsMenuManager
+{
+	public enum PartsType
+	{
+		HEAD,
+		BODY,
+		ARM,
+		LEG,
+		WEAPON,
+	}
+}

@@ -1,0 +1,140 @@
+// Stand-in for the Unity engine (UnityEngine): renderers, materials, textures and shaders. Nothing is drawn;
+// the values the game sets are kept.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Shader : Object
+	{
+		internal Shader() { }
+	}
+
+	public class Texture : Object
+	{
+		internal Texture() { }
+		public virtual int width { get { return 0; } set { } }
+		public virtual int height { get { return 0; } set { } }
+	}
+
+	public class Texture2D : Texture
+	{
+		int m_Width, m_Height;
+
+		internal Texture2D() { }
+		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
+		public override int width { get { return m_Width; } set { m_Width = value; } }
+		public override int height { get { return m_Height; } set { m_Height = value; } }
+	}
+
+	public class Material : Object
+	{
+		Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+		Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+		Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
+		Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
+
+		internal Material() { }
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			CopyFrom(source);
+		}
+
+		void CopyFrom(Material source)
+		{
+			m_Colors = new Dictionary<string, Color>(source.m_Colors);
+			m_Textures = new Dictionary<string, Texture>(source.m_Textures);
+			m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
+			m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
+		}
+
+		internal override void OnCloned() { CopyFrom(this); }
+
+		public Shader shader { get; set; }
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
+
+		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
+		public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white; }
+		public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
+		public Texture GetTexture(string propertyName) { Texture t; return m_Textures.TryGetValue(propertyName, out t) ? t : null; }
+		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
+		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
+		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
+		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
+	}
+
+	public class Renderer : Component
+	{
+		Material m_SharedMaterial;
+		bool m_OwnsMaterial;
+
+		public bool enabled { get; set; } = true;
+
+		public Material sharedMaterial
+		{
+			get { return m_SharedMaterial; }
+			set { m_SharedMaterial = value; m_OwnsMaterial = false; }
+		}
+
+		// This renderer's own material: made on first use (a copy of the shared one, or blank).
+		public Material material
+		{
+			get
+			{
+				if (!m_OwnsMaterial || m_SharedMaterial == null)
+				{
+					m_SharedMaterial = m_SharedMaterial != null ? new Material(m_SharedMaterial) : new Material();
+					m_OwnsMaterial = true;
+				}
+				return m_SharedMaterial;
+			}
+			set { sharedMaterial = value; }
+		}
+
+		public Material[] materials
+		{
+			get { return new[] { material }; }
+			set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; }
+		}
+
+		internal override void OnCloned() { m_OwnsMaterial = false; }
+	}
+
+	public class LineRenderer : Renderer
+	{
+		List<Vector3> m_Positions = new List<Vector3>();
+
+		internal override void OnCloned()
+		{
+			base.OnCloned();
+			m_Positions = new List<Vector3>(m_Positions);
+		}
+
+		public void SetPosition(int index, Vector3 position)
+		{
+			while (m_Positions.Count <= index) m_Positions.Add(Vector3.zero);
+			m_Positions[index] = position;
+		}
+
+		public Vector3 GetPosition(int index) { return index < m_Positions.Count ? m_Positions[index] : Vector3.zero; }
+	}
+
+	public class TrailRenderer : Renderer
+	{
+		public float time { get; set; } = 5f;
+		public float startWidth { get; set; } = 1f;
+		public float endWidth { get; set; } = 1f;
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Texture texture { get; set; }
+		public Rect pixelInset { get; set; }
+		public Color color { get; set; } = Color.gray;
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void TheTitleOpensWithItsTextsAndPlaysClear()
+	{
+		using (GameSession lGame = new GameSession()) {
+			string lScreen = lGame.Run("wait 30", "screen");
+
+			Assert.Contains("open: StartMenu\n", lScreen);
+			Assert.Contains("GUI/StartMenu/startButtonText: Start\n", lScreen);
+			Assert.Contains("GUI/StartMenu/OptionButtonText: Options\n", lScreen);
+			Assert.Equal("CLEAR", SoundPool.GetCurrentBGMID());
+		}
+	}
+}
