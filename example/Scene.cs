@@ -1,14 +1,17 @@
 // The start's scene: the top level of the absent Unity scene, built in code.
 // One object per manager the game looks up, the GUIManager object "GUI" with one child per menu,
 // the fighters under GameSystem, the data lists filled from Resources/data, and the few wirings
-// the scene held. The rest of the scene and its art are blank placeholders made by the stand-in.
+// the scene held (one file per part of the game). The rest of the scene and its art are blank
+// placeholders made by the stand-in.
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scene
+public static partial class Scene
 {
 	// Root objects in the order they wake and start.
 	private static readonly List<GameObject> sRoots = new List<GameObject>();
+
+	private static readonly Dictionary<string, Menu> sMenus = new Dictionary<string, Menu>();
 
 	// The menus under "GUI", as the code opens them.
 	public static readonly string[] MenuNames = {
@@ -29,6 +32,7 @@ public static class Scene
 	public static void Build(int iNtpPort)
 	{
 		sRoots.Clear();
+		sMenus.Clear();
 
 		Root<GameManager>("GameManager");
 		Root<ConfigManager>("ConfigManager");
@@ -44,6 +48,7 @@ public static class Scene
 		List<EnemyDataList>();
 		List<EnemyEncounterList>();
 		List<WeaponEncounterList>();
+		BlankModels(lHeads, lBodies, lArms, lLegs);
 
 		GameData lGameData = Root<GameData>("GameData");
 		lGameData.stageDataList = lStages;
@@ -68,13 +73,16 @@ public static class Scene
 		Root<Prime31Manager>("Prime31Manager");
 		Root<ItemShop>("ItemShop");
 
-		BuildGui();
+		GUIManager lGui = Root<GUIManager>("GUI");
+		foreach (string lName in MenuNames) {
+			sMenus.Add(lName, AddMenu(lGui.gameObject, lName));
+		}
 		MenuManager lMenuManager = Root<MenuManager>("MenuManager");
-		GameObject lHud = new GameObject("GameInfo");
-		lHud.transform.parent = lMenuManager.transform;
-		BuildBattle(Child<GameInfo>(lHud, "GameInfo"));
-		Root<UITutorial>("UITutorial");
-		Root<ED>("ED");
+
+		WireTitle();
+		WireHangar();
+		WireBattle(lMenuManager);
+		WireShop();
 
 		// MenuManager opens the title: it starts after GUIManager and GameData
 		sRoots.Remove(lMenuManager.gameObject);
@@ -83,6 +91,11 @@ public static class Scene
 		foreach (GameObject lRoot in sRoots) {
 			lRoot.SetActive(true);
 		}
+	}
+
+	private static T Menu<T>(string iName) where T : Menu
+	{
+		return (T)sMenus[iName];
 	}
 
 	private static void BuildSoundPool()
@@ -107,19 +120,6 @@ public static class Scene
 			lPairs[i].Object = lPrefab;
 		}
 		return lPairs;
-	}
-
-	private static void BuildGui()
-	{
-		GUIManager lGui = Root<GUIManager>("GUI");
-		Dictionary<string, Menu> lMenus = new Dictionary<string, Menu>();
-		foreach (string lName in MenuNames) {
-			lMenus.Add(lName, AddMenu(lGui.gameObject, lName));
-		}
-
-		Menu_DailyPresentMenu lPresent = (Menu_DailyPresentMenu)lMenus["DailyPresentWindow"];
-		lPresent.ShopMenu = (Menu_ShopMenu)lMenus["ShopMenu"];
-		lPresent.GachaMenu = (Menu_GachaMenu)lMenus["GachaMenu"];
 	}
 
 	private static Menu AddMenu(GameObject iGui, string iName)
@@ -165,47 +165,30 @@ public static class Scene
 		}
 	}
 
-	private static void BuildBattle(GameInfo iHud)
+	// The parts' models are absent art: blank models with the renderers the code retextures.
+	private static void BlankModels(HeadPartsDataList iHeads, BodyPartsDataList iBodies, ArmPartsDataList iArms, LegPartsDataList iLegs)
 	{
-		GameSystem lSystem = Root<GameSystem>("GameSystem");
-		lSystem.mPlayer1 = Fighter(lSystem.gameObject, "Player1");
-		lSystem.mPlayer2 = Fighter(lSystem.gameObject, "Player2");
-		lSystem.mPlayer1.mRival = lSystem.mPlayer2;
-		lSystem.mPlayer2.mRival = lSystem.mPlayer1;
-		lSystem.mGameInfo = iHud;
-		lSystem.mTuto = Child<BattleTutorial>(lSystem.gameObject, "BattleTutorial");
-		Child<Controller>(lSystem.gameObject, "Controller");
-		lSystem.mAudioSource = new AudioSource[10];
-		for (int i = 0; i < lSystem.mAudioSource.Length; i++) {
-			lSystem.mAudioSource[i] = Child<AudioSource>(lSystem.gameObject, "SE" + i);
+		List<string> lIds = new List<string>();
+		foreach (HeadPartsData lHead in iHeads.dataArray) {
+			lIds.Add(lHead.headmodel_id);
 		}
-		lSystem.BattleTime = 60;
-		lSystem.TIME_UP_FRAME = 60;
-		lSystem.RESULT_FRAME = 60;
-		lSystem.CNT_MOVE = 30;
-	}
-
-	private static PlayerManager Fighter(GameObject iParent, string iName)
-	{
-		PlayerManager lPlayer = Child<PlayerManager>(iParent, iName);
-		lPlayer.mModel = new GameObject("Model");
-		lPlayer.mModel.transform.parent = lPlayer.transform;
-		lPlayer.mParts = new Transform[] { Point(lPlayer, "High", 1.6f), Point(lPlayer, "Middle", 1.0f) };
-		lPlayer.HitEffectPoint = new Transform[] { Point(lPlayer, "HitHigh", 1.6f), Point(lPlayer, "HitMiddle", 1.0f) };
-		lPlayer.mHitEffect = new GameObject[9];
-		for (int i = 0; i < lPlayer.mHitEffect.Length; i++) {
-			lPlayer.mHitEffect[i] = new GameObject("HitEffect" + i);
-			lPlayer.mHitEffect[i].transform.parent = lPlayer.transform;
+		foreach (BodyPartsData lBody in iBodies.dataArray) {
+			lIds.AddRange(new[] { lBody.bodymodel_id, lBody.bodydownmodel_id });
 		}
-		return lPlayer;
-	}
-
-	private static Transform Point(PlayerManager iPlayer, string iName, float iHeight)
-	{
-		Transform lPoint = new GameObject(iName).transform;
-		lPoint.parent = iPlayer.transform;
-		lPoint.localPosition = new Vector3(0, iHeight, 0);
-		return lPoint;
+		foreach (ArmPartsData lArm in iArms.dataArray) {
+			lIds.AddRange(new[] { lArm.shouldermodel_id, lArm.armmodel_id, lArm.handmodel_id });
+		}
+		foreach (LegPartsData lLeg in iLegs.dataArray) {
+			lIds.AddRange(new[] { lLeg.legmodel_id, lLeg.anklemodel_id, lLeg.footmodel_id });
+		}
+		foreach (string lId in lIds) {
+			foreach (string lSide in new[] { lId, lId.Replace("Left", "Right") }) {
+				GameObject lModel = (GameObject)Resources.Load("parts/" + lSide);
+				while (lModel.transform.childCount < 4) {
+					Child<Renderer>(lModel, "Mesh" + lModel.transform.childCount);
+				}
+			}
+		}
 	}
 
 	// A data list filled from Resources/data/<list>.json before it wakes.
@@ -230,5 +213,32 @@ public static class Scene
 		GameObject lObject = new GameObject(iName);
 		lObject.transform.parent = iParent.transform;
 		return lObject.AddComponent<T>();
+	}
+	// A plain object of the scene under the owner.
+	private static Component Node(Component iOwner, string iName)
+	{
+		GameObject lObject = new GameObject(iName);
+		lObject.transform.parent = iOwner.transform;
+		return lObject.transform;
+	}
+
+	// Scene objects at paths under the owner, made as placeholders of the absent scene.
+	private static GameObject[] Slots(Component iOwner, params string[] iPaths)
+	{
+		GameObject[] lSlots = new GameObject[iPaths.Length];
+		for (int i = 0; i < iPaths.Length; i++) {
+			lSlots[i] = iOwner.transform.Find(iPaths[i]).gameObject;
+		}
+		return lSlots;
+	}
+
+	private static T[] Slots<T>(Component iOwner, params string[] iPaths) where T : Component
+	{
+		GameObject[] lObjects = Slots(iOwner, iPaths);
+		T[] lSlots = new T[lObjects.Length];
+		for (int i = 0; i < lObjects.Length; i++) {
+			lSlots[i] = lObjects[i].GetComponent<T>();
+		}
+		return lSlots;
 	}
 }

@@ -41,8 +41,6 @@ namespace UnityEngine
 		public AnimationClip clip { get; private set; }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
-		public float normalizedTime { get; set; }
-		public float weight { get; set; } = 1f;
 		public float length { get { return 0f; } }
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
@@ -72,7 +70,6 @@ namespace UnityEngine
 
 		public WrapMode wrapMode { get; set; }
 		public AnimationClip clip { get; set; }
-		public bool playAutomatically { get; set; } = true;
 
 		internal override void OnCloned()
 		{
@@ -115,20 +112,12 @@ namespace UnityEngine
 		}
 
 		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
 		public void Stop() { m_Playing.Clear(); }
-		public void Stop(string name) { m_Playing.Remove(name); }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			m_States[newName] = new AnimationState(this, newName, clip);
-		}
-
-		public AnimationClip GetClip(string name)
-		{
-			AnimationState s;
-			return m_States.TryGetValue(name, out s) ? s.clip : null;
 		}
 
 		// The blank clips have run to their end.

@@ -101,14 +101,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in m_Components)
-				if (c is T t && c.IsAlive) list.Add(t);
-			return list.ToArray();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			foreach (GameObject g in Engine.Subtree(this))

@@ -34,8 +34,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return s_HasTouch ? 1 : 0; } }
 
-		public static Touch[] touches { get { return s_HasTouch ? new[] { s_Touch } : new Touch[0]; } }
-
 		public static Touch GetTouch(int index)
 		{
 			if (!s_HasTouch || index != 0) throw new ArgumentException("Index out of bounds.");

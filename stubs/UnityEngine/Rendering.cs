@@ -12,18 +12,11 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		internal Texture() { }
-		public virtual int width { get { return 0; } set { } }
-		public virtual int height { get { return 0; } set { } }
 	}
 
 	public class Texture2D : Texture
 	{
-		int m_Width, m_Height;
-
 		internal Texture2D() { }
-		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
-		public override int width { get { return m_Width; } set { m_Width = value; } }
-		public override int height { get { return m_Height; } set { m_Height = value; } }
 	}
 
 	public class Material : Object
@@ -55,8 +48,6 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
 		public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white; }
@@ -65,7 +56,7 @@ namespace UnityEngine
 		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
 		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
-		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
+		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f); }
 	}
 
 	public class Renderer : Component
