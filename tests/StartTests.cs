@@ -10,8 +10,8 @@ public class StartTests
 			string lScreen = lGame.Run("wait 30", "screen");
 
 			Assert.Contains("open: StartMenu\n", lScreen);
-			Assert.Contains("GUI/StartMenu/startButtonText: Start\n", lScreen);
-			Assert.Contains("GUI/StartMenu/OptionButtonText: Options\n", lScreen);
+			Assert.Contains("GUI/StartMenu/StartButton/Text: Start\n", lScreen);
+			Assert.Contains("GUI/StartMenu/OptionButton/Text: Options\n", lScreen);
 			Assert.Equal("CLEAR", SoundPool.GetCurrentBGMID());
 		}
 	}
