@@ -23,7 +23,7 @@ public static partial class Scene
 	};
 
 	// SoundPool ids the code plays.
-	private static readonly string[] sSEs = { "ROUND", "READY", "ACTION", "TIMEUP", "WIN", "EXCELLENT", "KO", "SELECT", "CANCEL", "GET", "GETITEM" };
+	private static readonly string[] sSEs = { "ROUND", "READY", "ACTION", "TIMEUP", "WIN", "EXCELLENT", "KO", "SELECT", "CANCEL", "GET", "GETITEM", "EQUIP" };
 	private static readonly string[] sBGMs = { "BATTLE", "BOSS1", "BOSS2", "CLEAR", "MENU" };
 
 	/// <summary>
