@@ -80,12 +80,14 @@ namespace Prime31
 			return owned.ContainsKey(sku);
 		}
 
-		// Stand-in only (tests): forgets queued payments and failures and every owned product.
+		// Stand-in only (tests): forgets queued payments and failures, every owned product and the
+		// listeners of the world before (a fresh start of the app has none).
 		public static void Reset()
 		{
 			paidPurchases.Clear();
 			consumeFailures.Clear();
 			owned.Clear();
+			GoogleIABManager.RemoveListeners();
 		}
 
 		private static GooglePurchase MakePurchase(string sku, string orderId, string packageName, string developerPayload)

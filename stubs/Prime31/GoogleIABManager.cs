@@ -16,6 +16,16 @@ namespace Prime31
 		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 		public static event Action<string> consumePurchaseFailedEvent;
 
+		internal static void RemoveListeners()
+		{
+			billingSupportedEvent = null;
+			billingNotSupportedEvent = null;
+			purchaseSucceededEvent = null;
+			purchaseFailedEvent = null;
+			consumePurchaseSucceededEvent = null;
+			consumePurchaseFailedEvent = null;
+		}
+
 		internal static void RaiseBillingSupported()
 		{
 			if (billingSupportedEvent != null)

@@ -49,7 +49,7 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Engine.Step();
 		}
 
-		// Destroys every object without callbacks and clears time, input, prefs and the answers above.
+		// Destroys every object without callbacks and clears time, input, prefs, the answers above and the plugin stand-ins.
 		public static void Reset()
 		{
 			Engine.Reset();
@@ -64,6 +64,9 @@ namespace UnityEngine
 			InternetReachability = NetworkReachability.NotReachable;
 			SocialAuthenticated = false;
 			ReportedAchievements.Clear();
+			// the plugin stand-ins start fresh too: no billing listeners, payments, fills or skips of the world before
+			Prime31.GoogleIAB.Reset();
+			AdstirVideoReward.Reset();
 		}
 
 		// The one touch on the screen for the coming frames, until changed (pixels, origin bottom left).

@@ -399,7 +399,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 				} else {
 					mPlayer2.SetOra();
 				}
-				mode = 1;
+				mode = ( GameData.GetTutorialStatus() == 0 ) ? 5 : 1;
 			}
 			break;
 		

@@ -212,7 +212,7 @@ public class PlayerManager : MonoBehaviour {
 		{
 			if (guardGauge < maxGuard)
 			{
-				if (maxGuard * 1/100 < 1) guardGauge += 1;
+				if (maxGuard * 1/400 < 1) guardGauge += 1;
 				else guardGauge += maxGuard * 1/400;
 				if (maxGuard < guardGauge) guardGauge = maxGuard;
 			}

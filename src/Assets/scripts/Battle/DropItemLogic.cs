@@ -136,7 +136,7 @@ public class DropItemLogic{
 		{ return false; }
 
 		foreach(AbstractPartsData crntPartsData in crntDropItemList){
-			if(crntPartsData.id == checkingParts.id && checkingParts.getCollectStatus() != 0){
+			if(crntPartsData.id == checkingParts.id){
 				Debug.Log(checkingParts.id + " is on the list");
 				return true;
 			}

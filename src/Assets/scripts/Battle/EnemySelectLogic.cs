@@ -37,7 +37,7 @@ Debug.Log("No enemyEncounterId: " + enemyEncounterId);
 Debug.Log("No enemyEncounter is defined!!");
 			return null;
 		}else if(totalDefined == 1) {
-			EnemyEncounter enemyEncounterToUse = listOperation.dataArray[0];
+			EnemyEncounter enemyEncounterToUse = encountedEnemy;
 Debug.Log("Selected EnemyId: " + enemyEncounterToUse.enemyIdArray[0]);
 			return EL_Singleton<EnemyDataList>.GetInstance().selectData(enemyEncounterToUse.enemyIdArray[0]);
 		}

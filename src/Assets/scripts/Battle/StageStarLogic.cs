@@ -37,7 +37,7 @@ public class StageStarLogic {
 	
 	// Called When Owned Fight Won
 	public void setFightWonResult(){
-		float remHp = EL_Singleton<GameSystem>.GetInstance().myPlayer.GetHp()/EL_Singleton<GameSystem>.GetInstance().myPlayer.GetMaxHp();
+		float remHp = (float)EL_Singleton<GameSystem>.GetInstance().myPlayer.GetHp()/EL_Singleton<GameSystem>.GetInstance().myPlayer.GetMaxHp();
 		remHpPerFight.Add(remHp);
 		wonNumStage++;
 	}

@@ -354,7 +354,7 @@ public class Prime31Manager : EL_Singleton<Prime31Manager> {
 	void androidConsumePurchaseFailedEvent( string error )
 	{
 		Debug.Log("androidConsumePurchaseFailedEvent: " + error );
-		this.OnNativeAfterConsumed(true, currentProductId, error);
+		this.OnNativeAfterConsumed(false, currentProductId, error);
 	}
 
 	#endregion

@@ -47,7 +47,6 @@ public class Menu_DroppedItemListMenu : Menu_StageClearMenu
 		}
 		
 		placeDroppedPartsInOrder();
-		displayStars();
 
 	}
 

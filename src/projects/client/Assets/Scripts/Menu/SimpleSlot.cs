@@ -97,7 +97,7 @@ public class SimpleSlot
 		
 		public int DropEnd {
 			get {
-				return drop ;
+				return DropStart + drop - 1 ;
 			}
 		}
 		
