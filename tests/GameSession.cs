@@ -16,6 +16,7 @@ public sealed class GameSession : IDisposable
 	public GameSession(string iPrefsFile = null)
 	{
 		Host.Reset();
+		GUIManager.ButtonFlag = false;
 		if (iPrefsFile != null) {
 			Host.PrefsFile = iPrefsFile;
 		}
