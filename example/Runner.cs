@@ -61,8 +61,8 @@ public class Runner
 	// wired to its menu as EZGUI_Button wires it.
 	private void Tap(string iPath)
 	{
-		GameObject lObject = GameObject.Find(iPath);
-		UIButton lButton = lObject.GetComponent<UIButton>();
+		GameObject lObject = Find(iPath);
+		UIButton lButton = lObject == null ? null : lObject.GetComponent<UIButton>();
 		if (lButton == null) {
 			mOut.WriteLine("no button at " + iPath);
 			return;
@@ -76,6 +76,29 @@ public class Runner
 		}
 		lButton.Press();
 		Host.Step(FRAMES_AFTER_INPUT);
+	}
+
+	// The object at the path, as GameObject.Find makes it; "name#N" is the N-th of the siblings of that name, as screen prints it.
+	private static GameObject Find(string iPath)
+	{
+		string[] lNames = iPath.Split('/');
+		GameObject lObject = GameObject.Find(lNames[0]);
+		for (int i = 1; i < lNames.Length && lObject != null; i++) {
+			string[] lName = lNames[i].Split('#');
+			if (lName.Length == 1) {
+				lObject = lObject.transform.Find(lNames[i]).gameObject;
+				continue;
+			}
+			int lNumber = int.Parse(lName[1], CultureInfo.InvariantCulture);
+			Transform lFound = null;
+			foreach (Transform lChild in lObject.transform) {
+				if (lChild.name == lName[0] && --lNumber == 0) {
+					lFound = lChild;
+				}
+			}
+			lObject = lFound == null ? null : lFound.gameObject;
+		}
+		return lObject;
 	}
 
 	// A finger down at iFrom, moved to iTo over a few frames, kept there iHoldFrames, then lifted.
@@ -150,8 +173,12 @@ public class Runner
 		if (iTexts.TryGetValue(iNode.gameObject, out lText)) {
 			mOut.WriteLine(iPath + ": " + lText.Text.Replace("\n", "\\n"));
 		}
+		Dictionary<string, int> lNumbers = new Dictionary<string, int>();
 		foreach (Transform lChild in iNode) {
-			WriteTexts(iTexts, lChild, iPath + "/" + lChild.name);
+			int lNumber;
+			lNumbers.TryGetValue(lChild.name, out lNumber);
+			lNumbers[lChild.name] = ++lNumber;
+			WriteTexts(iTexts, lChild, iPath + "/" + lChild.name + (lNumber > 1 ? "#" + lNumber : ""));
 		}
 	}
 

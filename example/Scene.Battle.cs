@@ -156,7 +156,6 @@ public static partial class Scene
 		lButton.star2Object = Node(lStars, "star2").gameObject;
 		lButton.star3Object = Node(lStars, "star3").gameObject;
 		lButton.newObject = Child<Animation>(lPrefab, "newIcon").gameObject;
-		lPrefab.AddComponent<MissionButtonStage>();
 		return lPrefab;
 	}
 
@@ -194,13 +193,4 @@ public static partial class Scene
 		return lPoint;
 	}
 
-}
-
-// The mission buttons differ by their stage's art: a mission button takes its stage's id as its name, so that a tap can name the stage.
-public class MissionButtonStage : MonoBehaviour
-{
-	private void Start()
-	{
-		name = GetComponent<MissionButton>().getStageData().stage_id;
-	}
 }
