@@ -91,6 +91,10 @@ public static partial class Scene
 		foreach (GameObject lRoot in sRoots) {
 			lRoot.SetActive(true);
 		}
+
+		// fields the scene left empty, which the stand-in filled as they woke: the dropped-parts list has no stars
+		Menu_DroppedItemListMenu lDropped = Menu<Menu_DroppedItemListMenu>("DroppedItemListWindow");
+		lDropped.starObject1 = lDropped.starObject2 = lDropped.starObject3 = null;
 	}
 
 	private static T Menu<T>(string iName) where T : Menu

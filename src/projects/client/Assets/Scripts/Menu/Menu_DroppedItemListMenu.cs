@@ -47,6 +47,7 @@ public class Menu_DroppedItemListMenu : Menu_StageClearMenu
 		}
 		
 		placeDroppedPartsInOrder();
+		displayStars();
 
 	}
 
