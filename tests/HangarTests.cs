@@ -33,7 +33,7 @@ public class HangarTests
 		return GUIManager.GetMenu(iMenu).IsOpen();
 	}
 
-	private static Menu_MainMenu Main()
+	private static Menu_MainMenu MainMenu()
 	{
 		return (Menu_MainMenu)GUIManager.GetMenu("MainMenu");
 	}
@@ -110,8 +110,8 @@ public class HangarTests
 		Property.release = iRelease;
 		try {
 			using (GameSession lGame = Hangar(iSaved)) {
-				Assert.Equal(iPartsNew, Main().partsNewIcon.activeSelf);
-				Assert.Equal(iWeaponNew, Main().weaponNewIcon.activeSelf);
+				Assert.Equal(iPartsNew, MainMenu().partsNewIcon.activeSelf);
+				Assert.Equal(iWeaponNew, MainMenu().weaponNewIcon.activeSelf);
 
 				lGame.Run("tap " + MAIN + "DebugMode/DebugButton");
 				Assert.Equal(!iRelease, IsOpen("DebugMenu"));
@@ -280,7 +280,7 @@ public class HangarTests
 			Assert.Equal(3, PlayerPrefs.GetInt("Boost"));
 			Assert.Equal(3, PlayerPrefs.GetInt("Drop"));
 			Assert.Equal(StageData.IS_OPEN, PlayerPrefs.GetInt("StageStatus_S0001"));
-			Assert.True(Main().dailyPresentsObject.activeSelf);
+			Assert.True(MainMenu().dailyPresentsObject.activeSelf);
 			Assert.Null(Object.FindObjectOfType<PartsListContainer>());
 		}
 	}
