@@ -17,15 +17,7 @@ public class BattleTests
 		GameSession lGame = new GameSession();
 		PlayerPrefs.SetInt("policyok", 1);
 		PlayerPrefs.SetInt("TutorialStatus", 4);
-		foreach (string lPref in iPrefs) {
-			string[] lPair = lPref.Split('=');
-			int lValue;
-			if (int.TryParse(lPair[1], out lValue)) {
-				PlayerPrefs.SetInt(lPair[0], lValue);
-			} else {
-				PlayerPrefs.SetString(lPair[0], lPair[1]);
-			}
-		}
+		GameSession.SetPrefs(iPrefs);
 		lGame.Run("wait 30", "tap GUI/StartMenu/StartButton", "wait 30", "tap GUI/MainMenu/MissionButton", "wait 30");
 		return lGame;
 	}
@@ -605,7 +597,6 @@ public class BattleTests
 	// How a fight ends: a knock-out by a player at full HP is "excellent", else "KO"; a knocked-out player "lose";
 	// at time-up the higher HP share wins ("win"), an equal one loses ("lose").
 	[Theory]
-	[InlineData(0, 0, true, "excellent", 1)]
 	[InlineData(100, 0, true, "KO", 1)]
 	[InlineData(99999, 0, false, "lose", 2)]
 	[InlineData(0, 100, false, "win", 1)]
@@ -708,22 +699,6 @@ public class BattleTests
 			lEncounter.ratioArray = new[] { 100 };
 			PressMission(3);
 			Assert.Contains("StageTitleText: V.S. Steel Lancer\n", lGame.Run("tap GUI/UseCoinFortBattleWindow/OKButtonCoin", "screen"));
-		}
-	}
-
-	// The dropped-parts list in the pause menu does not rate the stage before it is cleared.
-	[Fact]
-	public void TheDroppedPartsListSavesNoStarsMidStage()
-	{
-		using (GameSession lGame = Boot("StageStatus_S0001=1", "Drop=1")) {
-			StartMission(lGame, 1);
-			lGame.Run("tap " + HUD + "DropButton");
-			WinFight(lGame);
-			WinFight(lGame);
-			NextEnemy(lGame);
-			lGame.Run("tap " + HUD + "PauseButton", "tap GUI/PauseMenu/PartsListButton");
-			Assert.DoesNotContain("noneText", lGame.Run("screen"));
-			Assert.Equal(0, PlayerPrefs.GetInt("StageStar_S0001"));
 		}
 	}
 

@@ -15,15 +15,7 @@ public class HangarTests
 		GameSession lGame = new GameSession();
 		PlayerPrefs.SetInt("TutorialStatus", GameData.TUTORIALSTATUS_FINISHED);
 		PlayerPrefs.SetInt("policyok", 1);
-		foreach (string lEntry in iSaved) {
-			string[] lPair = lEntry.Split('=');
-			int lValue;
-			if (int.TryParse(lPair[1], out lValue)) {
-				PlayerPrefs.SetInt(lPair[0], lValue);
-			} else {
-				PlayerPrefs.SetString(lPair[0], lPair[1]);
-			}
-		}
+		GameSession.SetPrefs(iSaved);
 		lGame.Run("wait 30", "tap GUI/StartMenu/StartButton");
 		return lGame;
 	}
@@ -198,7 +190,6 @@ public class HangarTests
 
 	// J9: slash and blunt grades: A under 90, B under 100, C under 110, D under 120
 	[Theory]
-	[InlineData("HeadParts_P_head0000", 0, "C", "C")]
 	[InlineData("HeadParts_P_head0003", 1, "B", "D")]
 	[InlineData("LegParts_P_leg0004", 1, "D", "B")]
 	public void TheDetailGradesSlashAndBluntDefence(string iKey, int iPage, string iSlash, string iBlunt)

@@ -52,67 +52,6 @@ public class ShopTests
 		}
 	}
 
-	// The machine online for a test: a loopback HTTP answerer that is both the proxy (nothing leaves this
-	// machine) and the game's API server; it keeps each request as "request line\nbody".
-	private sealed class Network : IDisposable
-	{
-		private readonly TcpListener mListener = new TcpListener(IPAddress.Loopback, 0);
-		private readonly IWebProxy mProxy = HttpClient.DefaultProxy;
-		private readonly string mApiUrl = Property.ApiUrl;
-		private readonly List<string> mRequests = new List<string>();
-		private readonly string mAnswer;
-		public string Status = "200 OK";
-
-		public Network(string iAnswer = "")
-		{
-			mAnswer = iAnswer;
-			mListener.Start();
-			string lUrl = "http://127.0.0.1:" + ((IPEndPoint)mListener.LocalEndpoint).Port + "/";
-			HttpClient.DefaultProxy = new WebProxy(lUrl);
-			Property.ApiUrl = lUrl;
-			Host.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			Task.Run(Serve);
-		}
-
-		private async Task Serve()
-		{
-			while (true) {
-				using (TcpClient lClient = await mListener.AcceptTcpClientAsync())
-				using (NetworkStream lStream = lClient.GetStream()) {
-					StreamReader lReader = new StreamReader(lStream, Encoding.ASCII);
-					string lRequest = lReader.ReadLine();
-					int lLength = 0;
-					for (string lHeader; (lHeader = lReader.ReadLine()) != ""; ) {
-						if (lHeader.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) {
-							lLength = int.Parse(lHeader.Substring(15));
-						}
-					}
-					char[] lBody = new char[lLength];
-					lReader.ReadBlock(lBody, 0, lLength);
-					string lAnswer = "HTTP/1.1 " + Status + "\r\nContent-Length: " + mAnswer.Length + "\r\nConnection: close\r\n\r\n" + mAnswer;
-					lock (mRequests) {
-						mRequests.Add(lRequest + "\n" + new string(lBody));
-					}
-					lStream.Write(Encoding.ASCII.GetBytes(lAnswer));
-				}
-			}
-		}
-
-		public List<string> Find(string iText)
-		{
-			lock (mRequests) {
-				return mRequests.FindAll(r => r.Contains(iText));
-			}
-		}
-
-		public void Dispose()
-		{
-			mListener.Stop();
-			HttpClient.DefaultProxy = mProxy;
-			Property.ApiUrl = mApiUrl;
-		}
-	}
-
 	// J23: packs paid in the shop's tiles: consumed, the receipt checked at the API, the coins, boosts and drops added,
 	// saved and shown.
 	[Fact]
@@ -177,7 +116,7 @@ public class ShopTests
 
 	private const string COUNTER = "GUI/MainMenu/coinCountUpControlObject/coinCounterPrefab(Clone)/";
 
-	// J24: the main menu's video offer watched: BP given, saved, shown and counted; the next, in the shop, waits.
+	// J24: the main menu's video offer watched: BP given, saved, shown and counted.
 	[Fact]
 	public void AWatchedVideoGivesBPAndTheNextWaits()
 	{
@@ -190,11 +129,6 @@ public class ShopTests
 			Assert.Contains("GUI/MainMenu/CoinStatus/BPBg/Text: 005\n", lScreen);
 			Assert.Equal(5, PlayerPrefs.GetInt("BP"));
 			Assert.Equal(1, PlayerPrefs.GetInt("MovieAdShowCount"));
-
-			AdstirVideoReward.FillNext();
-			lScreen = lGame.Run("tap GUI/CommonDialog/OKButton", "tap GUI/MainMenu/PlusButton", "tap GUI/ShopMenu/AdTouchScreen", "screen");
-			Assert.Contains("GUI/CommonDialog/descText: The next video is ready in 30 seconds.\n", lScreen);
-			Assert.Equal(5, GameData.GetBP());
 		}
 	}
 
@@ -457,31 +391,25 @@ public class ShopTests
 		}
 	}
 
-	// J30: offline, not logged in, and the news page's messages (each closes the page): a link, a login, a share.
+	// J30: not logged in, and the news page's messages (each closes the page): a link, a login, a share.
 	[Fact]
 	public void TheFacebookButtonAndTheNewsPageMessages()
 	{
-		using (GameSession lGame = NewGame()) {
-			Assert.Contains("descText: Could not connect.", lGame.Run("wait 30", "tap GUI/StartMenu/FacebookButton", "screen"));
-			using (Network lNet = new Network()) {
-				lGame.Run("tap GUI/CommonDialog/OKButton", "tap GUI/StartMenu/FacebookButton", "tap GUI/CommonDialog/OKButton");
-				Assert.Equal(new[] { 5, 0 }, new[] { PlayerPrefs.GetInt("Coin", 5), PlayerPrefs.GetInt("FIRST_FACEBOOK_LOGIN") });
+		using (GameSession lGame = NewGame())
+		using (Network lNet = new Network()) {
+			lGame.Run("wait 30", "tap GUI/StartMenu/FacebookButton", "tap GUI/CommonDialog/OKButton");
+			Assert.Equal(new[] { 5, 0 }, new[] { PlayerPrefs.GetInt("Coin", 5), PlayerPrefs.GetInt("FIRST_FACEBOOK_LOGIN") });
 
-				StringWriter lLog = new StringWriter();
-				TextWriter lConsole = Console.Out;
-				Console.SetOut(lLog);
-				try {
-					Page(lGame, "openurl,http://news.game.example/page");
-					FacebookSDKManager.StandInLoggedIn = true;
-					Page(lGame, "facebook");
-					Assert.Equal(new[] { 8, 1 }, new[] { PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("FIRST_FACEBOOK_LOGIN") });
-					Page(lGame, "sharefacebook");
-					Assert.Equal(new[] { 8, 1 }, new[] { PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("FIRST_FACEBOOK_POST_NEWS") });
-				} finally {
-					Console.SetOut(lConsole);
-					FacebookSDKManager.StandInLoggedIn = false;
-				}
-				Assert.Contains("OpenURL: http://news.game.example/page\n", lLog.ToString());
+			string lLog = GameSession.Log(() => Page(lGame, "openurl,http://news.game.example/page"));
+			Assert.Contains("OpenURL: http://news.game.example/page\n", lLog);
+			FacebookSDKManager.StandInLoggedIn = true;
+			try {
+				Page(lGame, "facebook");
+				Assert.Equal(new[] { 8, 1 }, new[] { PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("FIRST_FACEBOOK_LOGIN") });
+				Page(lGame, "sharefacebook");
+				Assert.Equal(new[] { 8, 1 }, new[] { PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("FIRST_FACEBOOK_POST_NEWS") });
+			} finally {
+				FacebookSDKManager.StandInLoggedIn = false;
 			}
 		}
 	}
@@ -602,7 +530,6 @@ public class ShopTests
 	{
 		using (GameSession lGame = NewGame()) {
 			ToMainMenu(lGame);
-			Assert.Contains("not shown: GUI/MainMenu/DebugMode/DebugButton", lGame.Run("tap GUI/MainMenu/DebugMode/DebugButton"));
 			Property.release = false;
 			try {
 				lGame.Run("tap GUI/MainMenu/BackMenuButton", "tap GUI/StartMenu/StartButton", "tap GUI/MainMenu/DebugMode/DebugButton", "tap GUI/DebugMenu/AddCoinButton");

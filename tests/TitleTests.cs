@@ -48,8 +48,8 @@ public class TitleTests
 	[Fact]
 	public void OnlineNewsOpensTheNewsPageAndClearsTheUnreadMark()
 	{
-		using (GameSession lGame = new GameSession()) {
-			Host.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		using (GameSession lGame = new GameSession())
+		using (Network lNet = new Network()) {
 			PlayerPrefs.SetInt("TutorialStatus", GameData.TUTORIALSTATUS_FINISHED);
 			lGame.Run("wait 30");
 			GameObject lMark = GameObject.Find("GUI/StartMenu/NewsNewMarkButton");
@@ -71,10 +71,10 @@ public class TitleTests
 	[Fact]
 	public void OnlineAchievementsAsksTheSignInAndShowsNothingWhenRefused()
 	{
-		using (GameSession lGame = new GameSession()) {
-			Host.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			lGame.Run("wait 30", "tap GUI/StartMenu/AchievementsButton");
-
+		using (GameSession lGame = new GameSession())
+		using (Network lNet = new Network()) {
+			lGame.Run("wait 30");
+			Assert.Contains("GameCenterManager Login : False\n", GameSession.Log(() => lGame.Run("tap GUI/StartMenu/AchievementsButton")));
 			Assert.False(IsOpen("CommonDialog"));
 			Assert.True(IsOpen("StartMenu"));
 			Assert.Empty(Host.ReportedAchievements);
@@ -104,8 +104,8 @@ public class TitleTests
 	[Fact]
 	public void PolicyButtonShowsThePolicyPageAfterYes()
 	{
-		using (GameSession lGame = new GameSession()) {
-			Host.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		using (GameSession lGame = new GameSession())
+		using (Network lNet = new Network()) {
 			lGame.Run("wait 30", "tap GUI/StartMenu/StartButton", "tap GUI/PolicyDialog/PolicyButton", "tap GUI/CommonDialog/NoButton");
 			Assert.False(IsOpen("WebViewDialog"));
 

@@ -1,5 +1,5 @@
 // Stand-in for the Adstir ad plugin: AdstirPlugin, the banner ad. No ad is fetched or drawn;
-// it keeps whether the banner is shown and what was asked for.
+// it keeps whether the banner is shown.
 using UnityEngine;
 
 public class AdstirPlugin : MonoBehaviour
@@ -12,19 +12,9 @@ public class AdstirPlugin : MonoBehaviour
 	}
 
 	public bool IsShown { get; private set; }
-	public string Media { get; private set; }
-	public int Spot { get; private set; }
-	public int Width { get; private set; }
-	public int Height { get; private set; }
-	public Layout ShownLayout { get; private set; }
 
 	public void ShowAd(string media, int spot, int width, int height, Layout layout)
 	{
-		Media = media;
-		Spot = spot;
-		Width = width;
-		Height = height;
-		ShownLayout = layout;
 		IsShown = true;
 	}
 

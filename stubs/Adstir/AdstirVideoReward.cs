@@ -13,20 +13,13 @@ public class AdstirVideoReward
 	public static Action<int> OnCancel;
 	public static Action<int> OnClose;
 
-	private static string media;
 	private static readonly HashSet<int> spots = new HashSet<int>();
 	private static readonly HashSet<int> loaded = new HashSet<int>();
 	private static int fills;
 	private static int cancels;
-	private static bool paused;
-
-	// The media id given to Init, and whether the app is paused.
-	public static string Media { get { return media; } }
-	public static bool IsPaused { get { return paused; } }
 
 	public static void Init(string media, int[] spots)
 	{
-		AdstirVideoReward.media = media;
 		foreach (int spot in spots)
 		{
 			AdstirVideoReward.spots.Add(spot);
@@ -69,18 +62,10 @@ public class AdstirVideoReward
 
 	public static void AndroidPause()
 	{
-		paused = true;
 	}
 
 	public static void AndroidResume()
 	{
-		paused = false;
-	}
-
-	// Stand-in only (tests): whether a video is loaded for the spot and not yet shown.
-	public static bool IsLoaded(int spot)
-	{
-		return loaded.Contains(spot);
 	}
 
 	// Stand-in only (tests): the next Load finds a video.
@@ -95,13 +80,12 @@ public class AdstirVideoReward
 		cancels++;
 	}
 
-	// Stand-in only (tests): forgets queued fills and skips, loaded videos and the pause.
+	// Stand-in only (tests): forgets queued fills and skips, and loaded videos.
 	public static void Reset()
 	{
 		fills = 0;
 		cancels = 0;
 		loaded.Clear();
-		paused = false;
 	}
 
 	private static void Call(Action<int> callback, int spot)

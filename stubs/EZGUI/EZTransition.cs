@@ -6,11 +6,6 @@ public class EZTransition
 	private UIPanelBase panel;
 	private bool running;
 
-	public bool IsRunning()
-	{
-		return running;
-	}
-
 	internal void Start(UIPanelBase owner)
 	{
 		panel = owner;

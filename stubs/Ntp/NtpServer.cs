@@ -17,7 +17,6 @@ namespace Ntp
 		private readonly int requestedPort;
 		private volatile Socket socket;
 		private Thread thread;
-		private int answered;
 
 		// port 0 lets the system choose a free port; Port then tells which.
 		public NtpServer(int port = 0)
@@ -27,12 +26,6 @@ namespace Ntp
 
 		// The UDP port the server listens on (0 before Start).
 		public int Port { get; private set; }
-
-		// How many requests have been answered.
-		public int Answered
-		{
-			get { return Volatile.Read(ref answered); }
-		}
 
 		public void Start()
 		{
@@ -97,7 +90,6 @@ namespace Ntp
 				{
 					continue;
 				}
-				Interlocked.Increment(ref answered);
 				try
 				{
 					s.SendTo(reply, client);

@@ -23,7 +23,7 @@ namespace UnityEngine
 	{
 		public static int width { get { return 800; } }
 		public static int height { get { return 480; } }
-		public static Resolution currentResolution { get { return new Resolution { width = 800, height = 480, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = 800, height = 480 }; } }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 	}
 
@@ -31,7 +31,6 @@ namespace UnityEngine
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public int refreshRate { get; set; }
 	}
 
 	public static class SystemInfo

@@ -52,7 +52,5 @@ namespace UnityEngine
 				if (mb != null) Engine.EnabledChanged(mb);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; } }
 	}
 }

@@ -24,7 +24,7 @@ namespace UnityEngine
 		static int s_FillDepth;
 
 		internal static int FrameCount;
-		internal static double TimeNow, RealTimeNow;
+		internal static double TimeNow;
 
 		sealed class InvokeEntry
 		{
@@ -98,7 +98,7 @@ namespace UnityEngine
 			foreach (Component c in g.m_Components.ToArray())
 				if (c is MonoBehaviour mb && mb.IsAlive)
 				{
-					StopCoroutines(mb, null, null);
+					StopCoroutines(mb);
 					Deactivate(mb);
 				}
 		}
@@ -419,7 +419,7 @@ namespace UnityEngine
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null)
 			{
-				StopCoroutines(mb, null, null);
+				StopCoroutines(mb);
 				Deactivate(mb);
 				if (mb.m_Awoken) CallMessage(mb, "OnDestroy");
 			}
@@ -433,8 +433,8 @@ namespace UnityEngine
 			c.m_Destroyed = true;
 			if (c is MonoBehaviour mb)
 			{
-				StopCoroutines(mb, null, null);
-				CancelInvoke(mb, null);
+				StopCoroutines(mb);
+				CancelInvoke(mb);
 			}
 		}
 
@@ -453,7 +453,6 @@ namespace UnityEngine
 		{
 			Coroutine co = new Coroutine();
 			co.m_Owner = owner;
-			co.m_Routine = routine;
 			co.m_Stack.Push(routine);
 			s_Coroutines.Add(co);
 			Advance(co);
@@ -515,14 +514,11 @@ namespace UnityEngine
 			s_Coroutines.Remove(co);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine, Coroutine coroutine)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_Coroutines.ToArray())
 			{
-				if ((object)co.m_Owner != owner) continue;
-				if (routine != null && co.m_Routine != routine) continue;
-				if (coroutine != null && co != coroutine) continue;
-				Finish(co);
+				if ((object)co.m_Owner == owner) Finish(co);
 			}
 		}
 
@@ -533,14 +529,9 @@ namespace UnityEngine
 			s_Invokes.Add(new InvokeEntry { Owner = owner, Name = name, Due = TimeNow + delay });
 		}
 
-		internal static void CancelInvoke(MonoBehaviour owner, string name)
+		internal static void CancelInvoke(MonoBehaviour owner)
 		{
-			s_Invokes.RemoveAll(e => (object)e.Owner == owner && (name == null || e.Name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return s_Invokes.Exists(e => (object)e.Owner == owner && (name == null || e.Name == name));
+			s_Invokes.RemoveAll(e => (object)e.Owner == owner);
 		}
 
 		// ---- the frame ----
@@ -550,7 +541,6 @@ namespace UnityEngine
 			FrameCount++;
 			double dt = (1.0 / 30.0) * Time.timeScale;
 			TimeNow += dt;
-			RealTimeNow += 1.0 / 30.0;
 			Input.BeginFrame();
 
 			foreach (MonoBehaviour mb in s_PendingStart.ToArray())
@@ -609,7 +599,7 @@ namespace UnityEngine
 			s_NeedPurge = false;
 			s_FillDepth = 0;
 			FrameCount = 0;
-			TimeNow = RealTimeNow = 0;
+			TimeNow = 0;
 		}
 	}
 }

@@ -37,7 +37,7 @@ namespace UnityEngine
 		// Every Social.ReportProgress call: achievement id -> last progress reported.
 		public static Dictionary<string, double> ReportedAchievements = new Dictionary<string, double>();
 
-		// Frames run so far (also Time.frameCount).
+		// Frames run so far.
 		public static int FrameCount { get { return Engine.FrameCount; } }
 
 		// One frame: Start of new scripts, FixedUpdate, Update, coroutines, Invoke, LateUpdate, then the end of frame
@@ -75,7 +75,7 @@ namespace UnityEngine
 		// No finger on the screen (touchCount 0).
 		public static void ClearTouch() { Input.ClearTouch(); }
 
-		// Holds or releases a key; GetKeyDown/GetKeyUp see the change in the next frame.
+		// Holds or releases a key; GetKeyDown sees the change in the next frame.
 		public static void SetKey(KeyCode key, bool held) { Input.SetKey(key, held); }
 	}
 }

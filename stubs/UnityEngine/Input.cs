@@ -15,11 +15,9 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -30,7 +28,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_HeldLastFrame = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 
 		public static int touchCount { get { return s_HasTouch ? 1 : 0; } }
 
@@ -42,15 +39,12 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
 
-		// At the start of each frame: which keys went down or up since the last frame.
+		// At the start of each frame: which keys went down since the last frame.
 		internal static void BeginFrame()
 		{
 			s_Down.Clear();
-			s_Up.Clear();
 			foreach (KeyCode k in s_Held) if (!s_HeldLastFrame.Contains(k)) s_Down.Add(k);
-			foreach (KeyCode k in s_HeldLastFrame) if (!s_Held.Contains(k)) s_Up.Add(k);
 			s_HeldLastFrame.Clear();
 			s_HeldLastFrame.UnionWith(s_Held);
 		}
@@ -58,7 +52,7 @@ namespace UnityEngine
 		internal static void SetTouch(Vector2 position, TouchPhase phase)
 		{
 			Vector2 delta = phase == TouchPhase.Began || !s_HasTouch ? Vector2.zero : position - s_Touch.position;
-			s_Touch = new Touch { fingerId = 0, position = position, deltaPosition = delta, deltaTime = Time.deltaTime, tapCount = 1, phase = phase };
+			s_Touch = new Touch { position = position, deltaPosition = delta, deltaTime = Time.deltaTime, phase = phase };
 			s_HasTouch = true;
 		}
 
@@ -76,7 +70,6 @@ namespace UnityEngine
 			s_Held.Clear();
 			s_HeldLastFrame.Clear();
 			s_Down.Clear();
-			s_Up.Clear();
 		}
 	}
 

@@ -25,15 +25,7 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine);
 		}
 
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine, null); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, null, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null); }
-
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 	}
 
 	public class YieldInstruction { }
@@ -43,7 +35,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal readonly System.Collections.Generic.Stack<IEnumerator> m_Stack = new System.Collections.Generic.Stack<IEnumerator>();
-		internal IEnumerator m_Routine;
 		internal object m_Wait;
 		internal int m_WaitFrame;
 		internal double m_WaitUntil;

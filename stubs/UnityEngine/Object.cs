@@ -21,8 +21,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value ?? ""; }
 
-		public int GetInstanceID() { return m_InstanceID; }
-
 		// Alive until destroyed (objects made with `new` are alive too).
 		internal bool IsAlive { get { return !m_Destroyed; } }
 

@@ -23,8 +23,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 		Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-		Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-		Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
 		internal Material() { }
 		public Material(Shader shader) { this.shader = shader; }
@@ -39,8 +37,6 @@ namespace UnityEngine
 		{
 			m_Colors = new Dictionary<string, Color>(source.m_Colors);
 			m_Textures = new Dictionary<string, Texture>(source.m_Textures);
-			m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
-			m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
 		}
 
 		internal override void OnCloned() { CopyFrom(this); }
@@ -53,10 +49,8 @@ namespace UnityEngine
 		public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 		public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { Texture t; return m_Textures.TryGetValue(propertyName, out t) ? t : null; }
-		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
-		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f); }
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
+		public void SetTextureScale(string propertyName, Vector2 scale) { }
 	}
 
 	public class Renderer : Component
@@ -98,21 +92,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		List<Vector3> m_Positions = new List<Vector3>();
-
-		internal override void OnCloned()
-		{
-			base.OnCloned();
-			m_Positions = new List<Vector3>(m_Positions);
-		}
-
-		public void SetPosition(int index, Vector3 position)
-		{
-			while (m_Positions.Count <= index) m_Positions.Add(Vector3.zero);
-			m_Positions[index] = position;
-		}
-
-		public Vector3 GetPosition(int index) { return index < m_Positions.Count ? m_Positions[index] : Vector3.zero; }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	public class TrailRenderer : Renderer

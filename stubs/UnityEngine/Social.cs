@@ -4,13 +4,7 @@ using System;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
-	{
-		string userName { get; }
-		string id { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
 		bool authenticated { get; }
@@ -25,8 +19,6 @@ namespace UnityEngine
 	{
 		sealed class LocalUser : ILocalUser
 		{
-			public string userName { get { return authenticated ? "Player" : ""; } }
-			public string id { get { return authenticated ? "1" : "0"; } }
 			public bool authenticated { get { return Host.SocialAuthenticated; } }
 			public void Authenticate(Action<bool> callback) { if (callback != null) callback(Host.SocialAuthenticated); }
 		}

@@ -7,11 +7,7 @@ namespace UnityEngine
 
 		public static float time { get { return (float)Engine.TimeNow; } }
 		public static float timeSinceLevelLoad { get { return (float)Engine.TimeNow; } }
-		public static float realtimeSinceStartup { get { return (float)Engine.RealTimeNow; } }
 		public static float deltaTime { get { return Frame * timeScale; } }
-		public static float unscaledDeltaTime { get { return Frame; } }
-		public static float fixedDeltaTime { get { return Frame; } }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get { return Engine.FrameCount; } }
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): WWW, real HTTP through HttpClient (honouring HttpClient.DefaultProxy),
-// started at construction; usable as a coroutine yield until done.
+// Stand-in for the Unity engine (UnityEngine): WWW, real HTTP through HttpClient (through the HttpClient.DefaultProxy
+// in force when it is made), started at construction; usable as a coroutine yield until done.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -35,15 +35,15 @@ namespace UnityEngine
 					else if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
 						request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				}
-			Task.Run(() => Send(request));
+			HttpClientHandler handler = new HttpClientHandler { Proxy = HttpClient.DefaultProxy, UseProxy = true };
+			Task.Run(() => Send(request, handler));
 		}
 
-		async Task Send(HttpRequestMessage request)
+		async Task Send(HttpRequestMessage request, HttpClientHandler handler)
 		{
-			// A client per request, so that the HttpClient.DefaultProxy in force now applies.
 			try
 			{
-				using (HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = true }))
+				using (HttpClient client = new HttpClient(handler))
 				using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
 				{
 					m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);

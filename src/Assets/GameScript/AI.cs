@@ -4,7 +4,7 @@ using UnityEngine;
 // it plays the fighter only through PlayerManager's public API, as the player's input does.
 public class AI
 {
-	// EnemyData.aiId: "0".."3" or one of these names, weakest first; anything else is "normal"
+	// EnemyData.aiId: one of these names, weakest first; anything else is "normal"
 	private static readonly string[] LEVEL_NAME = { "easy", "normal", "hard", "boss" };
 	private const int LEVEL_DEFAULT = 1;
 
@@ -57,16 +57,9 @@ public class AI
 
 	public void SetAI( string aiId )
 	{
-		level = LEVEL_DEFAULT;
-		if ( aiId == null ) {
-			return;
-		}
-		string id = aiId.Trim().ToLowerInvariant();
-		int n;
-		if ( int.TryParse( id, out n ) ) {
-			level = Mathf.Clamp( n, 0, LEVEL_NAME.Length - 1 );
-		} else if ( System.Array.IndexOf( LEVEL_NAME, id ) >= 0 ) {
-			level = System.Array.IndexOf( LEVEL_NAME, id );
+		level = System.Array.IndexOf( LEVEL_NAME, aiId );
+		if ( level < 0 ) {
+			level = LEVEL_DEFAULT;
 		}
 	}
 
@@ -78,9 +71,6 @@ public class AI
 
 	public void DoUpdate()
 	{
-		if ( mPlayer == null ) {
-			return;
-		}
 		// the battle tutorial's rival is a dummy until the tutorial's steps are done
 		if ( gs.tuto && gs.mTuto.GetMode() != BattleTutorial.MODE_PLAY ) {
 			return;
