@@ -18,10 +18,12 @@ public static partial class Scene
 		Menu_AlertMenu lAlert = Menu<Menu_AlertMenu>("AlertWindow");
 		lAlert.movieAdButtonObj = Slots(lAlert, "MovieAdButton")[0];
 
-		// the free-coin counter on the main menu: its video offer is the main menu's "MovieAdButton"
+		// the free-coin counter on the main menu: its video offer is the main menu's "MovieAdButton"; it counts the
+		// coins on the main menu's coin status
 		Menu_MainMenu lMain = Menu<Menu_MainMenu>("MainMenu");
 		CoinCountUpControl lCoinCount = Node(lMain, "coinCountUpControlObject").gameObject.AddComponent<CoinCountUpControl>();
 		lCoinCount.coinCounterPrefab = CoinCounterPrefab();
+		lCoinCount.mainMenuCoinText = Slots<SpriteText>(lMain, "CoinStatus/CoinBg/Text")[0];
 		lMain.coinCountUpControlObject = lCoinCount.gameObject;
 
 		// the stage clear's posts: the Twitter button is its object; a post shows the black screen that a tap closes

@@ -76,13 +76,14 @@ public class ShopTests
 	private const string VALID = "{\"result\":{\"IsValidReceipt\":true}}";
 	private const string INVALID = "{\"result\":{\"IsValidReceipt\":false}}";
 
-	// J23: each purchase result and its dialogs (each closed with OK), and the coins it leaves.
+	// J23: each purchase result and its dialogs (each closed with OK), and the coins it leaves; a null result is an
+	// invalid receipt.
 	[Theory]
 	[InlineData(false, false, null, "200 OK", VALID, false, "Network Error|No Connection", 5)]
 	[InlineData(true, false, null, "200 OK", VALID, false, "", 5)]
 	[InlineData(true, true, "Item not owned", "200 OK", VALID, false, "SYSTEM ERROR", 5)]
 	[InlineData(true, true, null, "500 Internal Server Error", VALID, false, "SYSTEM ERROR", 5)]
-	[InlineData(true, true, null, "200 OK", INVALID, false, "No Video", 5)]
+	[InlineData(true, true, null, "200 OK", "{\"result\":null}", false, "No Video", 5)]
 	[InlineData(true, true, null, "200 OK", "{\"result\":{\"errorString\":\"Receipt refused\"}}", false, "Receipt refused|No Video", 5)]
 	[InlineData(true, true, null, "200 OK", INVALID, true, "Thanks for watching!\\nReward: 1", 6)]
 	public void APurchaseResultGivesItsDialogs(bool iOnline, bool iPaid, string iConsumeError, string iStatus, string iAnswer, bool iVideo, string iDialogs, int iCoins)
@@ -136,7 +137,7 @@ public class ShopTests
 	[Theory]
 	[InlineData(0, 10, -1, true, false, "You can watch 10 videos a day.", 0, 10)]
 	[InlineData(-1, 10, -1, true, false, "Reward: 5", 5, 1)]
-	[InlineData(0, 1, 10, true, false, "The next video is ready in 30 seconds.", 0, 1)]
+	[InlineData(0, 1, 10, true, false, "You can watch a video every 30 seconds.", 0, 1)]
 	[InlineData(0, 1, 31, true, false, "Reward: 5", 5, 2)]
 	[InlineData(0, 1, -1, true, true, "open: ShopMenu\n", 0, 1)]
 	[InlineData(0, 0, -1, false, false, "No video is available now.", 0, 0)]
@@ -303,7 +304,9 @@ public class ShopTests
 			ToMainMenu(lGame);
 			Until(lGame, () => GameData.GetCoin() == 4);
 
-			Assert.Matches("coinCounterText: Next coin in \\[#2f0202\\](30:0|29:5)\\d\n", lGame.Run("wait 10", "screen"));
+			string lScreen = lGame.Run("wait 10", "screen");
+			Assert.Matches("coinCounterText: Next coin in \\[#2f0202\\](30:0|29:5)\\d\n", lScreen);
+			Assert.Contains("GUI/MainMenu/CoinStatus/CoinBg/Text: 004\n", lScreen);
 			Assert.Equal(4, PlayerPrefs.GetInt("Coin"));
 			Assert.True(DateTime.UtcNow - DateTime.Parse(PlayerPrefs.GetString("CoinUpDate")) < TimeSpan.FromMinutes(1));
 		}
@@ -376,7 +379,7 @@ public class ShopTests
 			FacebookSDKManager.StandInLoggedIn = true;
 			try {
 				string lScreen = lGame.Run("wait 30", "tap GUI/StartMenu/FacebookButton", "screen");
-				Assert.Contains("GUI/CommonDialog/descText: You got 3 coins!\n", lScreen);
+				Assert.Contains("GUI/CommonDialog/descText: Log in with Facebook to get 3 coins!\n", lScreen);
 				lScreen = lGame.Run("tap GUI/CommonDialog/OKButton", "screen");
 				Assert.Contains("GUI/StartMenu/FacebookBalloon/Text: Share the game with friends!\n", lScreen);
 				Assert.Equal(new[] { 8, 1 }, new[] { PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("FIRST_FACEBOOK_LOGIN") });

@@ -61,6 +61,19 @@ namespace UnityEngine
 					p.Set = (o, v) => field.SetValue(o, v);
 					info.Properties.Add(p);
 				}
+			info.OnDeserialized = FillClasses;
+		}
+
+		// As Unity does, a serialized class field read as null is an empty object.
+		static void FillClasses(object obj)
+		{
+			for (Type t = obj.GetType(); t != null && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					Type c = f.FieldType;
+					if (IsSerialized(f) && c.IsClass && c != typeof(string) && !c.IsArray && !c.IsGenericType && f.GetValue(obj) == null)
+						f.SetValue(obj, Activator.CreateInstance(c));
+				}
 		}
 
 		public static string ToJson(object obj) { return ToJson(obj, false); }
@@ -92,6 +105,7 @@ namespace UnityEngine
 					if (!IsSerialized(f) || !root.TryGetPropertyValue(f.Name, out node)) continue;
 					f.SetValue(objectToOverwrite, node == null ? null : node.Deserialize(f.FieldType, s_Options));
 				}
+			FillClasses(objectToOverwrite);
 		}
 	}
 }
