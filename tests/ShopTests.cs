@@ -294,7 +294,7 @@ public class ShopTests
 		}
 	}
 
-	// J28: below five a coin comes back per half hour of server time, saved, and the countdown starts again.
+	// J28: below five a coin comes back per half hour of server time, saved, and the countdown keeps what was left over.
 	[Fact]
 	public void ACoinComesBackPerHalfHour()
 	{
@@ -305,17 +305,34 @@ public class ShopTests
 			Until(lGame, () => GameData.GetCoin() == 4);
 
 			string lScreen = lGame.Run("wait 10", "screen");
-			Assert.Matches("coinCounterText: Next coin in \\[#2f0202\\](30:0|29:5)\\d\n", lScreen);
+			Assert.Matches("coinCounterText: Next coin in \\[#2f0202\\](25:0|24:5)\\d\n", lScreen);
 			Assert.Contains("GUI/MainMenu/CoinStatus/CoinBg/Text: 004\n", lScreen);
 			Assert.Equal(4, PlayerPrefs.GetInt("Coin"));
-			Assert.True(DateTime.UtcNow - DateTime.Parse(PlayerPrefs.GetString("CoinUpDate")) < TimeSpan.FromMinutes(1));
+			Assert.InRange((DateTime.UtcNow - DateTime.Parse(PlayerPrefs.GetString("CoinUpDate"))).TotalMinutes, 4.9, 5.1);
+		}
+	}
+
+	// J28: five coins kept for hours, then one spent on a stage: it comes back half an hour after the spending.
+	[Fact]
+	public void ACoinSpentAfterHoursAtFiveComesBackInHalfAnHour()
+	{
+		using (GameSession lGame = NewGame()) {
+			PlayerPrefs.SetInt("Coin", 5);
+			PlayerPrefs.SetString("CoinUpDate", DateTime.UtcNow.AddHours(-10).ToString());
+			ToMainMenu(lGame);
+			StartStage(lGame, "OKButtonCoin");
+			lGame.Run("tap " + HUD + "PauseButton", "tap GUI/PauseMenu/GiveUpButton", "tap GUI/AlertWindow/OKButton");
+			Until(lGame, () => lGame.Run("screen").Contains("coinCounterText: "));
+
+			Assert.Matches("coinCounterText: Next coin in \\[#2f0202\\](30:0|29:5)\\d\n", lGame.Run("screen"));
+			Assert.Equal(4, GameData.GetCoin());
 		}
 	}
 
 	// J28: the countdown, coins added up to five, the first start of the count, no server time, and the video offer at five.
 	[Theory]
 	[InlineData(3, 605, true, 3, "Next coin in \\[#2f0202\\]19:5\\d")]
-	[InlineData(1, 3900, true, 3, "Next coin in \\[#2f0202\\](30:0|29:5)\\d")]
+	[InlineData(1, 3900, true, 3, "Next coin in \\[#2f0202\\](25:0|24:5)\\d")]
 	[InlineData(3, 3900, true, 5, "Watch a video!")]
 	[InlineData(3, -1, true, 3, "Next coin in \\[#2f0202\\](30:0|29:5)\\d")]
 	[InlineData(3, 3900, false, 3, "Offline")]
@@ -364,7 +381,7 @@ public class ShopTests
 				string[] lLines = lPosts[1].Split('\n', 2)[1].Split("\r\n", StringSplitOptions.RemoveEmptyEntries);
 				Assert.Equal(20, lLines.Length);
 				Assert.StartsWith("v=1&tid=UA-00000000-0&an=jp.brarovik.fightingidnx&", lLines[0]);
-				Assert.EndsWith("&sc=start", lLines[0]);
+				Assert.EndsWith("&t=event&ec=Session&ea=start&sc=start", lLines[0]);
 				Assert.Contains("&t=event&ec=Test&ea=Event24&el=&ev=0\r\n", lPosts[2]);
 			}
 		}

@@ -111,7 +111,7 @@ public class TitleTests
 
 			lGame.Run("tap GUI/PolicyDialog/PolicyButton", "tap GUI/CommonDialog/YesButton");
 			Assert.True(IsOpen("WebViewDialog"));
-			Assert.Equal(Property.PolicyURL, Object.FindObjectOfType<WebViewObject>().Url);
+			Assert.Equal("https://api.game.example/other/privacy_policy_br_idn.txt", Object.FindObjectOfType<WebViewObject>().Url);
 
 			lGame.Run("key escape");
 			Assert.False(IsOpen("WebViewDialog"));

@@ -299,6 +299,9 @@ public class AnalyticsManager : EL_Singleton<AnalyticsManager>
 			TrackingSession request_t = request as TrackingSession;
 			if (request_t!=null) {
 				appendCommon (ref line);
+				append (ref line, "t", request_t.t);
+				append (ref line, "ec", request_t.ec);
+				append (ref line, "ea", request_t.sc);
 				append (ref line, "sc", request_t.sc);
 			}
 			break;
@@ -371,7 +374,7 @@ public class AnalyticsManager : EL_Singleton<AnalyticsManager>
 			src = src + "&";
 		}
 		
-		src = src + k + "=" + v;
+		src = src + k + "=" + Uri.EscapeDataString(v);
 	}
 	#endregion // Private Method
 
@@ -412,6 +415,8 @@ public class AnalyticsManager : EL_Singleton<AnalyticsManager>
 			}
 		}
 		
+		public string t = "event";					// HIT-Type
+		public string ec = "Session";				// Event category
 		public string sc = "start";				// Session start session end	start / end / none
 	}
 	public class TrackingEvent : TrackingRequest

@@ -70,6 +70,7 @@ public class CoinCountUpControl : MonoBehaviour {
 			} else if (GameData.GetCoin () >= 5) {
 				// コイン数更新
 				mainMenuCoinText.Text = string.Format ("{0:000}", GameData.GetCoin ());
+				CoinState.getInstance ().update (delegate(bool result, int remaininSec) {});
 				
 				// 映像広告チェック
 				EL_Singleton<MovieAdLimitManager>.GetInstance ().EnableMovieAd (delegate(MovieAdLimitManager.ErrorCode code) {

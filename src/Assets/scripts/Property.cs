@@ -19,10 +19,10 @@ public static class Property {
     public static float autoTimeScale = 1.0f;
     public const bool StartMenuKtbAd = false;
     public const int MAX_BUNDLES = 4;
-    public static string DEVELOPMENT_API_URL = "http://stg.api.game.example/";
-	public static string PRODUCTION_API_URL = "http://api.game.example/";
+    public static string DEVELOPMENT_API_URL = "https://stg.api.game.example/";
+	public static string PRODUCTION_API_URL = "https://api.game.example/";
 	public static string ApiUrl = DEVELOPMENT_API_URL;
-    public static string PolicyURL = "http://api.game.example/other/privacy_policy_br_idn.txt";
+    public static string PolicyURL = "https://api.game.example/other/privacy_policy_br_idn.txt";
 
 	public static string[] languages = new string[] {
 		"JP", "EN", "KR", "CN", "ID"

@@ -38,6 +38,8 @@ public class CoinState {
 			}
 
 			if (GameData.GetCoin() >= MAX_COIN) {
+				lastUpdatedDate = cacheUtcNow;
+				GameData.SetCoinUpDate(lastUpdatedDate.ToString());
 				handler(true, 0);
 				return;
 			}
@@ -77,8 +79,8 @@ public class CoinState {
 				GameData.AddCoin(unit);
 			}
 
-			GameData.SetCoinUpDate(currentTime.ToString());
-			lastUpdatedDate = currentTime;
+			lastUpdatedDate = lastUpdatedDate.AddMilliseconds((double)unit * EL_Singleton<ConfigManager>.GetInstance().Conf.CoinInterval.CoinUpSpanms);
+			GameData.SetCoinUpDate(lastUpdatedDate.ToString());
 			GameData.Save(false);
 		}
 

@@ -11,14 +11,17 @@ public class EL_Singleton<T> : MonoBehaviour where T : EL_Singleton<T>
 	private bool mIsInitialized = false;
 
 	/// <summary>
-	/// The instance; found in the scene if it was not awake yet, else made on a new object.
+	/// The instance; found in the scene if it was not awake yet (an active object first), else made on a new object.
 	/// A destroyed instance is still answered when no other one exists.
 	/// </summary>
 	public static T GetInstance()
 	{
 		if (sInstance == null) {
 			T[] lFound = Resources.FindObjectsOfTypeAll<T>();
-			if (lFound.Length > 0) {
+			T lActive = FindObjectOfType<T>();
+			if (lActive != null) {
+				sInstance = lActive;
+			} else if (lFound.Length > 0) {
 				sInstance = lFound[0];
 			} else if ((object)sInstance == null) {
 				sInstance = new GameObject(typeof(T).Name).AddComponent<T>();

@@ -96,6 +96,7 @@ public class NetworkManager : EL_Singleton<NetworkManager>
 				error = ErrorType.ParseError;
 			}
 		}
+		www.Dispose();
 
 		if (model == null) {
 			model = new TModel();
