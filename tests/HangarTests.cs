@@ -188,6 +188,18 @@ public class HangarTests
 		}
 	}
 
+	// Paging over no items stays on the first page, whichever way it turns and whatever page is asked for
+	[Fact]
+	public void PagingOverNoItemsStaysOnTheFirstPage()
+	{
+		PagingUtil lPaging = new PagingUtil();
+		lPaging.init(0, 3);
+		lPaging.changePage(1);
+		lPaging.changePage(-1);
+		lPaging.setCurrentPageNumber(-1);
+		Assert.Equal(0, lPaging.getCurrentPage());
+	}
+
 	// J9: slash and blunt grades: A under 90, B under 100, C under 110, D under 120
 	[Theory]
 	[InlineData("HeadParts_P_head0003", 1, "B", "D")]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -221,6 +222,7 @@ public class TitleTests
 				Assert.Equal(AbstractPartsData.COLLECT_STATUS_EQUIPPED, PlayerPrefs.GetInt("WeaponData_Long00"));
 
 				lGame.Run("tap GUI/StartMenu/OptionButton", "tap GUI/OptionMenu/SeOn");
+				GameData.SetUseVIBE(true);
 				GameData.SetCoin(2);
 				GameData.Save();
 				StageData lStage = EL_Singleton<StageDataList>.GetInstance().stageArray[1];
@@ -228,10 +230,13 @@ public class TitleTests
 				EL_Singleton<GameData>.GetInstance().saveStageStatus(lStage);
 				lGame.Run("quit");
 			}
+			// the app starts afresh: no setting kept in memory
+			typeof(GameData).GetField("sUseVIBE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			using (GameSession lGame = new GameSession(lPrefs)) {
 				lGame.Run("wait 30");
 				Assert.Equal(2, GameData.GetCoin());
 				Assert.False(GameData.GetUseSE());
+				Assert.True(GameData.GetUseVIBE());
 				Assert.Equal("P_head0000", GameData.currentPlayerData.headparts_id);
 				Assert.Equal(StageData.IS_OPEN, EL_Singleton<StageDataList>.GetInstance().stageArray[1].getPlayStatus());
 				Assert.Equal(StageData.IS_CLOSE, EL_Singleton<StageDataList>.GetInstance().stageArray[2].getPlayStatus());

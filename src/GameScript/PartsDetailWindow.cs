@@ -148,6 +148,12 @@ public class PartsDetailWindow : MonoBehaviour
 			SoundPool.PlaySE("EQUIP");
 			
 			destroyBlackBg ();
+
+			// closeハンドラーがある場合は実行
+			if(this.CloseHandler != null) {
+				this.CloseHandler();
+				this.CloseHandler = null;
+			}
 		}
 	}
 	
@@ -160,8 +166,8 @@ public class PartsDetailWindow : MonoBehaviour
 			if(buttonParent.getFlag() == AbstractPartsData.IS_EQUIPPED &&
 				this.partsData.getPartsType() == data.getPartsType()) {
 				buttonParent.activateOpenButton();
-				this.partsData.setCollectStatus(AbstractPartsData.IS_OPENED);
-				EL_Singleton<GameData>.GetInstance().savePartsStatus(this.partsData);
+				data.setCollectStatus(AbstractPartsData.IS_OPENED);
+				EL_Singleton<GameData>.GetInstance().savePartsStatus(data);
 			}
 		}
 	}

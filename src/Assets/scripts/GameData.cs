@@ -741,6 +741,7 @@ public class GameData : EL_Singleton<GameData>
 
 		sUseBGM = (PlayerPrefs.GetInt (SYSTEM_USE_BGM, 1) == 1);
 		sUseSE = (PlayerPrefs.GetInt (SYSTEM_USE_SE, 1) == 1);
+		sUseVIBE = (PlayerPrefs.GetInt (SYSTEM_USE_VIBE, 0) == 1);
 		sAutoLogin = (PlayerPrefs.GetInt (AUTO_LOGIN_GAMECENTER, 1) == 1);
 		sFirstUseBoost = (PlayerPrefs.GetInt (FIRST_USE_BOOST, 0) == 1);
 		sFirstUseDrop = (PlayerPrefs.GetInt (FIRST_USE_DROP, 0) == 1);

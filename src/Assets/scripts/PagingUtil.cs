@@ -19,6 +19,9 @@ public class PagingUtil {
     
 		public void changePage(int iMove)
 		{
+			if(mPageCount <= 0) {
+				return;
+			}
 			mPageIndex += iMove;
 
 			while(mPageIndex<0) {
@@ -33,6 +36,7 @@ public class PagingUtil {
 		public void setCurrentPageNumber(int page)
 		{
 			if( page > mPageCount - 1 )page = mPageCount - 1;
+			if( page < 0 )page = 0;
 			mPageIndex = page;
 		}
 

@@ -92,7 +92,7 @@ public class UITutorial : EL_Singleton<UITutorial> {
 		
 		if( this.tutorialEnd1Object != null 
 				&& this.currentTutorial == UITutorial.TUTORIALSTATUS_DISPCOINPRESENT 
-				&& this.tutorialEnd1Object.GetComponent<Animation>().IsPlaying("DroppedPartsListMenu") == false 
+				&& this.tutorialEnd1Object.GetComponent<Animation>().IsPlaying("DroppedPartsListMenu_Close") == false 
 				&& this.tutorialEnd1Finished == true
 			)
 		{
@@ -108,7 +108,7 @@ public class UITutorial : EL_Singleton<UITutorial> {
 		}
 		if( this.tutorialDispBoosterPresentObject != null 
 				&& this.currentTutorial == UITutorial.TUTORIALSTATUS_DISPDROPPRESENT 
-				&& this.tutorialDispBoosterPresentObject.GetComponent<Animation>().IsPlaying("DroppedPartsListMenu") == false 
+				&& this.tutorialDispBoosterPresentObject.GetComponent<Animation>().IsPlaying("DroppedPartsListMenu_Close") == false 
 				&& this.tutorialDispBoosterPresentFinished == true
 			)
 		{
@@ -116,7 +116,7 @@ public class UITutorial : EL_Singleton<UITutorial> {
 		}
 		if( this.tutorialDispDropPresentObject != null 
 				&& this.currentTutorial == UITutorial.TUTORIALSTATUS_BACK2MAIN1 
-				&& this.tutorialDispDropPresentObject.GetComponent<Animation>().IsPlaying("DroppedPartsListMenu") == false 
+				&& this.tutorialDispDropPresentObject.GetComponent<Animation>().IsPlaying("DroppedPartsListMenu_Close") == false 
 				&& this.tutorialDispDropPresentFinished == true
 			)
 		{

@@ -118,8 +118,8 @@ public class Menu_CommonDialog : Menu
         case DialogType.TIMER:
             TimerIcon.SetActive(true);
             CancelButton.SetActive(true);
-            if (Property.release) {
-                ElaspedTimeText.gameObject.SetActive(false);
+            if (!Property.release) {
+                ElaspedTimeText.gameObject.SetActive(true);
             }
             break;
 

@@ -123,6 +123,7 @@ public class Menu_DebugMenu : Menu
             data.setPlayStatus(2);
             EL_Singleton<GameData>.GetInstance().saveStageStatus(data);
             stageId++;
+            stageId %= EL_Singleton<StageDataList>.GetInstance().stageArray.Length;
         }
         else if(iButton.name == FACEBOOK_BUTTON)
         {

@@ -71,7 +71,7 @@ public class Menu_StartMenu : Menu {
 			if( PlayerPrefs.GetInt( "send_first_start_event", 0 ) == 0 ){
 				PlayerPrefs.SetInt( "send_first_start_event", 1 );
 				PlayerPrefs.Save();
-				EL_Singleton<AnalyticsManager>.GetInstance().TrackEvent( AnalyticsDefine.EVENT_CATEGORY_FIRST_START, AnalyticsDefine.EVENT_CATEGORY_FIRST_START, string.Empty, 0 );
+				EL_Singleton<AnalyticsManager>.GetInstance().TrackEvent( AnalyticsDefine.EVENT_CATEGORY_FIRST_START, AnalyticsDefine.EVENT_FIRST_START, string.Empty, 0 );
 			}
 			EL_Singleton<AnalyticsManager>.GetInstance().TrackEvent( AnalyticsDefine.EVENT_CATEGORY_APP_START, AnalyticsDefine.EVENT_APP_START, string.Empty, 0 );
 			EL_Singleton<AnalyticsManager>.GetInstance().Send();
