@@ -309,7 +309,9 @@ public class BattleTests
 
 			lGame.Run("key escape", "tap GUI/PauseMenu/PartsListButton");
 			Assert.Contains("noneText: No parts dropped.", lGame.Run("screen"));
-			lGame.Run("tap GUI/DroppedItemListWindow/ScreenTapButton", "tap GUI/PauseMenu/BoostBuy", "tap GUI/ItemBuyWindow/ShopItem1");
+			lGame.Run("tap GUI/DroppedItemListWindow/ScreenTapButton", "tap GUI/PauseMenu/PartsListButton", "key escape");
+			Assert.StartsWith("open: PauseMenu\n", lGame.Run("screen"));
+			lGame.Run("tap GUI/PauseMenu/BoostBuy", "tap GUI/ItemBuyWindow/ShopItem1");
 			Assert.Equal(1, GameData.GetBoost());
 			lGame.Run("tap GUI/CommonDialog/OKButton", "tap GUI/PauseMenu/GiveUpButton", "tap GUI/AlertWindow/OKButton");
 			Assert.True(IsOpen("MainMenu"));
@@ -594,11 +596,12 @@ public class BattleTests
 		}
 	}
 
-	// How a fight ends: a knock-out by a player at full HP is "excellent", else "KO"; a knocked-out player "lose";
-	// at time-up the higher HP share wins ("win"), an equal one loses ("lose").
+	// How a fight ends: a knock-out by a player at full HP is "excellent", else "KO"; a knocked-out player "lose",
+	// also when both are knocked out at once; at time-up the higher HP share wins ("win"), an equal one loses ("lose").
 	[Theory]
 	[InlineData(100, 0, true, "KO", 1)]
 	[InlineData(99999, 0, false, "lose", 2)]
+	[InlineData(99999, 99999, false, "lose", 2)]
 	[InlineData(0, 100, false, "win", 1)]
 	[InlineData(0, 0, false, "lose", 2)]
 	public void AFightEndsByKnockOutOrTimeUp(int iPlayerDamage, int iRivalDamage, bool iKnockOut, string iMessage, int iResult)
@@ -686,6 +689,55 @@ public class BattleTests
 			DropItemLogic.getInstance().chooseStageDropItems(new[] { lEnemy }, EL_Singleton<StageDataList>.GetInstance().stageArray[1]);
 			AbstractPartsData lPlanned = DropItemLogic.getInstance().getDropPartsFromAllPossibilities(0);
 			Assert.Equal(iDrop, lPlanned == null ? null : lPlanned.id);
+		}
+	}
+
+	// Weighted draws reach every weighted entry, the last one too, and none of no weight: enemies, their weapons, dice.
+	[Fact]
+	public void WeightedDrawsReachEveryWeightedEntryAndNoOther()
+	{
+		using (GameSession lGame = new GameSession()) {
+			lGame.Run("wait 1");
+			GameData.TOTAL_BATTLES = 3;
+			EL_Singleton<EnemyEncounterList>.GetInstance().getEnemyEncounterById("EE0000").ratioArray = new[] { 1, 1, 0 };
+			EL_Singleton<WeaponEncounterList>.GetInstance().selectWeaponEncounter("WE0001").ratioArray = new[] { 1, 1 };
+			SortedSet<string> lDrawn = new SortedSet<string>(StringComparer.Ordinal);
+			for (int i = 0; i < 40; i++) {
+				EnemySelectLogic.getInstance().chooseStageEnemies(EL_Singleton<StageDataList>.GetInstance().stageArray[1]);
+				EnemyData lEnemy = EnemySelectLogic.getInstance().getStageEnemyArray()[0];
+				lDrawn.Add(lEnemy.id);
+				lDrawn.Add(lEnemy.weapon.id);
+				lDrawn.Add("dice " + Util.dice(new[] { 0, 1 }));
+			}
+			Assert.Equal(new[] { "E0001", "E0002", "Long00", "Wknife00", "dice 1" }, lDrawn);
+		}
+	}
+
+	// The rival's hits add its enemy attack to its weapon's: a big one knocks the player out at one hit.
+	[Fact]
+	public void TheRivalsHitsAddTheEnemysAttack()
+	{
+		using (GameSession lGame = Boot()) {
+			foreach (EnemyData lEnemy in EL_Singleton<EnemyDataList>.GetInstance().dataArray) {
+				lEnemy.atk = 100000;
+			}
+			StartMission(lGame, 0);
+			Battle.mPlayer2.SetAttack(0, 0);
+			Until(() => Battle.mPlayer1.GetHp() < Battle.mPlayer1.GetMaxHp(), 100);
+			Assert.Equal(0, Battle.mPlayer1.GetHp());
+		}
+	}
+
+	// A map asked for takes the arena's place under the battle system.
+	[Fact]
+	public void SetMapPutsTheMapInTheArenasPlace()
+	{
+		using (GameSession lGame = new GameSession()) {
+			lGame.Run("wait 1");
+			GameObject lArena = Battle.mMap;
+			Battle.SetMap(1);
+			Assert.NotSame(lArena, Battle.mMap);
+			Assert.Same(Battle.transform, Battle.mMap.transform.parent);
 		}
 	}
 

@@ -445,7 +445,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 						mode = 2;
 					}
 				} else {
-					if ( rivalsPlayer.GetHp() > 0 ) {
+					if ( rivalsPlayer.GetHp() >= 0 ) {
 						waitCnt = 0;
 						mode = 2;
 					}
@@ -922,6 +922,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 			Destroy (mMap);
 			mMap = null;
 		}
+		mMap = (GameObject)Instantiate(Resources.Load ("map/" + map));
 		mMap.transform.parent=this.transform;
 		mMap.transform.position=new Vector3(0,0,0);
 		mMap.transform.localScale=new Vector3(1,1,1);

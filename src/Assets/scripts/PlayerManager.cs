@@ -319,7 +319,8 @@ public class PlayerManager : MonoBehaviour {
 				break;
 			
 			case GUARD:
-				guardGauge -= maxGuard * 1/200;
+				if (maxGuard * 1/200 < 1) guardGauge -= 1;
+				else guardGauge -= maxGuard * 1/200;
 				if (guardGauge < 0) {
 					guardGauge = 0;
 					mGuard.SetActive(false); 
@@ -404,13 +405,13 @@ public class PlayerManager : MonoBehaviour {
 							
 						}else if ((ret == GUARD) || (ret == CRASH)){
 							state = 4;	//コンボ1個目とRivalが防御とクラッシュの時はガーン！って言う処理
-							int guard = (mWeapon.atk * ArtData.Art[currentAttack, atIndex+1] / 100);
+							int guard = (attack * ArtData.Art[currentAttack, atIndex+1] / 100);
 							if (guard < 1) guard = 1;
 							mRival.AddGuard(guard, ArtData.Art[currentAttack, atIndex+5], ArtData.Art[currentAttack, atIndex+2]);
 							AddEx(1);
 						}else{
 							state = 3;
-							mRival.AddDamage(mWeapon.atk, ArtData.Art[currentAttack, atIndex],
+							mRival.AddDamage(attack, ArtData.Art[currentAttack, atIndex],
 											ArtData.Art[currentAttack, atIndex+2],	//のけぞり時間
 											ArtData.Art[currentAttack, atIndex+6],	//吹き飛び時間短
 											ArtData.Art[currentAttack, atIndex+7],	//吹き飛び時間長

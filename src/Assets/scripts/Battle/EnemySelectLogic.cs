@@ -42,7 +42,7 @@ Debug.Log("Selected EnemyId: " + enemyEncounterToUse.enemyIdArray[0]);
 			return EL_Singleton<EnemyDataList>.GetInstance().selectData(enemyEncounterToUse.enemyIdArray[0]);
 		}
 
-		int rnd = Random.Range(0, (totalRatio - 1));
+		int rnd = Random.Range(0, totalRatio);
 		
 		string selectedEnemyId=string.Empty;
 		int crntValue=0;
@@ -104,7 +104,7 @@ Debug.Log ("only 1 defined. " + weaponEncounterToUse.id + ", " + weaponEncounter
 			return EL_Singleton<WeaponDataList>.GetInstance().selectData(weaponEncounterToUse.weaponIdArray[0]);
 		}
 		
-		int rnd = Random.Range(0, (totalRatio - 1));
+		int rnd = Random.Range(0, totalRatio);
 		
 		string selectedWeaponId=string.Empty;
 		int crntVal=0;

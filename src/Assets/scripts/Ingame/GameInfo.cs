@@ -209,6 +209,7 @@ public class GameInfo : MonoBehaviour
                         SetGuardButton(true);
                         return 1;
                     }
+                    SetGuardButton(false);
                 }
                 else
                 {

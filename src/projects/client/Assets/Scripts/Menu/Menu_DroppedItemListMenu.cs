@@ -79,7 +79,7 @@ public class Menu_DroppedItemListMenu : Menu_StageClearMenu
 
 	public override void OnBackButton()
 	{
-		base.OnBackButton();
+		Debug.Log("OnBackButton : " + gameObject.name);
 		OnMenuButtonPressedBackbutton();
 	}
 }
