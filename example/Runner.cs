@@ -1,4 +1,4 @@
-// The player's commands, one a line, as DESIGN's table gives them: wait, tap, touch, swipe, hold, key, screen, quit.
+// The player's commands, one a line: wait, tap, touch, swipe, hold, key, screen, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
