@@ -48,7 +48,7 @@ public class CoinState {
 				processHealCoin(cacheUtcNow, handler);
 			} else {
 				TimeSpan span = cacheUtcNow - lastUpdatedDate;
-				int unit = (int)((double)span.TotalMilliseconds / (double)EL_Singleton<ConfigManager>.GetInstance().Conf.CoinInterval.CoinUpSpanms);
+				int unit = (int)(span.TotalMilliseconds / EL_Singleton<ConfigManager>.GetInstance().Conf.CoinInterval.CoinUpSpanms);
 				if (unit > 0) {
 					EL_Singleton<NTPManager>.GetInstance().GetUtcNowFromNTP((bool result, DateTime currentTime) =>
 					{
@@ -71,7 +71,7 @@ public class CoinState {
 
 	void processHealCoin(DateTime currentTime, Action<bool, int> handler) {
 		TimeSpan span = currentTime - lastUpdatedDate;
-		int unit = (int)((double)span.TotalMilliseconds / (double)EL_Singleton<ConfigManager>.GetInstance().Conf.CoinInterval.CoinUpSpanms);
+		int unit = (int)(span.TotalMilliseconds / EL_Singleton<ConfigManager>.GetInstance().Conf.CoinInterval.CoinUpSpanms);
 		if (unit > 0) {
 			if (GameData.GetCoin() + unit >= MAX_COIN) {
 				GameData.SetCoin(MAX_COIN);
@@ -89,6 +89,6 @@ public class CoinState {
 
 	int getRemainingSec(DateTime UtcNow) {
 		TimeSpan span = UtcNow - lastUpdatedDate;
-		return (int)(((double)EL_Singleton<ConfigManager>.GetInstance().Conf.CoinInterval.CoinUpSpanms - span.TotalMilliseconds) / 1000) + 1;
+		return (int)((EL_Singleton<ConfigManager>.GetInstance().Conf.CoinInterval.CoinUpSpanms - span.TotalMilliseconds) / 1000) + 1;
 	}
 }

@@ -23,7 +23,7 @@ public class EnemyEncounterList : EL_Singleton<EnemyEncounterList>
 		if(idArrayPosHash == null){
 			idArrayPosHash = new Hashtable();
 			for(int i=0; i<dataArray.Length; i++){
-				EnemyEncounter enemyEncounter = ((EnemyEncounter)dataArray[i]);
+				EnemyEncounter enemyEncounter = dataArray[i];
 				idArrayPosHash.Add(enemyEncounter.id, i);
 				
 				for(int j=0; j<enemyEncounter.enemyIdArray.Length; j++){

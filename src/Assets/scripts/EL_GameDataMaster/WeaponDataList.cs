@@ -34,7 +34,7 @@ public class WeaponDataList : EL_Singleton<WeaponDataList>, InterfacePartsList
 	public WeaponData selectData(string id)
 	{
 		for(int i=0; i<dataArray.Length; i++){
-			WeaponData weaponData = ((WeaponData)dataArray[i]);
+			WeaponData weaponData = dataArray[i];
 			
 			if(weaponData.id == id){
 				return weaponData;
