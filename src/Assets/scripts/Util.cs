@@ -49,8 +49,7 @@ public static class Util
 	
 	public static float GetFrameRate(float delta) {
         float FrameRate = 0.016666668f;
-        float dif = (float)((float)delta / FrameRate);
-        return dif;
+        return delta / FrameRate;
     }
 	
 	public static void logger(string line)

@@ -42,9 +42,7 @@ public class StageDataList : EL_Singleton<StageDataList>, InterfacePartsList
 	
 	public int getStagePos(string stageId)
 	{
-		int stageDataPos = (int)idArrayPosHash[stageId];
-
-		return stageDataPos;
+		return (int)idArrayPosHash[stageId];
 	}
 	
 	public StageData GetStageData(string stageId){

@@ -16,8 +16,7 @@ public class EnemyDataList : EL_Singleton<EnemyDataList>, InterfacePartsList
 
 	public EnemyData selectData(string id){
 		for (int i = 0; i < dataArray.Length; i++) {
-			EnemyData d_temp =  dataArray [i];
-			if (d_temp.id == id) {
+			if (dataArray [i].id == id) {
 				return dataArray [i];
 			}
 		}
