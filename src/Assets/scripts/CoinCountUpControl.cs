@@ -62,12 +62,12 @@ public class CoinCountUpControl : MonoBehaviour {
 		if (!nowUpdate) {
 			nowUpdate = true;
 			// マップに行くまでは None
-			if (GameData.GetTutorialStatus () != 4) {
+			if (GameData.GetTutorialStatus () != GameData.TUTORIALSTATUS_FINISHED) {
 				// 何も表示しない
 				SetVisibleNoCoinCounter (false);
 				nowUpdate = false;
 				
-			} else if (GameData.GetCoin () >= 5) {
+			} else if (GameData.GetCoin () >= CoinState.MAX_COIN) {
 				// コイン数更新
 				mainMenuCoinText.Text = string.Format ("{0:000}", GameData.GetCoin ());
 				CoinState.getInstance ().update (delegate(bool result, int remaininSec) {});
@@ -99,7 +99,7 @@ public class CoinCountUpControl : MonoBehaviour {
 						// コイン取得成功
 						
 						// 常に　5貯まっていたら、残量枠は表示しない
-						if (GameData.GetCoin () >= 5) {
+						if (GameData.GetCoin () >= CoinState.MAX_COIN) {
 							// コイン数更新
 							mainMenuCoinText.Text = string.Format ("{0:000}", GameData.GetCoin ());
 							
@@ -110,7 +110,7 @@ public class CoinCountUpControl : MonoBehaviour {
 			
 							// 常にコインが貯まってないかチェック
 							// 5コイン貯まっていたら、消す
-							if (GameData.GetCoin () >= 5) {
+							if (GameData.GetCoin () >= CoinState.MAX_COIN) {
 								SetVisibleNoCoinCounter (false);
 							} else {
 								// 残量あり
@@ -134,7 +134,7 @@ public class CoinCountUpControl : MonoBehaviour {
 						}
 					} else {
 						// 常に　5
-						if (GameData.GetCoin () >= 5) {
+						if (GameData.GetCoin () >= CoinState.MAX_COIN) {
 							SetVisibleNoCoinCounter (false);
 						} else {
 							// ネットができなかった場合、残量枠は出しつづける

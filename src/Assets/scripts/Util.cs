@@ -149,7 +149,7 @@ public static class Util
 	
 	public static bool HasNoReadNews()
 	{
-		if (GameData.GetTutorialStatus() != 4) return false;
+		if (GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED) return false;
 		if (!NetworkManager.IsConnectedNetwork()) return false;
 
 		int newsNumber = EL_Singleton<ConfigManager>.GetInstance().Conf.News.NewsNumberAndroid;
