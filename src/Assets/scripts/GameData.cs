@@ -241,7 +241,7 @@ public class GameData : EL_Singleton<GameData>
 
     public static void SetDrop (int iDrop)
     {
-        sDrop = Mathf.Clamp (iDrop, 0, BOOST_MAX);
+        sDrop = Mathf.Clamp (iDrop, 0, DROP_MAX);
     }
 
     public static int GetDrop ()
