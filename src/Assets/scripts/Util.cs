@@ -31,14 +31,14 @@ public static class Util
 				totalDice += data[i];
 			}
 
-			int f = Random.Range(0,totalDice);
+			int roll = Random.Range(0,totalDice);
           
             totalDice = 0;
             int result = -1;
 			for(i=0; i<data.Length; i++)
 			{      
 				totalDice += data[i];
-                if(totalDice > f) {
+                if(totalDice > roll) {
                     result = i;
                     break;
                 }

@@ -22,8 +22,8 @@ public class DebugInfo : MonoBehaviour {
 	public void SetMessage(string str)
 	{
 	}
-	public void SetFps(int a)
+	public void SetFps(int fps)
 	{
-		Fps.Text = a+"fps";
+		Fps.Text = fps+"fps";
 	}
 }

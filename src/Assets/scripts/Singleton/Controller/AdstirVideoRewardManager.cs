@@ -104,8 +104,8 @@ public class AdstirVideoRewardManager : EL_Singleton<AdstirVideoRewardManager>
 			}
 			else if (code == MovieAdLimitManager.ErrorCode.ErrorInterval)
 			{
-				int ss = EL_Singleton<ConfigManager>.GetInstance().Conf.MovieAd.ShowIntervalSec;
-				GUIManager.OpenDialog(Menu_CommonDialog.DialogType.OK, GameString.GetString("MovieAdIntervalTitle"), string.Format(GameString.GetString("MovieAdIntervalDetail"), ss), (result) =>
+				int intervalSec = EL_Singleton<ConfigManager>.GetInstance().Conf.MovieAd.ShowIntervalSec;
+				GUIManager.OpenDialog(Menu_CommonDialog.DialogType.OK, GameString.GetString("MovieAdIntervalTitle"), string.Format(GameString.GetString("MovieAdIntervalDetail"), intervalSec), (result) =>
 				                      {
 					if (handler != null)
 					{
