@@ -102,14 +102,14 @@ public class GameSystem : EL_Singleton<GameSystem>
 		//　アクセス子の記述
 		get
 		{
-			return ( mode == 1 );
+			return ( mode == Consts.MODE_GAME );
 		}
 	}
 	
 	// ターン制限
 	private int time = 60;
 	
-	private int mode = 0;
+	private int mode = Consts.MODE_INIT;
 	private int waitCnt = 0;
 	private int time_bk = 0;
 	private int rivalState_bk = 0;
@@ -158,7 +158,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 		int rt;
 		
 		switch ( mode ) {
-		case 5:
+		case Consts.MODE_TUTO:
 			// chuutorial
 			rt = mTuto.DoUpdate();
 			if ( rt == 7 || rt == 12 ) {
@@ -182,7 +182,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 			//どちらかのhpが0(負け)になったらやること
 			if ( myPlayer.GetHp() == 0 ||  rivalsPlayer.GetHp() == 0 ) {
 				InitResult();
-				mode = 7;
+				mode = Consts.MODE_BEFORE_RESULT;
 			}
 			
 			if ( zoomCnt > 0 ) {
@@ -197,19 +197,19 @@ public class GameSystem : EL_Singleton<GameSystem>
 			}
 			break;
 		
-		case 8:
+		case Consts.MODE_CAMERA_WAIT:
 			// カメラ移行用
 			waitCnt--;
 			mCamera.transform.position = new Vector3( ( mPlayer1.transform.position.x + mPlayer2.transform.position.x ) / 2, 16, 6);
 			mCamera.transform.LookAt( new Vector3( ( mPlayer1.transform.position.x + mPlayer2.transform.position.x ) / 2, 2, 0 ) );
 			
 			if ( waitCnt < 0 ) {
-				mode = 9;
+				mode = Consts.MODE_CAMERA;
 				waitCnt = FRAME_RATE;
 			}
 			break;
 						
-		case 9:
+		case Consts.MODE_CAMERA:
 			// カメラの回転
 			mCamera.transform.RotateAround ( new Vector3 ( ( mPlayer1.transform.position.x + mPlayer2.transform.position.x ) / 2, 2, 0 ), Vector3.up, 6 );
 			mCamera.transform.position -= Vector3.up * 14 / FRAME_RATE;
@@ -219,7 +219,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 			if ( waitCnt < 0 ) {
 				mCamera.transform.position = new Vector3( ( mPlayer1.transform.position.x + mPlayer2.transform.position.x ) / 2, 2, -6 );
 				mCamera.transform.LookAt( new Vector3( ( mPlayer1.transform.position.x + mPlayer2.transform.position.x ) / 2, 2, 0 ) );
-				mode = 3;
+				mode = Consts.MODE_PREPARE;
 				SoundPool.PlaySE("ROUND");
 				waitCnt = FRAME_RATE * 3;
 				currentBgm = "BATTLE";
@@ -239,12 +239,12 @@ public class GameSystem : EL_Singleton<GameSystem>
 			}
 			
 			break;
-		case 0:
+		case Consts.MODE_INIT:
 			InitGame();
 			waitCnt = 20;
-			mode = 10;
+			mode = Consts.MODE_WAIT;
 			break;
-		case 3:
+		case Consts.MODE_PREPARE:
 			if ( waitCnt == FRAME_RATE * 5 / 3 ) {
 				SoundPool.PlaySE("READY");
 				SetMessage( "Message/ready" );
@@ -257,9 +257,9 @@ public class GameSystem : EL_Singleton<GameSystem>
 			if ( waitCnt < 0 ) {
 				SetMessage( "Message/action" );
 				SoundPool.PlaySE("ACTION");
-				mode = 1;
+				mode = Consts.MODE_GAME;
 				if ( GameData.GetTutorialStatus() == 0 ) {
-					mode = 5;
+					mode = Consts.MODE_TUTO;
 					InitTuto();
 				} else {
 					myPlayer.SetState(Common.STATE_AT1);
@@ -268,11 +268,11 @@ public class GameSystem : EL_Singleton<GameSystem>
 			}
 			break;
 		// 対戦中
-		case 1:
+		case Consts.MODE_GAME:
 			time--;
 			if ( time < FRAME_RATE * 2 ) {
 				waitCnt = TIME_UP_FRAME;
-				mode = 4;
+				mode = Consts.MODE_TIME_UP;
 				SetMessage ( "Message/timeup" );
 				SoundPool.PlaySE("TIMEUP");
 				mGameInfo.DoUpdate();
@@ -305,7 +305,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 				//どちらかのhpが0(負け)になったらやること
 				if ( myPlayer.GetHp() == 0 ||  rivalsPlayer.GetHp() == 0 ) {
 					InitResult();
-					mode = 7;
+					mode = Consts.MODE_BEFORE_RESULT;
 				}
 				
 				if ( zoomCnt > 0 ) {
@@ -321,7 +321,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 			}
 			break;
 		
-		case 6:
+		case Consts.MODE_SPECIAL:
 			cntSpecialCamera++;
 			if ( cntSpecialCamera < 16 ) {
 	            mPlayer1.OnPause();			
@@ -399,13 +399,13 @@ public class GameSystem : EL_Singleton<GameSystem>
 				} else {
 					mPlayer2.SetOra();
 				}
-				mode = ( GameData.GetTutorialStatus() == 0 ) ? 5 : 1;
+				mode = ( GameData.GetTutorialStatus() == 0 ) ? Consts.MODE_TUTO : Consts.MODE_GAME;
 			}
 			break;
 		
 			//タイムアップで試合が終了したときに立つフラグ
 			//少し間を置いてDetermineに
-		case 4:
+		case Consts.MODE_TIME_UP:
 			waitCnt--;
 		
 			if ( waitCnt < 1 ) {
@@ -417,10 +417,10 @@ public class GameSystem : EL_Singleton<GameSystem>
 					rivalsPlayer.SetState(Common.STATE_WIN);
 				}
 				InitResultTimeup();
-				mode = 2;
+				mode = Consts.MODE_RESULT;
 			}		
 			break;
-		case 7:
+		case Consts.MODE_BEFORE_RESULT:
 			myPlayer.DoUpdate();
 			rivalsPlayer.DoUpdate();
 		
@@ -430,7 +430,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 				if(myPlayer.GetHp()>0){
 					if( 0 < EL_Singleton<GameData>.GetInstance().GetBattleWon() ) {
 						waitCnt = FRAME_RATE * 2;
-						mode = 2;
+						mode = Consts.MODE_RESULT;
 						myPlayer.SetState( Common.STATE_SPEC3_START );
 						mCamera.transform.position = new Vector3( myPlayer.transform.position.x + 1.0f * 3, 2f, -1f );
 						mCamera.transform.LookAt( new Vector3( mPlayer1.transform.position.x, 2f, mPlayer1.transform.position.z ) );
@@ -442,18 +442,18 @@ public class GameSystem : EL_Singleton<GameSystem>
 						message.transform.localScale = new Vector3( 0.1f, 0.1f, 0.1f );
 					} else {
 						waitCnt = 0;
-						mode = 2;
+						mode = Consts.MODE_RESULT;
 					}
 				} else {
 					if ( rivalsPlayer.GetHp() >= 0 ) {
 						waitCnt = 0;
-						mode = 2;
+						mode = Consts.MODE_RESULT;
 					}
 				}
 			}
 			break;
 			
-		case 2:
+		case Consts.MODE_RESULT:
 			waitCnt--;
 			if ( waitCnt < 0 ) {
 				message.SetActiveRecursively(false);
@@ -463,7 +463,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 							SetMessage( "Message/stageclear" );
 							SoundPool.StopBGM();
 							SoundPool.PlayBGM("CLEAR");
-							mode = 11;
+							mode = Consts.MODE_CLEAR;
 							waitCnt = FRAME_RATE * 2;
 							break;
 						} else {
@@ -481,7 +481,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 							SetMessage( "Message/stageclear" );
 							SoundPool.StopBGM();
 							SoundPool.PlayBGM("CLEAR");
-							mode = 11;
+							mode = Consts.MODE_CLEAR;
 							waitCnt = FRAME_RATE * 2;
 							message.transform.position = mCamera.ScreenToWorldPoint( new Vector3( Screen.width / 2, Screen.height / 2 - 100, 1f ) );
 							message.transform.rotation = mCamera.transform.rotation;
@@ -498,21 +498,21 @@ public class GameSystem : EL_Singleton<GameSystem>
 						EL_Singleton<MenuManager>.GetInstance().FightLost();
 					}
 				}
-				mode = 0;
+				mode = Consts.MODE_INIT;
 				System.GC.Collect();
 				Resources.UnloadUnusedAssets ();
 			}
 			break;
-		case 10:
+		case Consts.MODE_WAIT:
 			waitCnt--;
 			if ( waitCnt < 0 ) {
-				mode = 3;
+				mode = Consts.MODE_PREPARE;
 				waitCnt = FRAME_RATE * 3;
 					
 				if ( EL_Singleton<GameData>.GetInstance().crntFight == 0 ) {
 					Native.enableDisableAdsTemporary(false);
 					waitCnt = 0;
-					mode = 8;
+					mode = Consts.MODE_CAMERA_WAIT;
 				} else {
 					SoundPool.PlaySE("ROUND");
 					if ( EL_Singleton<GameData>.GetInstance().crntFight == 0 ) {
@@ -530,12 +530,12 @@ public class GameSystem : EL_Singleton<GameSystem>
 			break;
 			
 		// Win表示後、2秒待機して結果表示へ
-		case 11:
+		case Consts.MODE_CLEAR:
 			waitCnt--;
 			if ( waitCnt < 0 ) {
 				EL_Singleton<MenuManager>.GetInstance().FightWon();
 				Native.enableDisableAdsTemporary(true);
-				mode = 10;
+				mode = Consts.MODE_WAIT;
 				waitCnt = 20;
 				SetPause( true );				
 			}
@@ -685,12 +685,12 @@ public class GameSystem : EL_Singleton<GameSystem>
 		cntSpecialCamera = 0;
 		camera_bk = new Vector3 ( mCamera.transform.position.x, mCamera.transform.position.y, mCamera.transform.position.z );
 		
-		mode = 6;
+		mode = Consts.MODE_SPECIAL;
 	}
 	
 	public void InitCamera()
 	{
-		if ( EL_Singleton<GameData>.GetInstance().crntFight == 0 && mode != 6 ) {
+		if ( EL_Singleton<GameData>.GetInstance().crntFight == 0 && mode != Consts.MODE_SPECIAL ) {
 			mCamera.transform.position = new Vector3( ( mPlayer1.transform.position.x + mPlayer2.transform.position.x ) / 2, 16, 6);
 			mCamera.transform.LookAt( new Vector3( ( mPlayer1.transform.position.x + mPlayer2.transform.position.x ) / 2, 2, 0 ) );
 		} else {
@@ -718,10 +718,10 @@ public class GameSystem : EL_Singleton<GameSystem>
 
 	public void OnPressedBS()
 	{
-		if ( mode != 1 && mode != 5 ) {
+		if ( mode != Consts.MODE_GAME && mode != Consts.MODE_TUTO ) {
 			return;
 		}
-		if ( mode == 5 ) {
+		if ( mode == Consts.MODE_TUTO ) {
 			if ( mTuto.GetMode() != 6 && mTuto.GetMode() != 12 ) {
 				return;
 			}
@@ -733,10 +733,10 @@ public class GameSystem : EL_Singleton<GameSystem>
 	
 	public void OnPressedBoost()
 	{
-		if ( mode != 1 && mode != 5 ) {
+		if ( mode != Consts.MODE_GAME && mode != Consts.MODE_TUTO ) {
 			return;
 		}
-		if ( mode == 5 ) {
+		if ( mode == Consts.MODE_TUTO ) {
 			return;
 		}
 		// ブーストアイテム使用
@@ -765,10 +765,10 @@ public class GameSystem : EL_Singleton<GameSystem>
 	
 	public void OnPressedDrop()
 	{
-		if ( mode != 1 && mode != 5 ) {
+		if ( mode != Consts.MODE_GAME && mode != Consts.MODE_TUTO ) {
 			return;
 		}
-		if ( mode == 5 ) {
+		if ( mode == Consts.MODE_TUTO ) {
 			return;
 		}
 		// ドロップアイテム使用
@@ -799,7 +799,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 		if ( GameData.GetTutorialStatus() == 0 ) {
 			return;
 		}
-		if ( mode != 1 && mode != 5 ) {
+		if ( mode != Consts.MODE_GAME && mode != Consts.MODE_TUTO ) {
 			return;
 		}
 		OnPause = !OnPause;
@@ -864,7 +864,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 	}
 
 	public void OnP1ExPressed() {
-		if ( mode != 1 && mode != 5 ) {
+		if ( mode != Consts.MODE_GAME && mode != Consts.MODE_TUTO ) {
 			return;
 		}
 		int p = mPlayer1.GetState();
@@ -914,7 +914,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 		// アイテム効果発動
 		BattleLogic.getInstance().InitBeforeStartBattle();
 		OnPause = false;
-		mode = 0;
+		mode = Consts.MODE_INIT;
 	}
 	
 	public void SetMap(int map) {
