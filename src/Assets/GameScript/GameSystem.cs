@@ -161,7 +161,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 		case Consts.MODE_TUTO:
 			// chuutorial
 			rt = mTuto.DoUpdate();
-			if ( rt == 7 || rt == 12 ) {
+			if ( rt == BattleTutorial.MODE_DEFFENCE2 || rt == BattleTutorial.MODE_PLAY ) {
 				rt = myPlayer.GetState();
 				if ( rt == Common.STATE_AT1 || rt == Common.STATE_AT2 || rt == Common.STATE_DAM1 || rt == Common.STATE_DAM2 || myPlayer.IsResevable() ) {
 					
@@ -722,7 +722,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 			return;
 		}
 		if ( mode == Consts.MODE_TUTO ) {
-			if ( mTuto.GetMode() != 6 && mTuto.GetMode() != 12 ) {
+			if ( mTuto.GetMode() != BattleTutorial.MODE_DEFFENCE && mTuto.GetMode() != BattleTutorial.MODE_PLAY ) {
 				return;
 			}
 			mTuto.OnPage1Pressed();

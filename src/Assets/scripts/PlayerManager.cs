@@ -462,15 +462,15 @@ public class PlayerManager : MonoBehaviour {
 	
 	public void SetAttack(int index, int st){		//index = 0:斬撃 1:打撃 	st = 0:L 1:S	2:SpecialAttack
 		if (gs.tuto){	//チュートリアルで制限が掛かっていたら攻撃中止
-			if (gs.mTuto.GetMode() == 1){
+			if (gs.mTuto.GetMode() == BattleTutorial.MODE_UP_TOUCH){
 				if (index != SLASH_L || st != 0) return;	
-			}else if (gs.mTuto.GetMode() == 2){
+			}else if (gs.mTuto.GetMode() == BattleTutorial.MODE_UP_SWIPE){
 				if (index != SLASH_L || st != 1) return;
-			}else if (gs.mTuto.GetMode() == 3){
+			}else if (gs.mTuto.GetMode() == BattleTutorial.MODE_LOW_TOUCH){
 				if (index != SLASH_S || st != 0) return;
-			}else if (gs.mTuto.GetMode() == 4){
+			}else if (gs.mTuto.GetMode() == BattleTutorial.MODE_LOW_SWIPE){
 				if (index != SLASH_S || st != 1) return;
-			}else if (gs.mTuto.GetMode() == 9){
+			}else if (gs.mTuto.GetMode() == BattleTutorial.MODE_SPECIAL){
 				if (st != 2) return;	//必殺チュートリアル中は必殺技だけしか出せません
 			}
 		}
@@ -503,15 +503,15 @@ public class PlayerManager : MonoBehaviour {
 		}
 		
 		if (gs.tuto){
-			if (gs.mTuto.GetMode() == 1){
+			if (gs.mTuto.GetMode() == BattleTutorial.MODE_UP_TOUCH){
 				gs.mTuto.OnPage1Pressed();
-			}else if (gs.mTuto.GetMode() == 2){
+			}else if (gs.mTuto.GetMode() == BattleTutorial.MODE_UP_SWIPE){
 				gs.mTuto.OnPage1Pressed();
-			}else if (gs.mTuto.GetMode() == 3){
+			}else if (gs.mTuto.GetMode() == BattleTutorial.MODE_LOW_TOUCH){
 				gs.mTuto.OnPage1Pressed();
-			}else if (gs.mTuto.GetMode() == 4){
+			}else if (gs.mTuto.GetMode() == BattleTutorial.MODE_LOW_SWIPE){
 				gs.mTuto.OnPage1Pressed();
-			}else if (gs.mTuto.GetMode() == 9){
+			}else if (gs.mTuto.GetMode() == BattleTutorial.MODE_SPECIAL){
 				gs.mTuto.delPointer();
 				gs.mTuto.OnPage1Pressed();
 			}
