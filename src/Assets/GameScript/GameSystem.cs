@@ -258,7 +258,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 				SetMessage( "Message/action" );
 				SoundPool.PlaySE("ACTION");
 				mode = Consts.MODE_GAME;
-				if ( GameData.GetTutorialStatus() == 0 ) {
+				if ( GameData.GetTutorialStatus() == GameData.TUTORIALSTATUS_NOTFINISHED ) {
 					mode = Consts.MODE_TUTO;
 					InitTuto();
 				} else {
@@ -399,7 +399,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 				} else {
 					mPlayer2.SetOra();
 				}
-				mode = ( GameData.GetTutorialStatus() == 0 ) ? Consts.MODE_TUTO : Consts.MODE_GAME;
+				mode = ( GameData.GetTutorialStatus() == GameData.TUTORIALSTATUS_NOTFINISHED ) ? Consts.MODE_TUTO : Consts.MODE_GAME;
 			}
 			break;
 		
@@ -796,7 +796,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 	public void OnPressedPause()
 	{
 		//チュートリアルが終わっていないときは実行しない
-		if ( GameData.GetTutorialStatus() == 0 ) {
+		if ( GameData.GetTutorialStatus() == GameData.TUTORIALSTATUS_NOTFINISHED ) {
 			return;
 		}
 		if ( mode != Consts.MODE_GAME && mode != Consts.MODE_TUTO ) {
@@ -903,7 +903,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 
 	public void PlayGame()
 	{
-		if ( GameData.GetTutorialStatus() == 4 ) {
+		if ( GameData.GetTutorialStatus() == GameData.TUTORIALSTATUS_FINISHED ) {
 			mGameInfo.SetDropButtonEnabledColor(true);
 			mGameInfo.SetBoostButtonEnabledColor(true);
 		} else {

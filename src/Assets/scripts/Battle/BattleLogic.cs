@@ -234,7 +234,7 @@ public class BattleLogic
 		// check: if this is the last one or not
 		// 		  if this is not the last one, enable the next one.
 		//			by if the next one has not been achieved to discover.
-		if(GameData.GetTutorialStatus() != 4){
+		if(GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED){
 			//do not enable the next stage until the user finish the tutorial
 			return;
 		}

@@ -56,7 +56,7 @@ public class DropItemLogic{
 			addPartToAvailableList(battleAvailableItemList, stageEnemyArray[i].arm);
 			addPartToAvailableList(battleAvailableItemList, stageEnemyArray[i].leg);
 
-			if(GameData.GetTutorialStatus() == 4){
+			if(GameData.GetTutorialStatus() == GameData.TUTORIALSTATUS_FINISHED){
 				//only add the weapon once the tutorial is done.
 				addPartToAvailableList(battleAvailableItemList, stageEnemyArray[i].weapon);
 			}
