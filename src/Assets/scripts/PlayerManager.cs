@@ -372,7 +372,7 @@ public class PlayerManager : MonoBehaviour {
 				
 				if (stunCnt == 20)
 				{
-					gs.PlaySe(9);
+					gs.PlaySe(GameSystem.SE_DOWN);
 				}
 				else if (stunCnt == 40)
 				{
@@ -534,7 +534,7 @@ public class PlayerManager : MonoBehaviour {
 		if (str == 2)
 		{
 			if (!inviFlag) exGuage = 0;		//覚醒でないときはゲージ0に戻す
-			gs.PlaySe(7);	//圧倒的なSEホス
+			gs.PlaySe(GameSystem.SE_SPECIAL);	//圧倒的なSEホス
 			gs.SpecialCamera(this);
 			mHitEffect[SPECIAL].SetActive(true);
 			mHitEffect[SPECIAL].transform.parent = transform;
@@ -1294,7 +1294,7 @@ public class PlayerManager : MonoBehaviour {
 					mHitEffect[BACKSTEP].transform.localPosition = new Vector3(-2, 1, 0);
 					mHitEffect[BACKSTEP].transform.localScale = new Vector3(-1, 1, 1);
 				}
-				gs.PlaySe(8);
+				gs.PlaySe(GameSystem.SE_BS);
 				break;
 			case 16:
 				Bone.GetComponent<Animation>()["Crash"].speed = 1.0f;
@@ -1426,17 +1426,17 @@ public class PlayerManager : MonoBehaviour {
 		if (depType == ArtData.slash){
 			if (st < 100){
 				HitEffect = mHitEffect[SLASH_L];
-				gs.PlaySe(2);
+				gs.PlaySe(GameSystem.SE_SLASH1);
 			}else{
 				HitEffect = mHitEffect[SLASH_S];
-				gs.PlaySe(3);
+				gs.PlaySe(GameSystem.SE_SLASH2);
 			}
 		}else{
 			if (st < 100){
-				gs.PlaySe(0);
+				gs.PlaySe(GameSystem.SE_BLUNT1);
 				HitEffect = mHitEffect[BLUNT_L];
 			}else{
-				gs.PlaySe(1);
+				gs.PlaySe(GameSystem.SE_BLUNT2);
 				HitEffect = mHitEffect[BLUNT_S];
 			}
 		}
@@ -1464,14 +1464,14 @@ public class PlayerManager : MonoBehaviour {
 			HitEffect = mHitEffect[CRASH];
 			HitEffect.SetActive(true);
 			HitEffect.transform.position = new Vector3( mGuard.transform.position.x, 2.0f, mGuard.transform.position.z);
-			gs.PlaySe(5);
+			gs.PlaySe(GameSystem.SE_CRASH);
 		}else{
 			stunMaxCnt = s;
 			SetState(CRASH);
 			HitEffect = mHitEffect[GUARD];
 			HitEffect.SetActive(true);
 			HitEffect.transform.position = new Vector3(mGuard.transform.position.x, HitEffectPoint[at].position.y, HitEffectPoint[at].position.z);
-			gs.PlaySe(4);
+			gs.PlaySe(GameSystem.SE_GUARD);
 		}
 		return guardGauge;
 	}
