@@ -141,7 +141,7 @@ public class PlayerManager : MonoBehaviour {
 	
 	public void init(){
 		gs = EL_Singleton<GameSystem>.GetInstance();
-		SetState(0);
+		SetState(Consts.STATE_WAIT);
 		
 		maxHp = mHead.hp + mBody.hp + mArm.hp + mLeg.hp;
 		maxGuard = mHead.barrier + mBody.barrier + mArm.barrier + mLeg.barrier;
@@ -220,7 +220,7 @@ public class PlayerManager : MonoBehaviour {
 			if (state != CRASH) mGuard.SetActive(false); 
 		}
 		
-		if (state == 17 || state == 9)
+		if (state == Consts.STATE_DOWN || state == 9)
 		{
 			//仕様変更で勝敗が明確に出るためブーストは自動で切りとが入る
 			if (EffectInvi.active) EffectInvi.SetActive(false);
@@ -244,7 +244,7 @@ public class PlayerManager : MonoBehaviour {
 		}
 		
 		switch (state){
-			case 14:
+			case Consts.STATE_MOVE_F:
 				if (Mathf.Abs(mRival.transform.position.x - transform.position.x) > atRange){
 					if (transform.position.x > mRival.transform.position.x){
 						transform.position += Vector3.left * 0.4f;
@@ -256,14 +256,14 @@ public class PlayerManager : MonoBehaviour {
 						reservState = RESERV_NONE;
 						SetAttack(reservIndex, reservStr);
 					}else{
-						SetState(1);
+						SetState(Consts.STATE_IDLE);
 						initReserve();
 					}
 					gs.ChaseCamera();
 				}
 				break;
 			
-			case 15:
+			case Consts.STATE_MOVE_B:
 				bsCnt--;
 				if (bsCnt > 5)
 				{
@@ -283,7 +283,7 @@ public class PlayerManager : MonoBehaviour {
 				}
 				else if (bsCnt <= 0)
 				{
-					SetState(1);
+					SetState(Consts.STATE_IDLE);
 					if (reservState == RESERVED){
 						reservState = RESERV_NONE;
 						SetAttack(reservIndex, reservStr);
@@ -293,7 +293,7 @@ public class PlayerManager : MonoBehaviour {
 				}
 				break;
 			
-			case 6:
+			case Consts.STATE_GUARD_SUCCESS:
 				stunMaxCnt--;
 				if (stunMaxCnt <= 0){
 					stunMaxCnt = 0;
@@ -302,19 +302,19 @@ public class PlayerManager : MonoBehaviour {
 						if (bret == 1){
 							SetState(GUARD);
 						}else{
-							SetState(1);
+							SetState(Consts.STATE_IDLE);
 						}
 					}else{
-						SetState(1);	
+						SetState(Consts.STATE_IDLE);	
 					}
 				}
 				break;
 				
-			case 16:
+			case Consts.STATE_CRASH:
 				stunMaxCnt--;
 				if (stunMaxCnt <= 0){
 					stunMaxCnt = 0;
-					SetState(1);
+					SetState(Consts.STATE_IDLE);
 				}
 				break;
 			
@@ -327,12 +327,12 @@ public class PlayerManager : MonoBehaviour {
 				}
 				break;
 			
-			case 7:
+			case Consts.STATE_GUARD_FAILD:
 				//モンハンステップ等の予定
 				break;
 				
-			case 12:
-			case 13:
+			case Consts.STATE_STUN1:
+			case Consts.STATE_STUN2:
 				stunCnt++;
 				
 				stunMoveCnt--;
@@ -363,11 +363,11 @@ public class PlayerManager : MonoBehaviour {
 				if (stunCnt >= stunMaxCnt)
 				{
 					stunCnt = 0;	
-					SetState(1);
+					SetState(Consts.STATE_IDLE);
 				}
 				break;
 				
-			case 17:
+			case Consts.STATE_DOWN:
 				stunCnt++;
 				
 				if (stunCnt == 20)
@@ -381,15 +381,15 @@ public class PlayerManager : MonoBehaviour {
 			
 				if (stunCnt >= 70)
 				{
-					SetState(1);
+					SetState(Consts.STATE_IDLE);
 					stunCnt = 0;
 					stunMaxCnt = 0;
 				}
 				break;
 				
-			case 2:
-			case 3:
-			case 4:
+			case Consts.STATE_ATTACK:
+			case Consts.STATE_ATTACK_SUCCESS:
+			case Consts.STATE_ATTACK_FAILED:
 			case SPECIAL:
 				frame++;
 				UpdateScr();
@@ -401,16 +401,16 @@ public class PlayerManager : MonoBehaviour {
 				
 					if (Mathf.Abs(mRival.transform.position.x - transform.position.x) <= (ArtData.Art[currentAttack, atIndex+8]/10.0f)){
 						int ret = mRival.GetState();
-						if ((ret == 17) || (ret == 9)){
+						if ((ret == Consts.STATE_DOWN) || (ret == 9)){
 							
 						}else if ((ret == GUARD) || (ret == CRASH)){
-							state = 4;	//コンボ1個目とRivalが防御とクラッシュの時はガーン！って言う処理
+							state = Consts.STATE_ATTACK_FAILED;	//コンボ1個目とRivalが防御とクラッシュの時はガーン！って言う処理
 							int guard = (attack * ArtData.Art[currentAttack, atIndex+1] / 100);
 							if (guard < 1) guard = 1;
 							mRival.AddGuard(guard, ArtData.Art[currentAttack, atIndex+5], ArtData.Art[currentAttack, atIndex+2]);
 							AddEx(1);
 						}else{
-							state = 3;
+							state = Consts.STATE_ATTACK_SUCCESS;
 							mRival.AddDamage(attack, ArtData.Art[currentAttack, atIndex],
 											ArtData.Art[currentAttack, atIndex+2],	//のけぞり時間
 											ArtData.Art[currentAttack, atIndex+6],	//吹き飛び時間短
@@ -431,7 +431,7 @@ public class PlayerManager : MonoBehaviour {
 						atIndex += 10;
 						attackFrame = ArtData.Art[currentAttack, atIndex+3];
 						maxFrame = attackFrame + ArtData.Art[currentAttack, atIndex+4];
-						state = 2;
+						state = Consts.STATE_ATTACK;
 
 						//次の攻撃で剣先が前に出る
 						if (idType == 4 || idType == 5){
@@ -440,7 +440,7 @@ public class PlayerManager : MonoBehaviour {
 							mTrailL.endWidth = 1f;
 						}
 					}else{
-						SetState(1);
+						SetState(Consts.STATE_IDLE);
 						if (reservState == RESERVED){
 							reservState = RESERV_NONE;
 							SetAttack(reservIndex, reservStr);
@@ -476,7 +476,7 @@ public class PlayerManager : MonoBehaviour {
 		}
 	
 		if (st == 2 && exGuage < 100) return;	//必殺技でゲージが足りなかったら失敗
-		if (mRival.GetState() == 17) return;	//相手がダウン中だったらキャンセル
+		if (mRival.GetState() == Consts.STATE_DOWN) return;	//相手がダウン中だったらキャンセル
 	
 		if (index == RESERV_NONE) return;
 		
@@ -495,7 +495,7 @@ public class PlayerManager : MonoBehaviour {
 	
 		atRange = ArtData.Art[currentAttack, 9] / 10.0f;
 		if (Mathf.Abs(mRival.transform.position.x - transform.position.x) > atRange){
-			SetState(14);
+			SetState(Consts.STATE_MOVE_F);
 			reservState = RESERVED;
 			reservIndex = index;
 			reservStr = st;
@@ -523,7 +523,7 @@ public class PlayerManager : MonoBehaviour {
 		atIndex		= 1;
 		attackFrame = ArtData.Art[currentAttack, atIndex+3];
 		maxFrame	= attackFrame + ArtData.Art[currentAttack, atIndex+4];
-		SetState(2);
+		SetState(Consts.STATE_ATTACK);
 		
 		scrCnt		= 0;
 		moveCnt		= 0;
@@ -571,31 +571,31 @@ public class PlayerManager : MonoBehaviour {
 	
 	public void OnPause(){
 		switch (state){
-			case 0:
-			case 1:
+			case Consts.STATE_WAIT:
+			case Consts.STATE_IDLE:
 				Bone.GetComponent<Animation>()["Idle"].speed = 0.0f;
 				break;
 			
-			case 12:
+			case Consts.STATE_STUN1:
 				Bone.GetComponent<Animation>()["Stun1"].speed = 0.0f;
 				break;
 				
-			case 13:
+			case Consts.STATE_STUN2:
 				Bone.GetComponent<Animation>()["Stun2"].speed = 0.0f;
 				break;
 				
 			case 9:
-			case 17:
+			case Consts.STATE_DOWN:
 				Bone.GetComponent<Animation>()["Down"].speed = 0.0f;
 				break;
 				
-			case 2:
-			case 3:
-			case 4:
+			case Consts.STATE_ATTACK:
+			case Consts.STATE_ATTACK_SUCCESS:
+			case Consts.STATE_ATTACK_FAILED:
 				Bone.GetComponent<Animation>()[ANIM_FILE[attr, str]].speed = 0.0f;
 				break;
 				
-			case 11:
+			case Consts.STATE_EXSTOP:
 				Bone.GetComponent<Animation>()["Special"].speed = 0.0f;
 				break;
 				
@@ -604,15 +604,15 @@ public class PlayerManager : MonoBehaviour {
 				Bone.GetComponent<Animation>()["Guard"].speed = 0.0f;
 				break;
 				
-			case 14:
+			case Consts.STATE_MOVE_F:
 				Bone.GetComponent<Animation>()["FStep"].speed = 0.0f;
 				break;
 				
-			case 15:
+			case Consts.STATE_MOVE_B:
 				Bone.GetComponent<Animation>()["BStep"].speed = 0.0f;
 				break;
 				
-			case 16:
+			case Consts.STATE_CRASH:
 				Bone.GetComponent<Animation>()["Crash"].speed = 0.0f;
 				break;
 		}
@@ -620,31 +620,31 @@ public class PlayerManager : MonoBehaviour {
 	
 	public void OnResume(){
 		switch (state){
-			case 0:
-			case 1:
+			case Consts.STATE_WAIT:
+			case Consts.STATE_IDLE:
 				Bone.GetComponent<Animation>()["Idle"].speed = 0.5f;
 				break;
 			
-			case 12:
+			case Consts.STATE_STUN1:
 				Bone.GetComponent<Animation>()["Stun1"].speed = 1.0f;
 				break;
 				
-			case 13:
+			case Consts.STATE_STUN2:
 				Bone.GetComponent<Animation>()["Stun2"].speed = 1.0f;
 				break;
 				
 			case 9:
-			case 17:
+			case Consts.STATE_DOWN:
 				Bone.GetComponent<Animation>()["Down"].speed = 1.0f;
 				break;
 				
-			case 2:
-			case 3:
-			case 4:
+			case Consts.STATE_ATTACK:
+			case Consts.STATE_ATTACK_SUCCESS:
+			case Consts.STATE_ATTACK_FAILED:
 				Bone.GetComponent<Animation>()[ANIM_FILE[attr, str]].speed = 1.0f;
 				break;
 				
-			case 11:
+			case Consts.STATE_EXSTOP:
 				Bone.GetComponent<Animation>()["Special"].speed = 1.0f;
 				break;
 				
@@ -653,15 +653,15 @@ public class PlayerManager : MonoBehaviour {
 				Bone.GetComponent<Animation>()["Guard"].speed = 1.0f;
 				break;
 				
-			case 14:
+			case Consts.STATE_MOVE_F:
 				Bone.GetComponent<Animation>()["FStep"].speed = 1.0f;
 				break;
 				
-			case 15:
+			case Consts.STATE_MOVE_B:
 				Bone.GetComponent<Animation>()["BStep"].speed = 1.0f;
 				break;
 				
-			case 16:
+			case Consts.STATE_CRASH:
 				Bone.GetComponent<Animation>()["Crash"].speed = 1.0f;
 				break;
 		}
@@ -787,11 +787,11 @@ public class PlayerManager : MonoBehaviour {
 	//バックステップ
 	public void SetBackStep()
 	{
-		if (state != 1) return;	//居合わせ中はバックステップは不可
+		if (state != Consts.STATE_IDLE) return;	//居合わせ中はバックステップは不可
 
 		if (Mathf.Abs(mRival.transform.position.x - transform.position.x) > 6) return;		//無理あるもんね
 
-		SetState(15);
+		SetState(Consts.STATE_MOVE_B);
 		
 		initReserve();
 		reservState = RESERV_OK;
@@ -1222,20 +1222,20 @@ public class PlayerManager : MonoBehaviour {
 		}
 		
 		switch (state){
-			case 0 :	//CHARACTER_STAY
-			case 1 :
+			case Consts.STATE_WAIT :	//CHARACTER_STAY
+			case Consts.STATE_IDLE :
 				str = 0;
 				Bone.GetComponent<Animation>()["Idle"].speed = 0.5f;
 				Bone.GetComponent<Animation>().Play("Idle");
 				InitScr();
 				break;
-			case 12 :
+			case Consts.STATE_STUN1 :
 				Bone.GetComponent<Animation>().Stop();
 				Bone.GetComponent<Animation>()["Stun1"].speed = 1.0f;
 				Bone.GetComponent<Animation>().Play("Stun1");
 				InitScr();
 				break;
-			case 13 :
+			case Consts.STATE_STUN2 :
 				Bone.GetComponent<Animation>()["Stun2"].speed = 1.0f;
 				Bone.GetComponent<Animation>().Play("Stun2");
 				InitScr();
@@ -1254,16 +1254,16 @@ public class PlayerManager : MonoBehaviour {
 				DelOra();
 				
 				break;
-			case 17 :
+			case Consts.STATE_DOWN :
 				InitScr();
 				Bone.GetComponent<Animation>()["Down"].speed = 1.0f;
 				Bone.GetComponent<Animation>().Play("Down");
 				break;
-			case 2:
+			case Consts.STATE_ATTACK:
 				Bone.GetComponent<Animation>()[ANIM_FILE[attr, str]].speed = 1.0f;	//正直あまり好きでは無いがimporterでリミットしたのでこちらで補正
 				Bone.GetComponent<Animation>().Play(ANIM_FILE[attr, str]);
 				break;
-			case 11:
+			case Consts.STATE_EXSTOP:
 				Bone.GetComponent<Animation>()["Special"].speed = 1.0f;
 				Bone.GetComponent<Animation>().Play("Special");
 				break;
@@ -1274,11 +1274,11 @@ public class PlayerManager : MonoBehaviour {
 				Bone.GetComponent<Animation>().Play("Guard");
 				mGuard.SetActive(true);
 				break;
-			case 14:	//前進モーション
+			case Consts.STATE_MOVE_F:	//前進モーション
 				Bone.GetComponent<Animation>()["FStep"].speed = 1.0f;
 				Bone.GetComponent<Animation>().Play("FStep");
 				break;
-			case 15:		//バックステップ
+			case Consts.STATE_MOVE_B:		//バックステップ
 				bsCnt = 15 /* 0.5秒くらい*/;
 				Bone.GetComponent<Animation>()["BStep"].speed = 1.0f;
 				Bone.GetComponent<Animation>().Play("BStep");
@@ -1296,7 +1296,7 @@ public class PlayerManager : MonoBehaviour {
 				}
 				gs.PlaySe(GameSystem.SE_BS);
 				break;
-			case 16:
+			case Consts.STATE_CRASH:
 				Bone.GetComponent<Animation>()["Crash"].speed = 1.0f;
 				Bone.GetComponent<Animation>().CrossFade("Crash");
 				mHitEffect[PIYORI].gameObject.SetActive (true);
@@ -1304,7 +1304,7 @@ public class PlayerManager : MonoBehaviour {
 				mHitEffect[PIYORI].transform.localPosition = new Vector3(0,3.5f,0);
 				guardGauge = maxGuard;
 				break;
-			case 18:	//いわゆる決めポーズ固定
+			case Consts.STATE_AFTER:	//いわゆる決めポーズ固定
 				InitScr();
 				if (mRival.GetHp() > 0){
 					Bone.GetComponent<Animation>().Play("Win2");
@@ -1332,7 +1332,7 @@ public class PlayerManager : MonoBehaviour {
 		
 		int depType = -1;
 		
-		if (state == 17){
+		if (state == Consts.STATE_DOWN){
 			return 0;	//ダウン中は攻撃を受けない
 		}
 		
@@ -1378,31 +1378,31 @@ public class PlayerManager : MonoBehaviour {
 			hp = 0;
 			SetState(9);
 		}else{
-			if (state == 2 && frame < attackFrame){	//モーション途中で攻撃をキャンセル
+			if (state == Consts.STATE_ATTACK && frame < attackFrame){	//モーション途中で攻撃をキャンセル
 				stunMaxCnt  = c;
 				stunMoveCnt = c;
 				if (c < 15){	//2.5f以内
-					SetState(12);
+					SetState(Consts.STATE_STUN1);
 					stunMoveCnt = 3;
 				}else{			//仰け反る
-					SetState(13);
+					SetState(Consts.STATE_STUN2);
 				}
 			}else{
-				SetState(12);
+				SetState(Consts.STATE_STUN1);
 				stunMaxCnt  = s;
 				stunMoveCnt = s;
 				if (s < 15){	//2.5f以内
-					SetState(12);
+					SetState(Consts.STATE_STUN1);
 					stunMoveCnt = 3;
 				}else{			//仰け反る
-					SetState(13);
+					SetState(Consts.STATE_STUN2);
 				}
 			}
 			if (stunMoveCnt > 10) stunMoveCnt = 10;
 			stunCnt = 0;
 		}
 		
-		if (stunMaxCnt == 999) SetState(17);
+		if (stunMaxCnt == 999) SetState(Consts.STATE_DOWN);
 		
 		int add = damage * 100 / maxHp;
 		if (add < 1) add = 1;
@@ -1460,7 +1460,7 @@ public class PlayerManager : MonoBehaviour {
 		if (guardGauge < 1){
 			guardGauge = 0;
 			stunMaxCnt = 90;
-			SetState(16);
+			SetState(Consts.STATE_CRASH);
 			HitEffect = mHitEffect[CRASH];
 			HitEffect.SetActive(true);
 			HitEffect.transform.position = new Vector3( mGuard.transform.position.x, 2.0f, mGuard.transform.position.z);
