@@ -740,34 +740,34 @@ public class PlayerManager : MonoBehaviour {
 		if (scrCnt >= Scr.scr[currentAttack].Length){
 			return;
 		}
-		while (scrFrame == Scr.scr[currentAttack][scrCnt][1]){
-			switch(Scr.scr[currentAttack][scrCnt][0]){
-				case 2:		//move
-					moveCnt  = Scr.scr[currentAttack][scrCnt][3];
-					scrMove  = Scr.scr[currentAttack][scrCnt][2] / 100f;
+		while (scrFrame == Scr.scr[currentAttack][scrCnt][Scr.FRAME]){
+			switch(Scr.scr[currentAttack][scrCnt][Scr.ACT]){
+				case Scr.MOVE:		//move
+					moveCnt  = Scr.scr[currentAttack][scrCnt][Scr.TIME];
+					scrMove  = Scr.scr[currentAttack][scrCnt][Scr.MOVE_] / 100f;
 					break;
-				case 4:		//予備動作
-					effCntR  = Scr.scr[currentAttack][scrCnt][3];
+				case Scr.EFF1:		//予備動作
+					effCntR  = Scr.scr[currentAttack][scrCnt][Scr.TIME];
 					mTrailR.time = mTraiTime;
 					mTrailR.startWidth = 1f;
 					mTrailR.endWidth = 1f;
 					mTrailR.gameObject.SetActive(true);	
 					break;
-				case 3:			//右の攻撃		商品調査で右になりました
-					effCntL  = Scr.scr[currentAttack][scrCnt][3];
+				case Scr.EFF2:			//右の攻撃		商品調査で右になりました
+					effCntL  = Scr.scr[currentAttack][scrCnt][Scr.TIME];
 					mTrailL.time = mTraiTime;
 					mTrailL.startWidth = 1f;
 					mTrailL.endWidth = 1f;
 					mTrailL.gameObject.SetActive(true);	
 					break;
-				case 5://m_High
-					m_HighCnt = Scr.scr[currentAttack][scrCnt][3];
+				case Scr.M_HIGH://m_High
+					m_HighCnt = Scr.scr[currentAttack][scrCnt][Scr.TIME];
 					break;
-				case 6://m_Low
-					m_LowCnt = Scr.scr[currentAttack][scrCnt][3];
+				case Scr.M_LOW://m_Low
+					m_LowCnt = Scr.scr[currentAttack][scrCnt][Scr.TIME];
 					break;
-				case 7://m_All
-					m_AllCnt = Scr.scr[currentAttack][scrCnt][3];
+				case Scr.M_ALL://m_All
+					m_AllCnt = Scr.scr[currentAttack][scrCnt][Scr.TIME];
 					break;
 			}
 			scrCnt++;
