@@ -55,7 +55,7 @@ public class BattleEnemyParts : MonoBehaviour {
 	
 	private bool playerHasTheParts(){
 		AbstractPartsData existingPartsData =  BattleLogic.detectPartsDataFromPartsId(partsData.id);
-		if(existingPartsData != null && existingPartsData.getCollectStatus() != 0){
+		if(existingPartsData != null && existingPartsData.getCollectStatus() != AbstractPartsData.COLLECT_STATUS_NONE){
 			return true;
 		}
 		

@@ -27,7 +27,7 @@ public class BattleLogic
 	
 	public void FightWon(){
 		Debug.Log("Fight Won");
-		EL_Singleton<GameData>.GetInstance().setFightResult(1);
+		EL_Singleton<GameData>.GetInstance().setFightResult(GameData.FIGHT_WON);
 		EL_Singleton<GameData>.GetInstance().incrementFight();
 		
 		//StageStarLogic save result for calculating stars
@@ -40,7 +40,7 @@ public class BattleLogic
 	
 	public void FightLost(){
 		Debug.Log("Fight Lost");
-		EL_Singleton<GameData>.GetInstance().setFightResult(2);
+		EL_Singleton<GameData>.GetInstance().setFightResult(GameData.FIGHT_LOST);
 		EL_Singleton<GameData>.GetInstance().incrementFight();
 		
 		//Set the damage amount for star calculation
@@ -62,7 +62,7 @@ public class BattleLogic
 
 		Debug.Log("current battle num: "+EL_Singleton<GameData>.GetInstance().crntBattle);
 	  	int result = EL_Singleton<GameData>.GetInstance().GetBattleResult();
-		if(result == 1){
+		if(result == GameData.FIGHT_WON){
 			
 			usedBoost = GameData.getIsBoostUsed();
 			usedDrop = GameData.getIsDropUsed();
@@ -103,7 +103,7 @@ public class BattleLogic
 
 				doStageResults();
 			}
-		}else if(result == 2){
+		}else if(result == GameData.FIGHT_LOST){
 			EL_Singleton<GameSystem>.GetInstance().SetPause(true);
 			SoundPool.StopBGM();
 			Debug.Log("lost the battle!");
@@ -149,7 +149,7 @@ public class BattleLogic
 		if(dropPartsData != null) {
 
 			AbstractPartsData existingPartsData =  detectPartsDataFromPartsId(dropPartsData.id);
-			if(existingPartsData.getCollectStatus() == 0 
+			if(existingPartsData.getCollectStatus() == AbstractPartsData.COLLECT_STATUS_NONE 
 			   && !EL_Singleton<GameData>.GetInstance().getDroppedItemList().Contains(dropPartsData.id)){
 				EL_Singleton<GameData>.GetInstance().setDroppedItem(dropPartsData.id);
 				return true;
@@ -198,9 +198,9 @@ public class BattleLogic
 
 	
 	public static void savePartsStatus2NewlyOpened(AbstractPartsData partsData){
-		if(partsData.getCollectStatus() == 0){
+		if(partsData.getCollectStatus() == AbstractPartsData.COLLECT_STATUS_NONE){
 			//save the newly opened flag
-			partsData.setCollectStatus(1);
+			partsData.setCollectStatus(AbstractPartsData.COLLECT_STATUS_NEW);
 			EL_Singleton<GameData>.GetInstance().savePartsStatus(partsData);
 		}
 	}
@@ -255,7 +255,7 @@ public class BattleLogic
 		}else {
 			
 			StageData nextStageData = EL_Singleton<StageDataList>.GetInstance().stageArray[crntStagePos+1];
-			if(nextStageData.getPlayStatus() == 0){
+			if(nextStageData.getPlayStatus() == StageData.IS_CLOSE){
 				if(!Property.release && crntStagePos == 1){
 					GO_REVIEW = true;
 				}
@@ -265,7 +265,7 @@ public class BattleLogic
 				}
 
 				//this is first time to open the next stage. set the status
-				nextStageData.setPlayStatus(1);
+				nextStageData.setPlayStatus(StageData.IS_OPEN);
 				EL_Singleton<GameData>.GetInstance().saveStageStatus(nextStageData);
 				saveNextStagePageIndex(nextStageData);
 			}
@@ -291,11 +291,11 @@ public class BattleLogic
 		AbstractPartsData legpart = detectPartsDataFromPartsId(GameData.currentEnemyData.legparts_id);
 		AbstractPartsData weapon = detectPartsDataFromPartsId(GameData.currentEnemyData.weapon.id);
 		
-		if(headpart.getCollectStatus() != 0
-		   && bodypart.getCollectStatus() != 0
-		   && armpart.getCollectStatus() != 0
-		   && legpart.getCollectStatus() != 0
-		   && weapon.getCollectStatus() != 0){
+		if(headpart.getCollectStatus() != AbstractPartsData.COLLECT_STATUS_NONE
+		   && bodypart.getCollectStatus() != AbstractPartsData.COLLECT_STATUS_NONE
+		   && armpart.getCollectStatus() != AbstractPartsData.COLLECT_STATUS_NONE
+		   && legpart.getCollectStatus() != AbstractPartsData.COLLECT_STATUS_NONE
+		   && weapon.getCollectStatus() != AbstractPartsData.COLLECT_STATUS_NONE){
 			return true;
 		}
 		return false;

@@ -121,7 +121,7 @@ public class DropItemLogic{
 
 	private bool alreadyPlayerHasIt(AbstractPartsData checkingParts){
 		AbstractPartsData existingPartsData =  BattleLogic.detectPartsDataFromPartsId(checkingParts.id);
-		if(existingPartsData.getCollectStatus() == 0){
+		if(existingPartsData.getCollectStatus() == AbstractPartsData.COLLECT_STATUS_NONE){
 			Debug.Log("user does not have: " + checkingParts.id);
 			return false;
 		}
@@ -155,7 +155,7 @@ public class DropItemLogic{
 	
 	private bool checkPlayerHasParts(AbstractPartsData checkingParts){
 		AbstractPartsData existingPartsData =  BattleLogic.detectPartsDataFromPartsId(checkingParts.id);
-		if(existingPartsData.getCollectStatus() != 0){
+		if(existingPartsData.getCollectStatus() != AbstractPartsData.COLLECT_STATUS_NONE){
 			//player already has it
 			return true;
 		}
