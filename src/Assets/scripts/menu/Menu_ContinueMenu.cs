@@ -111,7 +111,7 @@ public class Menu_ContinueMenu : Menu
 			SoundPool.PlaySE("SELECT");
 
 			GUIManager.OpenSecondaryPopUpMenu("ItemBuyWindow");
-			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(0);
+			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(Menu_ItemBuyMenu.SHOPTYPE_COIN);
 			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setChangingTexts(hasCoinText, null, null);
 		}
 
