@@ -8,7 +8,7 @@ public class GameSystem : EL_Singleton<GameSystem>
 	public const int FRAME_RATE = 30;
 
 	// 1フレームにかかるミリ秒
-	private const int MSEC_PER_FRAME = (int)(1000 / FRAME_RATE);
+	private const int MSEC_PER_FRAME = 1000 / FRAME_RATE;
 
 	public const int SE_BLUNT1 = 0;
 	public const int SE_BLUNT2 = 1;

@@ -456,8 +456,7 @@ public class PlayerManager : MonoBehaviour {
 	}
 	
 	public float GetHpPercent(){
-		float ratio = (float)hp / (float)maxHp;
-		return ratio;
+		return (float)hp / maxHp;
 	}
 	
 	public void SetAttack(int index, int st){		//index = 0:斬撃 1:打撃 	st = 0:L 1:S	2:SpecialAttack

@@ -277,7 +277,7 @@ public class BattleLogic
 	//So that, When entering the stage selection menu, the list is already showing the new one(No need to search and turn the page)
 	private void saveNextStagePageIndex(StageData nextStage){
 		int nextStagePos = EL_Singleton<StageDataList>.GetInstance().getStagePos(nextStage.stage_id);
-		int nextPageIndex = (int)(nextStagePos / 10);
+		int nextPageIndex = nextStagePos / 10;
 		
 		GameData.SetViewingStageListPage(nextPageIndex);	
 	}

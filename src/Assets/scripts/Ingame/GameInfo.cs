@@ -82,7 +82,7 @@ public class GameInfo : MonoBehaviour
 
         hp = gs.mPlayer2.GetHp();
         max_hp = gs.mPlayer2.GetMaxHp();
-        x = 1 - (float)(hp / max_hp);
+        x = 1 - (hp / max_hp);
         P2_Gauge.transform.localScale = new Vector3(x, 1, 1);
 
         float ex = gs.mPlayer1.GetEx();

@@ -45,7 +45,7 @@ public class GameManager : EL_Singleton<GameManager>
 
 	public static float GetTime()
 	{
-		return (float)((double)sFrameCount / (double)sFPS);
+		return (float)((double)sFrameCount / sFPS);
 	}
 
 	public static bool IsPause()
