@@ -27,13 +27,13 @@ public class BattleEnemyParts : MonoBehaviour {
 		if(isSpecial == false){
 			//item drop is not available
 			bonusObject.SetActiveRecursively(false);
-			bonusObject.GetComponent<Animation>().GetComponent<Animation>().Stop();
+			bonusObject.GetComponent<Animation>().Stop();
 		}else {
 			//item drop is available
 			//only display Special icon when special status. This timing is closing battle result window and displaying the enemy windows.
 			
 			bonusObject.SetActiveRecursively(true);
-			bonusObject.GetComponent<Animation>().GetComponent<Animation>().wrapMode = WrapMode.Loop;
+			bonusObject.GetComponent<Animation>().wrapMode = WrapMode.Loop;
 		}
 		
 		if(partsData.getGivenByDropItem() && isSpecial == false){

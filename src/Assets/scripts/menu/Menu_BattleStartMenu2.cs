@@ -51,8 +51,8 @@ public class Menu_BattleStartMenu2 : Menu
 		}
 		
 		//前の戦闘へと移動するicon
-		(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>().wrapMode = WrapMode.ClampForever;
-		(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>().Play("newIconAnimation");
+		rightHereIconImage.GetComponent<Animation>().wrapMode = WrapMode.ClampForever;
+		rightHereIconImage.GetComponent<Animation>().Play("newIconAnimation");
 		
 		setStageNumber();
 		
@@ -139,28 +139,28 @@ public class Menu_BattleStartMenu2 : Menu
 		if(EL_Singleton<GameData>.GetInstance().crntBattle > 1)
 		{
 			//right here!ウィンドウの移動アニメーションを初期化
-			(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>().wrapMode = WrapMode.Once;
+			rightHereIconImage.GetComponent<Animation>().wrapMode = WrapMode.Once;
 			blendAnimation();
-			(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>().Play("gotoStage3");
+			rightHereIconImage.GetComponent<Animation>().Play("gotoStage3");
 		}
 		else if(EL_Singleton<GameData>.GetInstance().crntBattle > 0)
 		{
 			//right here!ウィンドウの移動アニメーションを初期化
-			(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>().wrapMode = WrapMode.Once;
+			rightHereIconImage.GetComponent<Animation>().wrapMode = WrapMode.Once;
 			//アニメーションのブレンディングと移動処理
 			blendAnimation();
-			(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>().Play("gotoStage2");	
+			rightHereIconImage.GetComponent<Animation>().Play("gotoStage2");	
 		}
 	}
 	
 	
 	private void blendAnimation()
 	{
-		(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>()["newIconAnimation"].layer = 5;
-		(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>()["newIconAnimation"].wrapMode = WrapMode.ClampForever;
-		(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>()["newIconAnimation"].blendMode = AnimationBlendMode.Blend;
-		(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>()["newIconAnimation"].AddMixingTransform(rightHereIconImage.transform);
-		(rightHereIconImage.GetComponent<Animation>()).GetComponent<Animation>()["newIconAnimation"].enabled = true;
+		rightHereIconImage.GetComponent<Animation>()["newIconAnimation"].layer = 5;
+		rightHereIconImage.GetComponent<Animation>()["newIconAnimation"].wrapMode = WrapMode.ClampForever;
+		rightHereIconImage.GetComponent<Animation>()["newIconAnimation"].blendMode = AnimationBlendMode.Blend;
+		rightHereIconImage.GetComponent<Animation>()["newIconAnimation"].AddMixingTransform(rightHereIconImage.transform);
+		rightHereIconImage.GetComponent<Animation>()["newIconAnimation"].enabled = true;
 	}
 	
 	
