@@ -613,17 +613,17 @@ public class GameSystem : EL_Singleton<GameSystem>
 				float d = Mathf.Sqrt( Mathf.Pow( gap, 2 ) + Mathf.Pow( gap2, 2 ) );
 				if ( d > f ) {
 					if ( ( v1.x - x < v.x && v.x < v1.x + x && v1.y - y < v.y && v.y < v1.y + y ) ) {
-						myPlayer.SetAttack( 0, 1 );
+						myPlayer.SetAttack( HIGH, 1 );
 						isSwipeEnable = false;
 					} else if ( ( v2.x - x < v.x && v.x < v2.x + x && v2.y - y < v.y && v.y < v2.y + y ) ) {
-						myPlayer.SetAttack( 1, 1 );
+						myPlayer.SetAttack( MIDDLE, 1 );
 						isSwipeEnable = false;
 					} else if( v1.x - x < swipeStart.x && swipeStart.x < v1.x + x && v1.y - y < swipeStart.y && swipeStart.y < v1.y + y ) {
-						myPlayer.SetAttack( 0, 1 );
+						myPlayer.SetAttack( HIGH, 1 );
 						isSwipeEnable = false;
 					}
 					else if( v2.x - x < swipeStart.x && swipeStart.x < v2.x + x && v2.y - y < swipeStart.y && swipeStart.y < v2.y + y ) {
-						myPlayer.SetAttack( 1, 1 );
+						myPlayer.SetAttack( MIDDLE, 1 );
 						isSwipeEnable = false;
 					} else if( swipeAttr != -1 ) {
 						myPlayer.SetAttack( swipeAttr, 1 );
@@ -644,9 +644,9 @@ public class GameSystem : EL_Singleton<GameSystem>
 				v1 = rivalsPlayer.mParts[0].transform.position;
 				v2 = rivalsPlayer.mParts[1].transform.position;
 				if ( v1.x - x < v.x && v.x < v1.x + x && v.y > v1.y - y && v.y < v1.y + y ) {
-					myPlayer.SetAttack( 0, 0 );
+					myPlayer.SetAttack( HIGH, 0 );
 				} else if ( v2.x - x < v.x && v.x < v2.x + x && v.y > v2.y - y && v.y < v2.y + y ) {
-					myPlayer.SetAttack( 1, 0 );
+					myPlayer.SetAttack( MIDDLE, 0 );
 				}
 				isSwipeEnable = false;
 				
