@@ -129,7 +129,7 @@ public class BattleLogic
 			Debug.Log ("no drops!");
 			if(checkPlayerHasAllEnemyItems()){
 				Debug.Log ("has all items");
-				Menu_ItemUsedMenu.OpenHasAllEnemyItems(0);
+				Menu_ItemUsedMenu.OpenHasAllEnemyItems(Menu_ItemUsedMenu.BATTLE_CLEAR);
 			}else {
 				Debug.Log ("has some items");
 				initForNextBattle();
@@ -188,7 +188,7 @@ public class BattleLogic
 			   && crntStagePos+1 < EL_Singleton<StageDataList>.GetInstance().stageArray.Length 
 			   && EL_Singleton<GameData>.GetInstance().crntFight<3){
 
-				Menu_ItemUsedMenu.OpenHasAllEnemyItems(1);
+				Menu_ItemUsedMenu.OpenHasAllEnemyItems(Menu_ItemUsedMenu.STAGE_CLEAR);
 			}else {
 				GUIManager.OpenMenu ("StageClearWindow", null,true,false,true);
 			}

@@ -45,7 +45,7 @@ public class ED : EL_Singleton<ED> {
 			mComp.SetActiveRecursively(false);
 		gameObject.SetActiveRecursively(false);
 		if(BattleLogic.getInstance().checkPlayerHasAllEnemyItems()){
-			Menu_ItemUsedMenu.OpenHasAllEnemyItems(1);
+			Menu_ItemUsedMenu.OpenHasAllEnemyItems(Menu_ItemUsedMenu.STAGE_CLEAR);
 		}
 	}
 }
