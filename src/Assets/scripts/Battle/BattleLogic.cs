@@ -186,7 +186,7 @@ public class BattleLogic
 			//if this time it got all items in the stage.
 			if(checkPlayerHasAllEnemyItems() 
 			   && crntStagePos+1 < EL_Singleton<StageDataList>.GetInstance().stageArray.Length 
-			   && EL_Singleton<GameData>.GetInstance().crntFight<3){
+			   && EL_Singleton<GameData>.GetInstance().crntFight<GameData.FIGHT_NUM){
 
 				Menu_ItemUsedMenu.OpenHasAllEnemyItems(Menu_ItemUsedMenu.STAGE_CLEAR);
 			}else {
