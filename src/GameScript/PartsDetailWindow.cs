@@ -100,7 +100,7 @@ public class PartsDetailWindow : MonoBehaviour
 	
 	public bool OnMenuButtonPressedBackbutton ()
 	{
-		if (GameData.GetTutorialStatus () != 4) {
+		if (GameData.GetTutorialStatus () != GameData.TUTORIALSTATUS_FINISHED) {
 			return false;
 		}
 		

@@ -7,7 +7,7 @@ public class MissionButtonContainer : MonoBehaviour {
 	public void OnPressMissionButton(MissionButton missionButton) {
 		if(GetComponent<Animation>().isPlaying)
 			return;
-		if(GameData.GetTutorialStatus()!=4)
+		if(GameData.GetTutorialStatus()!=GameData.TUTORIALSTATUS_FINISHED)
 		{
 			MissionButtonContainer.missionButton = missionButton;
 			startStage();

@@ -169,7 +169,7 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 		{
 			
 			// チュートリアル中はスキップ不可にする
-			if( GameData.GetTutorialStatus() != 4 ){
+			if( GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED ){
 				return false;
 			}
 			
@@ -180,7 +180,7 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 		{
 			
 			// チュートリアル中はスキップ不可にする
-			if( GameData.GetTutorialStatus() != 4 ){
+			if( GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED ){
 				return false;
 			}
 			
@@ -197,7 +197,7 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 		bool		result = false;
 		
 		// チュートリアル中はスキップ不可にする
-		if( GameData.GetTutorialStatus() != 4 ){
+		if( GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED ){
 			return false;
 		}
 		
@@ -254,7 +254,7 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 		}
 		
 		// チュートリアル中はスキップさせない　
-		if( GameData.GetTutorialStatus() != 4 ){
+		if( GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED ){
 			return;
 		}
 		

@@ -114,7 +114,7 @@ public class Menu_DebugMenu : Menu
         else if(iButton.name == DISABLETUTORIAL_BUTTON)
         {
             Debug.Log("disable tutorial");
-            GameData.SetTutorialStatus(4); 
+            GameData.SetTutorialStatus(GameData.TUTORIAL_DISABLED); 
         }
         else if(iButton.name == FINISHSTATUSON_BUTTON)
         {

@@ -44,7 +44,7 @@ public class Menu_StartMenu : Menu {
 		this.NewsNewMarkButton.SetActive( Util.HasNoReadNews() );
 		this.updateFacebookButton();
 		
-		if( GameData.GetTutorialStatus() == 4 ){
+		if( GameData.GetTutorialStatus() == GameData.TUTORIALSTATUS_FINISHED ){
 			EL_Singleton<UITutorial>.GetInstance().destroyAllObject();
 		}
 		

@@ -54,7 +54,7 @@ public class Menu_UseCoinForBattleWindow : Menu {
 		bool result = false;
 		
 		if( iButton.name == OK_BUTTON_COIN ){
-			if( GameData.GetTutorialStatus() != 4 ){
+			if( GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED ){
 				this.startwithCoinOrBP( true );
 			}else if( GameData.GetCoin() >= 1 ){
 				this.startwithCoinOrBP( true );
@@ -64,7 +64,7 @@ public class Menu_UseCoinForBattleWindow : Menu {
 				});
 			}
 		}else if( iButton.name == OK_BUTTON_BP ){
-			if( GameData.GetTutorialStatus() != 4 ){
+			if( GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED ){
 				this.startwithCoinOrBP( false );
 			}else if( GameData.GetBP() >= EL_Singleton<ConfigManager>.GetInstance().Conf.BP.OnePlay ){
 				this.startwithCoinOrBP( false );
@@ -87,11 +87,11 @@ public class Menu_UseCoinForBattleWindow : Menu {
 		GUIManager.CloseSecondaryPopUpMenu( WindowsName, null, true );
 		
 		if( coin ){
-			if( GameData.GetTutorialStatus() == 4 ){
+			if( GameData.GetTutorialStatus() == GameData.TUTORIALSTATUS_FINISHED ){
 				GameData.SetCoin( GameData.GetCoin() - 1 );
 				GameData.Save( false );
 			}
-		}else if( GameData.GetTutorialStatus() == 4 ){
+		}else if( GameData.GetTutorialStatus() == GameData.TUTORIALSTATUS_FINISHED ){
 			GameData.SetBP( GameData.GetBP() - EL_Singleton<ConfigManager>.GetInstance().Conf.BP.OnePlay );
 			GameData.Save( false );
 		}

@@ -113,7 +113,7 @@ public class Menu_StageClearMenu : Menu
 		{
 			AbstractPartsData specialPartData = BattleLogic.detectPartsDataFromPartsId( GameData.currentStageData.specialparts );
 			
-			if (GameData.GetTutorialStatus() != 4)
+			if (GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED)
 			{
 				GameObject partsImage = (GameObject)Instantiate( enemyPartsImagePrefab );
 				BattleEnemyParts partsBattleEnemyParts = partsImage.GetComponent<BattleEnemyParts>() ;
@@ -273,7 +273,7 @@ public class Menu_StageClearMenu : Menu
 		SoundPool.PlaySE( "SELECT" );
 		SoundPool.PlayBGM( "MENU" );
 		
-		if (GameData.GetTutorialStatus() != 4)
+		if (GameData.GetTutorialStatus() != GameData.TUTORIALSTATUS_FINISHED)
 		{
 			GUIManager.OpenMenu("MainMenu", null, true, false );
 		}else {
