@@ -17,14 +17,14 @@ public class MissionButton : MonoBehaviour {
 		stageText.Text = String.Format("{0:000}", EL_Singleton<StageDataList>.GetInstance().getStagePos(stageData.stage_id) + 1);
 		string bossHeadIconPath = getBossHeadIconPath();
 		Util.changeTexture(bossImage, bossHeadIconPath);
-		if (stageData.getPlayStatus() == 1) {
+		if (stageData.getPlayStatus() == StageData.IS_OPEN) {
 			starContainerObject.SetActiveRecursively(false);
 			newObject.SetActiveRecursively(true);
 			newObject.GetComponent<Animation>().wrapMode = WrapMode.Loop;
 			newObject.GetComponent<Animation>().Play("newIconAnimation");
 			bossImage.GetComponent<UIButton>().Color = new Color(255f, 255f, 255f, 255f);
 		}
-		else if (stageData.getPlayStatus() == 0) {
+		else if (stageData.getPlayStatus() == StageData.IS_CLOSE) {
 			starContainerObject.SetActiveRecursively(false);
 			newObject.SetActiveRecursively(false);
 			newObject.GetComponent<Animation>().Stop();

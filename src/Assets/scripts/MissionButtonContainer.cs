@@ -27,7 +27,7 @@ public class MissionButtonContainer : MonoBehaviour {
 		EnemyData[] enemyArray = EnemySelectLogic.getInstance().getStageEnemyArray();
 		DropItemLogic.getInstance().chooseStageDropItems(enemyArray, missionButton.getStageData());
 		EL_Singleton<GameData>.GetInstance().SetStage(missionButton.getStageData());
-		missionButton.getStageData().setPlayStatus(2);
+		missionButton.getStageData().setPlayStatus(StageData.IS_PLAYED);
 		EL_Singleton<GameData>.GetInstance().saveStageStatus(missionButton.getStageData());
 		EL_Singleton<GameData>.GetInstance().crntBattle = 0;
 		EnemySelectLogic.getInstance().selectNextEnemy(EL_Singleton<GameData>.GetInstance().crntBattle);

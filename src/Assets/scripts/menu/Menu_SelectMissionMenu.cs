@@ -80,9 +80,9 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 		
 		// 初めてこの画面を見る時は、ステージ0を明示的に解放する
 		StageData stageData = EL_Singleton<StageDataList>.GetInstance().stageArray[0];
-		if ( stageData.getPlayStatus() == 0)
+		if ( stageData.getPlayStatus() == StageData.IS_CLOSE)
 		{
-			stageData.setPlayStatus(1);
+			stageData.setPlayStatus(StageData.IS_OPEN);
 			EL_Singleton<GameData>.GetInstance().saveStageStatus( stageData );
 		}
 		

@@ -120,7 +120,7 @@ public class Menu_DebugMenu : Menu
         {
             Debug.Log("finish status on: "+stageId);
             StageData data = EL_Singleton<StageDataList>.GetInstance().stageArray[stageId];
-            data.setPlayStatus(2);
+            data.setPlayStatus(StageData.IS_PLAYED);
             EL_Singleton<GameData>.GetInstance().saveStageStatus(data);
             stageId++;
             stageId %= EL_Singleton<StageDataList>.GetInstance().stageArray.Length;
@@ -169,7 +169,7 @@ public class Menu_DebugMenu : Menu
 
         foreach(StageData data in EL_Singleton<StageDataList>.GetInstance().stageArray)
         {
-            data.setPlayStatus(1);
+            data.setPlayStatus(StageData.IS_OPEN);
             EL_Singleton<GameData>.GetInstance().saveStageStatus(data);
         }
     }
@@ -178,7 +178,7 @@ public class Menu_DebugMenu : Menu
       foreach(AbstractPartsData data in dataPartsArray)
         {
 
-            data.setCollectStatus(1);
+            data.setCollectStatus(AbstractPartsData.COLLECT_STATUS_NEW);
         }
 
       saveAll(dataPartsArray);

@@ -130,7 +130,7 @@ public class Menu_StageClearMenu : Menu
 				string partsPath = AbstractPartsData.getTextureDirectory(specialPartData.getPartsType()) + specialPartData.getPartsIconName();
 				Util.changeTexture(partsBattleEnemyParts.imageUIButtonObject, partsPath);
 			}
-			else if(specialPartData.getCollectStatus() == 0)
+			else if(specialPartData.getCollectStatus() == AbstractPartsData.COLLECT_STATUS_NONE)
 			{
 				GameObject partsImage = (GameObject)Instantiate( enemyPartsImagePrefab );
 				BattleEnemyParts partsBattleEnemyParts = partsImage.GetComponent<BattleEnemyParts>() ;
