@@ -235,9 +235,9 @@ public class Menu_MainMenu : Menu {
 		UnityEngine.Debug.Log("OnMenuButtonPressedBackbutton()");
 		bool closed = false;
 		if (GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED) {
-			if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 3) {
+			if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_BATTLETUTORIAL) {
 				return false;
-			}else if(EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 7){
+			}else if(EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_WEAPONLISTMENU){
 				return false;
 			}
 		}
@@ -246,7 +246,7 @@ public class Menu_MainMenu : Menu {
 			EL_Singleton<UITutorial>.GetInstance().finishTutorial();
 			displayDaiplyPresents();
 			SoundPool.PlaySE("SELECT");
-		}else if(GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED && EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 1){
+		}else if(GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED && EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_SELECTMISSIONMENU){
 			UnityEngine.Debug.Log("Destroy tutorial window: " + EL_Singleton<UITutorial>.GetInstance());
 			EL_Singleton<UITutorial>.GetInstance().dispHideAllObject(false);
 			SoundPool.PlaySE("SELECT");
@@ -291,8 +291,8 @@ public class Menu_MainMenu : Menu {
 			UnityEngine.Debug.Log("tutorial status: " + GameData.GetTutorialStatus() + ", "+ GameData.TUTORIAL_DISABLED);
 			UnityEngine.Debug.Log("tutorial status: " + (GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED));
 			if (GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED) {
-				if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 4 ||
-				    EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 3) {
+				if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_CUSTOMIZEMENU ||
+				    EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_BATTLETUTORIAL) {
 					return false;
 				}
 			}
@@ -310,8 +310,8 @@ public class Menu_MainMenu : Menu {
 			
 			modelReplaceStatus = MODELREPLACE_READY2UNDISPLAY;
 			if (GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED) {
-				if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 1 ||
-				    EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 3) {
+				if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_SELECTMISSIONMENU ||
+				    EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_BATTLETUTORIAL) {
 					return false;
 				}
 			}
@@ -340,13 +340,13 @@ public class Menu_MainMenu : Menu {
 			if (customMenuButtonContainer == null &&
 			    !mainMenuButtonContainer.GetComponent<Animation>().isPlaying) {
 				animateMenuButtonContainer(mainMenuButtonContainer, MENUBUTTONCONTAINER_CLOSE);
-				listParts(0);
+				listParts(PartsListContainer.HEAD_PARTS);
 				displayStatus = DISPLAYSTATUS_PARTSLIST;
 			}
 		} else if (iButton.name == WEAPONCUSTOM_BUTTON) {
 			// 武器商人のボタン
 			UnityEngine.Debug.Log("WEAPONCUSTOM_BUTTON");
-			if (GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED && EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 1) {
+			if (GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED && EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_SELECTMISSIONMENU) {
 				return false;
 			}
 
@@ -355,7 +355,7 @@ public class Menu_MainMenu : Menu {
 			if (customMenuButtonContainer == null &&
 			    !mainMenuButtonContainer.GetComponent<Animation>().isPlaying) {
 				animateMenuButtonContainer(mainMenuButtonContainer, MENUBUTTONCONTAINER_CLOSE);
-				listParts(4);
+				listParts(PartsListContainer.WEAPON_PARTS_SWORD);
 				displayStatus = DISPLAYSTATUS_PARTSLIST;
 			}
 			EL_Singleton<UITutorial>.GetInstance().goWeaponListTutorial();
@@ -505,7 +505,7 @@ public class Menu_MainMenu : Menu {
 			
 			if(!partsCategoryButtonContainer.GetComponent<Animation>().isPlaying) {
 				animateMenuButtonContainer(partsCategoryButtonContainer, MENUBUTTONCONTAINER_CLOSE);
-				listParts(0);
+				listParts(PartsListContainer.HEAD_PARTS);
 			}
 		} else if (uiButton.name == BODY_BUTTON) {
 			
@@ -516,7 +516,7 @@ public class Menu_MainMenu : Menu {
 			if(!partsCategoryButtonContainer.GetComponent<Animation>().isPlaying) {
 				
 				animateMenuButtonContainer(partsCategoryButtonContainer, MENUBUTTONCONTAINER_CLOSE);
-				listParts(1);
+				listParts(PartsListContainer.BODY_PARTS);
 			}
 		} else if (uiButton.name == ARM_BUTTON) {
 			
@@ -527,7 +527,7 @@ public class Menu_MainMenu : Menu {
 			if(!partsCategoryButtonContainer.GetComponent<Animation>().isPlaying) {
 				
 				animateMenuButtonContainer(partsCategoryButtonContainer, MENUBUTTONCONTAINER_CLOSE);
-				listParts(2);
+				listParts(PartsListContainer.ARM_PARTS);
 			}
 		} else if (uiButton.name == LEG_BUTTON) {
 			
@@ -537,14 +537,14 @@ public class Menu_MainMenu : Menu {
 			
 			if(!partsCategoryButtonContainer.GetComponent<Animation>().isPlaying) {
 				animateMenuButtonContainer(partsCategoryButtonContainer, MENUBUTTONCONTAINER_CLOSE);
-				listParts(3);
+				listParts(PartsListContainer.LEG_PARTS);
 			}
 		} else if (uiButton.name == WEAPON_BUTTON) {
 			if(!partsCategoryButtonContainer.GetComponent<Animation>().isPlaying) {
 				
 				if (GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED) {
 					if(EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.LAST_TUTORIAL ||
-					   EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 16){
+					   EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_BACK2MAIN2){
 						return;
 					}
 				}
@@ -641,10 +641,10 @@ public class Menu_MainMenu : Menu {
 
 	private void detectTutorial(){
 		if(GameData.GetTutorialStatus() != GameData.TUTORIAL_DISABLED){
-			if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 0 ||
-			    EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 1) {
+			if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_START ||
+			    EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_SELECTMISSIONMENU) {
 				EL_Singleton<UITutorial>.GetInstance().startTutorial();
-			}else if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == 3){
+			}else if (EL_Singleton<UITutorial>.GetInstance().getCurrentTutorial() == UITutorial.TUTORIALSTATUS_BATTLETUTORIAL){
 				EL_Singleton<UITutorial>.GetInstance().displayCustomizeMenuButton();
 			}
 		}
