@@ -109,7 +109,7 @@ public class Menu_AlertMenu : Menu
         {
             GUIManager.CloseSecondaryPopUpMenu(alertWindow);
             GUIManager.OpenSecondaryPopUpMenu("ItemBuyWindow");
-            GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(0);
+            GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(Menu_ItemBuyMenu.SHOPTYPE_COIN);
             GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setChangingTexts(coinNumText, null, null, changeOnlyNumber);
             SoundPool.PlaySE("SELECT");
 			
@@ -185,7 +185,7 @@ public class Menu_AlertMenu : Menu
         {
             GUIManager.CloseSecondaryPopUpMenu(alertWindow);
             GUIManager.OpenSecondaryPopUpMenu("ItemBuyWindow");
-            GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(1);
+            GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(Menu_ItemBuyMenu.SHOPTYPE_BOOSTER);
             GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setChangingTexts(null, boosterNumText, null, false);
             
 			destroyBlackBg();
@@ -221,7 +221,7 @@ public class Menu_AlertMenu : Menu
         {
             GUIManager.CloseSecondaryPopUpMenu(alertWindow);
             GUIManager.OpenSecondaryPopUpMenu("ItemBuyWindow");
-            GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(2);
+            GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(Menu_ItemBuyMenu.SHOPTYPE_DROP);
             GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setChangingTexts(null, null, dropNumText, false);
             SoundPool.PlaySE("SELECT");
 			

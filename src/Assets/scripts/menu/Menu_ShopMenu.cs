@@ -103,19 +103,19 @@ public class Menu_ShopMenu : Menu
 		{
 			SoundPool.PlaySE("SELECT");
 			GUIManager.OpenSecondaryPopUpMenu( "ItemBuyWindow",null, true );
-			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(0);
+			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(Menu_ItemBuyMenu.SHOPTYPE_COIN);
 			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setChangingTexts(coinNumText, boosterNumText, dropNumText, true);
 		} else if ( iButton.name == ITEMSHOP_BOOSTER )
 		{
 			SoundPool.PlaySE("SELECT");
 			GUIManager.OpenSecondaryPopUpMenu( "ItemBuyWindow",null, true );
-			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(1);
+			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(Menu_ItemBuyMenu.SHOPTYPE_BOOSTER);
 			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setChangingTexts(coinNumText, boosterNumText, dropNumText, true);
 		} else if ( iButton.name == ITEMSHOP_DROP )
 		{
 			SoundPool.PlaySE("SELECT");
 			GUIManager.OpenSecondaryPopUpMenu( "ItemBuyWindow",null, true );
-			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(2);
+			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setShopType(Menu_ItemBuyMenu.SHOPTYPE_DROP);
 			GUIManager.GetMenu("ItemBuyWindow").GetComponent<Menu_ItemBuyMenu>().setChangingTexts(coinNumText, boosterNumText, dropNumText, true);
 		} else if ( iButton.name == ITEMSHOP_REMOVEAD ) // ADSTIR リワード動画
 		{
