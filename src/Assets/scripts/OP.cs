@@ -143,7 +143,7 @@ public class OP : MonoBehaviour {
 			mEffect.SetActive(true);
 			mEffect.transform.parent = mPlayer.transform;
 			mEffect.transform.localPosition = new Vector3(2.0f,2.0f,0.0f);
-			EL_Singleton<GameSystem>.GetInstance().PlaySe(7);
+			EL_Singleton<GameSystem>.GetInstance().PlaySe(GameSystem.SE_SPECIAL);
 			
 		}
 		break;

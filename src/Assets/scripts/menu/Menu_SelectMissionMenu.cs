@@ -88,7 +88,7 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 		
 		// ページング初期化
 		pagingUtil =  new PagingUtil();
-		int MISSIONBUTTONNUM = 5*2;
+		int MISSIONBUTTONNUM = MISSION_X_MAX*MISSION_Y_MAX;
 		pagingUtil.init(EL_Singleton<StageDataList>.GetInstance().getTotalStageNum(), MISSIONBUTTONNUM);
 		int currentPageNumber = GameData.GetViewingStageListPage();
 		pagingUtil.setCurrentPageNumber( currentPageNumber );

@@ -19,7 +19,7 @@ public class PartsButton : MonoBehaviour {
     public void OnPressed() {
 		
 		// ロックされているものはなにもしない
-		if( this.partsButtonParent.flag == 0 ){
+		if( this.partsButtonParent.flag == PartsButtonParent.PARTSBUTTON_LOCKED ){
 			return;
 		}
 		
