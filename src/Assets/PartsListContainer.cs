@@ -279,7 +279,7 @@ public class PartsListContainer : MonoBehaviour, PagingInterface {
 		checkPartsCollectStatus(partsData, partsButton);
 		
 		partsDetailDialog = (GameObject)Instantiate(partsDetailWindowPrefab);
-		window = (PartsDetailWindow)partsDetailDialog.transform.Find("PartsDetailWindow").GetComponent<PartsDetailWindow>();
+		window = partsDetailDialog.transform.Find("PartsDetailWindow").GetComponent<PartsDetailWindow>();
 		
 		animateDetailWindowContainer(partsDetailDialog, DETAILWINDOW_OPEN);
 		

@@ -30,7 +30,7 @@ public class WeaponCategoryWindow : Menu {
 	public void setParentWindow(GameObject parentWindow){
 		Debug.Log("parentWindow: "+parentWindow);
 		this.parentWindow = parentWindow;
-		mainMenuObject = (Menu_MainMenu)parentWindow.GetComponent<Menu_MainMenu>();
+		mainMenuObject = parentWindow.GetComponent<Menu_MainMenu>();
 	}
 
 	

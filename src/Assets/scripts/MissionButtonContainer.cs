@@ -15,7 +15,7 @@ public class MissionButtonContainer : MonoBehaviour {
 		else
 		{
 			MissionButtonContainer.missionButton = missionButton;
-			GUIManager.OpenSecondaryPopUpMenu("UseCoinFortBattleWindow", (GameObject) null, true);
+			GUIManager.OpenSecondaryPopUpMenu("UseCoinFortBattleWindow", null, true);
 		}
 	}
 
@@ -43,8 +43,8 @@ public class MissionButtonContainer : MonoBehaviour {
 		saveStageListPageIndex();
 		EL_Singleton<UITutorial>.GetInstance().goBattleTutorial();
 
-		GUIManager.CloseMenu("MissionSelectMenu", (GameObject)null, true, false);		
-		GUIManager.OpenMenu("BattleStartWindow2", (GameObject)null, true, false, true);
+		GUIManager.CloseMenu("MissionSelectMenu", null, true, false);		
+		GUIManager.OpenMenu("BattleStartWindow2", null, true, false, true);
 
 	}
 
