@@ -171,8 +171,7 @@ public class Menu_PauseMenu : Menu
 	
 	private static void SetBoosterText(SpriteText boosterNumText)
 	{
-		string dest = String.Format(boosterNumText.Text, GameData.GetBoost());
-		boosterNumText.Text = dest;
+		boosterNumText.Text = String.Format(boosterNumText.Text, GameData.GetBoost());
 	}
 
 	/// <summary>
@@ -193,8 +192,7 @@ public class Menu_PauseMenu : Menu
 	
 	private static void SetDropText(SpriteText dropNumText)
 	{
-		string dest = String.Format(dropNumText.Text, GameData.GetDrop());
-		dropNumText.Text = dest;
+		dropNumText.Text = String.Format(dropNumText.Text, GameData.GetDrop());
 	}
 
 	/// <summary>

@@ -542,8 +542,7 @@ public class PartsListContainer : MonoBehaviour, PagingInterface {
 		}
 		else if(touch.phase == TouchPhase.Moved)
 		{
-			float dis = touch.deltaPosition.x; 
-			deltaVec = dis;	
+			deltaVec = touch.deltaPosition.x;
 
 			float nowCursorDelta = touch.position.x - downPos.x;
 			
@@ -572,20 +571,19 @@ public class PartsListContainer : MonoBehaviour, PagingInterface {
 			return;
 		}
 		
-		float l, t, f;
-		 Vector3 localPosition = partsButtonContainer.transform.localPosition;l = localPosition.x;
-		localPosition = partsButtonContainer.transform.localPosition;t = localPosition.y;
-		localPosition = partsButtonContainer.transform.localPosition;f = localPosition.z;
+		float xpos = partsButtonContainer.transform.localPosition.x;
+		float ypos = partsButtonContainer.transform.localPosition.y;
+		float zpos = partsButtonContainer.transform.localPosition.z;
 		
 		if(partsButtonContainer.transform.localPosition.x < 0){
-			partsButtonContainer.transform.localPosition = new Vector3(l+vec, t, f);
+			partsButtonContainer.transform.localPosition = new Vector3(xpos+vec, ypos, zpos);
 			if(partsButtonContainer.transform.localPosition.x >= 0){
 				
 				triggerBounceBack = false;
 				partsButtonContainer.transform.localPosition = Vector3.zero;
 			}
 		} else if(partsButtonContainer.transform.localPosition.x > 0) {
-			partsButtonContainer.transform.localPosition = new Vector3(l-vec, t, f);
+			partsButtonContainer.transform.localPosition = new Vector3(xpos-vec, ypos, zpos);
 			if(partsButtonContainer.transform.localPosition.x <= 0){
 				
 				triggerBounceBack = false;

@@ -303,9 +303,7 @@ public class Menu_MainMenu : Menu {
 			GUIManager.OpenMenu("MissionSelectMenu", null, true, false);
 			EL_Singleton<UITutorial>.GetInstance().goMissionButtonTutorial();
 		} else if (iButton.name == BACKMENU_BUTTON) {
-			bool returnValue = OnMenuButtonPressedBackbutton();
-			
-			closed = returnValue;
+			closed = OnMenuButtonPressedBackbutton();
 		} else if (iButton.name == SHOP_BUTTON) {
 			
 			modelReplaceStatus = MODELREPLACE_READY2UNDISPLAY;

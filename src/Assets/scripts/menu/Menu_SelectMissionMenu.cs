@@ -411,9 +411,7 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 			for ( int xx=0; xx<MISSION_X_MAX; xx++ ) {
 				int realindex = pagingUtil.getIndex( buttonCount );
 				if( realindex < EL_Singleton<StageDataList>.GetInstance().stageArray.Length ){
-					GameObject missionButtonPrefab = checkMissionButtonDesign(realindex);
-					
-					GameObject missionButton = missionButtonPrefab;
+					GameObject missionButton = checkMissionButtonDesign(realindex);
 					missionButton.transform.parent = missionButtonContainer.transform;
 					float[] pos = getMissionButtonXY(xx, yy, commaCount);
 					missionButton.gameObject.transform.localPosition = new Vector3(pos[0], pos[1], -30);
