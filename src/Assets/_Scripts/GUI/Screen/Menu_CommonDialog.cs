@@ -160,7 +160,7 @@ public class Menu_CommonDialog : Menu
     // ボタンを押した時のイベント
     protected override bool OnMenuButtonPressed(EZGUI_Button iButton)
     {
-        bool lastTime = false;
+        bool result = false;
 
         if (iButton.name == OK_BUTTON) {
             SoundPool.PlaySE("SELECT");
@@ -180,7 +180,7 @@ public class Menu_CommonDialog : Menu
             GUIManager.CloseDialog();
         }
                 
-        return lastTime;
+        return result;
     }
     
    public override void OnBackButton() {

@@ -34,22 +34,22 @@ public class Menu_CustomMainMenu : Menu
 	// ボタンを押した時のイベント
 	protected override bool OnMenuButtonPressed(EZGUI_Button iButton)
 	{
-		bool lastTime = false;
+		bool result = false;
 		if(iButton.name == BACK_BUTTON) {
             OnMenuButtonPressedBackbutton();
 		}
 			
-		return lastTime;
+		return result;
 	}
 	
     private bool OnMenuButtonPressedBackbutton()
     {
-        bool lastTime = false;
+        bool result = false;
         
         // Mainメニューを開く
         Close(true);
         GUIManager.OpenMenu("MainMenu", null, true, true);
-        return lastTime;
+        return result;
     }
 
     public override void OnBackButton()

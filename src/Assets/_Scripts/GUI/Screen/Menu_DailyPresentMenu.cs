@@ -80,7 +80,7 @@ public class Menu_DailyPresentMenu : Menu
 	// ボタンを押した時のイベント
 	protected override bool OnMenuButtonPressed(EZGUI_Button iButton)
 	{
-		bool lastTime = false;
+		bool result = false;
 
         switch(iButton.name) {
         case "BackButton":
@@ -89,12 +89,12 @@ public class Menu_DailyPresentMenu : Menu
             break;
         }
 			
-		return lastTime;
+		return result;
 	}
 
     private bool OnMenuButtonPressedBackbutton()
     {
-		bool lastTime = false;
+		bool result = false;
 		
 		
         SoundPool.PlaySE("SELECT");
@@ -125,11 +125,11 @@ public class Menu_DailyPresentMenu : Menu
         // このウィンドウを閉じる
         GUIManager.CloseSecondaryPopUpMenu("DailyPresentWindow", null, true);
 
-        lastTime = true;
+        result = true;
 
         GameData.Save(false);
 
-		return lastTime;
+		return result;
     }
 
     public override void OnBackButton()

@@ -59,7 +59,7 @@ public class Menu_DebugMenu : Menu
 	// ボタンを押した時のイベント
 	protected override bool OnMenuButtonPressed(EZGUI_Button iButton)
 	{
-		bool lastTime = false;
+		bool result = false;
 		if(iButton.name == BACK_BUTTON)
 		{
 			OnMenuButtonPressedBackbutton();
@@ -135,16 +135,16 @@ public class Menu_DebugMenu : Menu
             GUIManager.CloseMenu("DebugMenu", null, true, false);
             GUIManager.OpenMenu("SlotWindow", null, true, true);
         }
-		return lastTime;
+		return result;
 	}
 	
     private bool OnMenuButtonPressedBackbutton()
     {
-        bool lastTime = false;
+        bool result = false;
             // Mainメニューを開く
             GUIManager.CloseMenu( "DebugMenu", null, true, false);
             GUIManager.OpenMenu("MainMenu", null, true, true);
-        return lastTime;
+        return result;
     }
 
     public override void OnBackButton()

@@ -56,11 +56,11 @@ public class Menu_GachaMenu : Menu
         movieAdButton.SetActive(false);
 
         if (GameData.GetBP() >= EL_Singleton<ConfigManager>.GetInstance().Gacha.GachaOneTimePoint) {
-            var tmpStr = GameString.GetString("BPUseResult");
-            bpText.Text = string.Format(tmpStr, GameData.GetBP(), GameData.GetBP() - EL_Singleton<ConfigManager>.GetInstance().Gacha.GachaOneTimePoint);
+            var bpFormat = GameString.GetString("BPUseResult");
+            bpText.Text = string.Format(bpFormat, GameData.GetBP(), GameData.GetBP() - EL_Singleton<ConfigManager>.GetInstance().Gacha.GachaOneTimePoint);
         } else {
-            var tmpStr = GameString.GetString("BPNum");
-            bpText.Text = string.Format(tmpStr, GameData.GetBP());
+            var bpFormat = GameString.GetString("BPNum");
+            bpText.Text = string.Format(bpFormat, GameData.GetBP());
         }
 
         EL_Singleton<MovieAdLimitManager>.GetInstance().EnableMovieAd((MovieAdLimitManager.ErrorCode code) => 
@@ -75,7 +75,7 @@ public class Menu_GachaMenu : Menu
     // ボタンを押した時のイベント
     protected override bool OnMenuButtonPressed(EZGUI_Button iButton)
     {
-        bool lastTime = false;
+        bool result = false;
 
         if (iButton.name == CLOSE_BUTTON) {
             OnBackButton();
@@ -92,7 +92,7 @@ public class Menu_GachaMenu : Menu
                 GUIManager.OpenMenu("SlotWindow", null, true, false);
             } else {
                 SoundPool.PlaySE("CANCEL");
-                GUIManager.OpenDialog(Menu_CommonDialog.DialogType.OK, GameString.GetString("GachaMenuTitle"), GameString.GetString("BPIsNotEnough"), (Menu_CommonDialog.ResultType result) =>
+                GUIManager.OpenDialog(Menu_CommonDialog.DialogType.OK, GameString.GetString("GachaMenuTitle"), GameString.GetString("BPIsNotEnough"), (Menu_CommonDialog.ResultType dialogResult) =>
                 {
                     return;
                 });
@@ -115,7 +115,7 @@ public class Menu_GachaMenu : Menu
             });
         }
                 
-        return lastTime;
+        return result;
     }
 
     public override void OnBackButton()
