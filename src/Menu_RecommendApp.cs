@@ -12,7 +12,7 @@ public class Menu_RecommendApp : Menu
 	Menu mSubMenu = null;
 
 	string market = "googleplay";
-	string display_name = "landscape";
+	string window = "landscape";
 	
 	public override void Open(GameObject iResumeObject, bool iIsAnimation)
 	{
@@ -106,7 +106,7 @@ public class Menu_RecommendApp : Menu
 	protected override void FinishOpen()
 	{
 		// WebViewを初期化.
-		m_WebView = Util.CreateWebView(Property.ApiUrl + "ads/pickuplist?version=2" + "&app=" + Property.BundleIdentifier + "&window=" + display_name + "&market=" + market, OnEvent);
+		m_WebView = Util.CreateWebView(Property.ApiUrl + "ads/pickuplist?version=2" + "&app=" + Property.BundleIdentifier + "&window=" + window + "&market=" + market, OnEvent);
 		
 		if (m_WebView != null) {
 			float mWebviewMargin = 0.1f;

@@ -110,18 +110,18 @@ public class PartsListContainer : MonoBehaviour, PagingInterface {
 		pagingUtil = new PagingUtil();
 		if(partsType != WEAPON_PARTS_SWORD){
 			
-			int dataArray = EL_Singleton<HeadPartsDataList>.GetInstance().dataArray.Length; //numItemsOnPage --> this is count. itemIndex --> index
+			int itemCount = EL_Singleton<HeadPartsDataList>.GetInstance().dataArray.Length; //numItemsOnPage --> this is count. itemIndex --> index
 			ITEMNUM_PER_PAGE = ITEM_Y_MAX;
-			pagingUtil.init(dataArray, ITEMNUM_PER_PAGE);
+			pagingUtil.init(itemCount, ITEMNUM_PER_PAGE);
 			int viewingPartsPage = GameData.GetViewingPartsListPage();
 			Debug.Log("parts list currently viewing page: "+viewingPartsPage);
 			pagingUtil.setCurrentPageNumber(viewingPartsPage);
 			
 			activateCategories(true);
 		}else{
-			int dataArray = EL_Singleton<WeaponDataList>.GetInstance().dataArray.Length; //numItemsOnPage --> this is count. itemIndex --> index
+			int itemCount = EL_Singleton<WeaponDataList>.GetInstance().dataArray.Length; //numItemsOnPage --> this is count. itemIndex --> index
 			ITEMNUM_PER_PAGE = ITEM_X_MAX * ITEM_Y_MAX;
-			pagingUtil.init(dataArray, ITEMNUM_PER_PAGE);
+			pagingUtil.init(itemCount, ITEMNUM_PER_PAGE);
 			int viewingWeaponPage = GameData.GetViewingWeaponListPage();
 			Debug.Log("weapon list currently viewing page: "+viewingWeaponPage);
 			pagingUtil.setCurrentPageNumber(viewingWeaponPage);

@@ -48,8 +48,8 @@ public class MenuManager : EL_Singleton<MenuManager> {
 		transform.Find("GameInfo/GameInfo/P1_Won/Won").gameObject.active = true;
 		BattleLogic.getInstance().FightWon();
 
-        SpriteText num = transform.Find("GameInfo/GameInfo/ItemDropNum/Text").GetComponent<SpriteText>();
-        SetDropItemNum(num);
+        SpriteText dropItemNumText = transform.Find("GameInfo/GameInfo/ItemDropNum/Text").GetComponent<SpriteText>();
+        SetDropItemNum(dropItemNumText);
         
 	}
 	

@@ -617,8 +617,8 @@ public class Menu_MainMenu : Menu {
 			Destroy(partsListContainer);
 		}
 		
-		Vector3 xx = modelObject.transform.position;
-		if (xx.x < -MODELREPLACE_THREASHHOLD || modelObject.transform.position.x > MODELREPLACE_THREASHHOLD) {
+		Vector3 modelPosition = modelObject.transform.position;
+		if (modelPosition.x < -MODELREPLACE_THREASHHOLD || modelPosition.x > MODELREPLACE_THREASHHOLD) {
 			if (modelReplaceStatus == MODELREPLACE_READY2UNDISPLAY) {
 				resetPlayerModel();
 				modelReplaceStatus = MODELREPLACE_UNDISPLAY;

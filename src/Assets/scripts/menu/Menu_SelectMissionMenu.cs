@@ -88,8 +88,8 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 		
 		// ページング初期化
 		pagingUtil =  new PagingUtil();
-		int MISSIONBUTTONNUM = MISSION_X_MAX*MISSION_Y_MAX;
-		pagingUtil.init(EL_Singleton<StageDataList>.GetInstance().getTotalStageNum(), MISSIONBUTTONNUM);
+		int missionButtonNum = MISSION_X_MAX*MISSION_Y_MAX;
+		pagingUtil.init(EL_Singleton<StageDataList>.GetInstance().getTotalStageNum(), missionButtonNum);
 		int currentPageNumber = GameData.GetViewingStageListPage();
 		pagingUtil.setCurrentPageNumber( currentPageNumber );
 		pagingUtil.UpdateItems( this );
@@ -116,16 +116,16 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 		pagePositionObjects= new GameObject[pagenum];		
 		float leftPos = -(pagenum * PAGEPOSITION_WIDTH * 2) / 2f - PAGEPOSITION_WIDTH;
 		for ( int i=0; i<pagenum; i++ ) {
-			GameObject obj = (GameObject)GameObject.Instantiate( pageButtonPrefab);
+			GameObject pagePositionObj = (GameObject)GameObject.Instantiate( pageButtonPrefab);
 			float xpos = leftPos+  i*PAGEPOSITION_WIDTH*2;
 			float ypos = -ITEM_HEIGHT - VERTICAL_SPACING;
-			obj.transform.parent = transform.Find ("MissionControlContainer/StagePages");
+			pagePositionObj.transform.parent = transform.Find ("MissionControlContainer/StagePages");
 			
-			obj.transform.localPosition = new Vector3( xpos,ypos,0);
-			Transform textObj = obj.transform.Find("PageButtonOn");
-			textObj.gameObject.SetActiveRecursively(false);
+			pagePositionObj.transform.localPosition = new Vector3( xpos,ypos,0);
+			Transform pageButtonOn = pagePositionObj.transform.Find("PageButtonOn");
+			pageButtonOn.gameObject.SetActiveRecursively(false);
 			
-			pagePositionObjects[i]=obj;
+			pagePositionObjects[i]=pagePositionObj;
 			
 		}
 		pagePositionObjects[0].transform.Find("PageButtonOn").gameObject.active = true;
@@ -367,17 +367,17 @@ public class Menu_SelectMissionMenu : Menu , PagingInterface
 	void bounceBacktoZero(){
 		if(triggerBounceBack){
 			
-			float indexxx = missionButtonContainer.transform.localPosition.x;
+			float xpos = missionButtonContainer.transform.localPosition.x;
 			float ypos = missionButtonContainer.transform.localPosition.y;
 			float zpos =  missionButtonContainer.transform.localPosition.z;
 			if(missionButtonContainer.transform.localPosition.x<0){
-				missionButtonContainer.transform.localPosition =  new Vector3( indexxx +  vec, ypos,  zpos );
+				missionButtonContainer.transform.localPosition =  new Vector3( xpos +  vec, ypos,  zpos );
 				if(missionButtonContainer.transform.localPosition.x >= 0){
 					triggerBounceBack = false; 
 					missionButtonContainer.transform.localPosition =  Vector3.zero;
 				}
 			}else if(missionButtonContainer.transform.localPosition.x>0){
-				missionButtonContainer.transform.localPosition =  new Vector3( indexxx -  vec, ypos,  zpos );
+				missionButtonContainer.transform.localPosition =  new Vector3( xpos -  vec, ypos,  zpos );
 				if(missionButtonContainer.transform.localPosition.x <= 0  ){
 					triggerBounceBack = false; 
 					missionButtonContainer.transform.localPosition =  Vector3.zero;

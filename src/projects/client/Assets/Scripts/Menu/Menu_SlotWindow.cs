@@ -37,7 +37,7 @@ public class Menu_SlotWindow : Menu
 	private float waitTimer ;
 	private float stateTimer;
 	private int tmpCount ;
-	private float tmpTimer;
+	private float rollStepTimer;
 	
 	private SimpleSlot simpleSlot = new SimpleSlot() ;
 
@@ -159,11 +159,11 @@ public class Menu_SlotWindow : Menu
 		case AnimationStateType.Rolling3 :
 			
 			stateTimer -= Time.deltaTime ;
-			tmpTimer -= Time.deltaTime ;
-			if(tmpTimer <= 0) {
+			rollStepTimer -= Time.deltaTime ;
+			if(rollStepTimer <= 0) {
 				simpleSlot.Run(true, true, true) ;
 				syncSlot();
-				tmpTimer = 0.1f ;
+				rollStepTimer = 0.1f ;
 			}	
 			
 			if(stateTimer <= 0 && simpleSlot.IsHit(0)) {
@@ -185,11 +185,11 @@ public class Menu_SlotWindow : Menu
 		case AnimationStateType.Rolling2 :
 			
 			stateTimer -= Time.deltaTime ;
-			tmpTimer -= Time.deltaTime ;
-			if(tmpTimer <= 0) {
+			rollStepTimer -= Time.deltaTime ;
+			if(rollStepTimer <= 0) {
 				simpleSlot.Run(false, true, true) ;
 				syncSlot();
-				tmpTimer = 0.1f ;
+				rollStepTimer = 0.1f ;
 			}			
 			
 			if(stateTimer <= 0 && simpleSlot.IsHit(1)) {
@@ -216,11 +216,11 @@ public class Menu_SlotWindow : Menu
 		case AnimationStateType.Rolling1 :
 			
 			stateTimer -= Time.deltaTime ;
-			tmpTimer -= Time.deltaTime ;
-			if(tmpTimer <= 0) {
+			rollStepTimer -= Time.deltaTime ;
+			if(rollStepTimer <= 0) {
 				simpleSlot.Run(false, false, true) ;
 				syncSlot();
-				tmpTimer = 0.1f ;
+				rollStepTimer = 0.1f ;
 			}	
 			
 			if(stateTimer <= 0 && simpleSlot.IsHit(2)) {

@@ -325,7 +325,7 @@ public class Menu_StageClearMenu : Menu
 	
 	private string getFacebookTwitterText()
 	{
-		string text = GameString.GetString("FacebookTwitterText");
+		string postFormat = GameString.GetString("FacebookTwitterText");
 		int stageNum = (EL_Singleton<StageDataList>.GetInstance()).getStagePos(GameData.currentStageData.stage_id) + 1;
 		string bossName = EL_Singleton<EnemyDataList>.GetInstance().getEnemyDataById(GameData.currentStageData.getBossId()).getName();
 		int starNum = GameData.currentStageData.getStarNum();
@@ -333,7 +333,7 @@ public class Menu_StageClearMenu : Menu
 		string partsName = EL_Singleton<WeaponDataList>.GetInstance().getParts(GameData.currentPlayerData.weaponparts_id).getName();
 		
 		string postText = string.Format(
-		text,
+		postFormat,
 		stageNum,
 		bossName,stars, 
 		partsName);
