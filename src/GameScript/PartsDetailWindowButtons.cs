@@ -7,7 +7,7 @@ public class PartsDetailWindowButtons : MonoBehaviour {
 	
     private void Start ()
     {
-        this.uiButton = base.GetComponent<UIButton> ();
+        this.uiButton = this.GetComponent<UIButton> ();
         this.uiButton.scriptWithMethodToInvoke = this;
         this.uiButton.methodToInvoke = "OnPressed";
     }
@@ -27,7 +27,7 @@ public class PartsDetailWindowButtons : MonoBehaviour {
         yield return new WaitForSeconds (wait);
    		GUIManager.addButtonPressAnimation02 (this.uiButton.gameObject);
    		
-        base.SendMessageUpwards ("OnPartsDetailWindowButtonPressed", this.uiButton);
+        this.SendMessageUpwards ("OnPartsDetailWindowButtonPressed", this.uiButton);
         GUIManager.ButtonFlag = false;
     }
 }

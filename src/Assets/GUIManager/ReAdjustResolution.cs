@@ -12,7 +12,7 @@ public class ReAdjustResolution : MonoBehaviour {
 	private void adjustBackground(){
 		Debug.Log("Screen.width: "+Screen.width+", Screen.height: "+Screen.height);
 		
-		base.GetComponent<UIButton>().width  = 2048f;
-		base.GetComponent<UIButton>().height = 1536f;
+		GetComponent<UIButton>().width  = 2048f;
+		GetComponent<UIButton>().height = 1536f;
 	}
 }

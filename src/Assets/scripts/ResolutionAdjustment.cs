@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class ResolutionAdjustment : MonoBehaviour {
 	Vector3 mDefaultScale;
-
-	public ResolutionAdjustment() {
-	}
 	
 	void OnResolutionAdjustment( float iScaleWidth ) {
 		Vector3 t_target = mDefaultScale;

@@ -101,7 +101,7 @@ public class SoundPool : EL_ObjectPool<SoundPool> {
 		sBGMs = BGMs;
 		sBGMMap = new EL_IDMap<string, SoundKeyValuePair>( sBGMs, string.Empty );
 		
-		base.enabled = false;
+		enabled = false;
 	}
 
 }
